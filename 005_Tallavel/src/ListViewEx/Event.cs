@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+
+
+namespace ListViewEx
+{
+	/// <summary>
+	/// Signature for per-cell events raised while a list view cell is edited.
+	/// </summary>
+	public delegate void SubItemEventHandler(object sender, SubItemEventArgs e);
+	/// <summary>
+	/// Signature for the event raised when editing of a cell ends.
+	/// </summary>
+	public delegate void SubItemEndEditingEventHandler(object sender, SubItemEndEditingEventArgs e);
+}

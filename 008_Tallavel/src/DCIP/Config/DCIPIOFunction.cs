@@ -1,0 +1,87 @@
+using System;
+
+namespace Tallavel.DCIP.Config
+{
+	/// <summary>
+	/// Enumeration für die DCIP IO-Function Arten
+	/// </summary>
+	public enum DCIPIOFunctionType : byte
+	{
+		/// <summary>
+		/// Türruf von AUT.
+		/// </summary>
+		Türruf = 0,
+		/// <summary>
+		/// Licht bei AUT.
+		/// </summary>
+		Licht = 1,
+		/// <summary>
+		/// Türöffner bei AUT.
+		/// </summary>
+		Türöffner = 2,
+		/// <summary>
+		/// Reserviert, gleiche Funktion wie Type or Simulationskontakt.
+		/// </summary>
+		Reserved = 0xFF,
+	}
+
+
+	/// <summary>
+	/// Tallavel.DCIP.Config.DCIPIOFunction
+	/// </summary>
+	public class DCIPIOFunction
+	{
+		/// <summary>
+		/// A new function defaults to a door call on the SCP bus with an empty parameter.
+		/// </summary>
+		private DCIPDestination _destination;
+		/// <summary>
+		/// Reserved is 0xFF rather than the next value after 2, so code that switches on this enum
+		/// must handle it separately.
+		/// </summary>
+		private DCIPIOFunctionType _functiontype;
+		/// <summary>
+		/// Parameter is free text whose meaning depends on FunctionType; no check is made here.
+		/// </summary>
+		private string _parameter;
+
+		/// <summary>
+		/// Eigener Konstruktor.
+		/// </summary>
+		public DCIPIOFunction()
+		{
+			_destination = DCIPDestination.SCP;
+			_functiontype = DCIPIOFunctionType.Türruf;
+			_parameter = "";
+		}
+		
+		/// <summary>
+		/// Eigenschaft für ein Ziel.
+		/// </summary>
+		public DCIPDestination Destination
+		{
+			get { return _destination;}
+			set { _destination = value;}
+		}
+		
+		/// <summary>
+		/// Eigenschaft für IO-Function-Typ.
+		/// </summary>
+		public DCIPIOFunctionType FunctionType
+		{
+			get { return _functiontype;}
+			set { _functiontype = value;}
+		}
+
+
+		/// <summary>
+		/// Eigenschaft für dne Parameter.
+		/// </summary>
+		public string Parameter
+		{
+			get { return _parameter;}
+			set { _parameter = value;}
+		}
+
+	}
+}

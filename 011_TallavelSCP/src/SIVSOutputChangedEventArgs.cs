@@ -1,0 +1,56 @@
+using System;
+
+namespace Tallavel.SCP
+{
+	/// <summary>
+	/// Carries the header and the output number and status reported by an incoming DCIP output
+	/// telegram.
+	/// </summary>
+	public class SIVSOutputChangedEventArgs : EventArgs
+	{
+		private SCPHeader	_header;
+		private byte _nr;
+		private byte _status;
+
+		public SIVSOutputChangedEventArgs(SCPHeader header, byte nr, byte status)
+		{
+			_header = header;
+			_nr = nr;
+			_status = status;
+		}
+
+		public SCPHeader Header
+		{
+			get
+			{
+				return _header;
+			}
+			set
+			{
+				_header = value;
+			}
+		}
+		public byte Nr
+		{
+			get
+			{
+				return _nr;
+			}
+			set
+			{
+				_nr = value;
+			}
+		}
+		public byte Status
+		{
+			get
+			{
+				return _status;
+			}
+			set
+			{
+				_status = value;
+			}
+		}
+	}
+}
