@@ -1750,7 +1750,7 @@ namespace Tallavel.DCIP.Config
 							j = _gwcol.Count-1;
 							while (aktvabusaddress != _gwcol[j].VabusAddress)
 							{
-								j = _gwcol.Count-1;
+								j--;
 							}
 
 							//prüfe ob Gerät betroffen ist. geändert.
@@ -3213,7 +3213,7 @@ namespace Tallavel.DCIP.Config
 						}
 						this.treeProject.SelectedNode.Remove();
 					}
-					else if (this.treeProject.SelectedNode.Text.Substring(0,4).Equals(GetText("Anlage")))
+					else if (this.treeProject.SelectedNode.Text.Substring(0,4).Equals(GetText("Anlage").Substring(0,4)))
 					{
 						int i = _gwcol.Count;
 						_selectdcip = 0;
@@ -3312,7 +3312,7 @@ namespace Tallavel.DCIP.Config
 					this._VersionDCIP = "";
 					this.readStatus(this._gwcol[_selectdcip].VabusAddress);
 					this.panClientArea.Controls.Clear();
-					this.panClientArea.Controls.Add(new ucGateway(this._gwcol[_selectGatway], this.treeProject.SelectedNode.Text, _DeviceTypeDCIP, _VersionDCIP));
+					this.panClientArea.Controls.Add(new ucGateway(this._gwcol[_selectdcip], this.treeProject.SelectedNode.Text, _DeviceTypeDCIP, _VersionDCIP));
 				}
 			}
 			else
