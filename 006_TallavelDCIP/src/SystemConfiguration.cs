@@ -303,7 +303,7 @@ namespace Tallavel.DCIP
             {
 				foreach (SystemAccess sa in cg.SystemAccesses)
                 {
-					if (sa.SystemAccessType != SystemAccessType.FUNCTION) sac.Add(sa);
+					if (sa.SystemAccessType == SystemAccessType.FUNCTION) sac.Add(sa);
                 }
             }
 
@@ -317,7 +317,7 @@ namespace Tallavel.DCIP
             {
 				foreach (SystemAccess sa in cg.SystemAccesses)
                 {
-					if (sa.SystemAccessType != SystemAccessType.MESSAGE) sac.Add(sa);
+					if (sa.SystemAccessType == SystemAccessType.MESSAGE) sac.Add(sa);
                 }
             }
 

@@ -19,7 +19,11 @@ namespace Tallavel.DCIP
 		/// <summary>
 		/// DOOR.com-Device is a personal computer
 		/// </summary>
-		PC_STATION = 0x02
+		PC_STATION = 0x02,
+		/// <summary>
+		/// DOOR.com-Device is a camera
+		/// </summary>
+		CAMERA = 0x03
 	}
 
 	/// <summary>
@@ -123,6 +127,11 @@ namespace Tallavel.DCIP
 			// Tests the stored DeviceType, not the runtime class, so a plain Device with type DOOR
 			// also counts as a door.
 			return DeviceType.DOOR.Equals(_type);
+		}
+
+		public string Description()
+		{
+			return Name+" - "+Address.ToDecimalString()+" ("+Address.ToString()+")";
 		}
 	}
 

@@ -132,11 +132,48 @@ namespace Tallavel.DCIP
 
 		/// <summary>
 		/// Password of given DOOR.com-Gateway. Will be provided by DOOR.com infrastructure.
+		/// Written to XML only encrypted, as CryptoPassword.
 		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
 		public string Password
 		{
 			get { return _password; }
 			set { _password = value; }
+		}
+
+		[System.Xml.Serialization.XmlElement("Password")]
+		public string CryptoPassword 
+		{
+			get 
+			{
+				string password = "<PASSWORD_ENCRYPTION_KEY>";
+				string cipher = string.Empty;
+				try
+				{
+					if (!_password.Equals(string.Empty))
+						cipher = CryptorEngine.Encrypt(_password, password, true);
+				}
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.WriteLine(this, ex.ToString());
+					cipher = string.Empty;
+				}
+
+				return cipher;
+			}
+			set 
+			{
+				string password = "<PASSWORD_ENCRYPTION_KEY>";
+				try
+				{
+					_password = CryptorEngine.Decrypt(value, password, true);
+				}
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.WriteLine(this, ex.ToString());
+					_password = string.Empty;
+				}
+			}
 		}
 
 		/// <summary>
@@ -179,13 +216,23 @@ namespace Tallavel.DCIP
 		#region fields
 		private IWA _owniwa;
 		private bool _httptunnel;
+		private ExtendedIWA _mainiwa;
+		private ExtendedDeviceCollection _furtheriwas;
 		#endregion
 
 		/// <summary>
 		/// Class constructor
 		/// </summary>
-		public ClientGateway() : this(new IWA(), false)
+		public ClientGateway()
+			: this(new ExtendedIWA(), false)
 		{
+		}
+		
+		public ClientGateway(ExtendedIWA mainiwa, bool httptunnel)
+		{
+			_mainiwa = mainiwa;
+			_httptunnel = httptunnel;
+			_furtheriwas = new ExtendedDeviceCollection();
 		}
 
 		/// <summary>
@@ -199,6 +246,7 @@ namespace Tallavel.DCIP
 			// gateway fields and empty collections.
 			_owniwa = owniwa;
 			_httptunnel = httptunnel;
+			_furtheriwas = new ExtendedDeviceCollection();
 		}
 		/// <summary>
 		/// Class constructor
@@ -210,6 +258,7 @@ namespace Tallavel.DCIP
 			// through either object shows up in both.
 			Devices = gateway.Devices;
 			SystemAccesses = gateway.SystemAccesses;
+			_furtheriwas = new ExtendedDeviceCollection();
 		}
 		/// <summary>
 		/// Class constructor with preconfigured Gateway-class.
@@ -222,6 +271,13 @@ namespace Tallavel.DCIP
 			// Runs after the Gateway-copy constructor, which leaves ClientIWA null and HTTPTunnel
 			// false until these two lines set them.
 			_owniwa = owniwa;
+			_httptunnel = httptunnel;
+		}
+		
+		public ClientGateway(Gateway gateway, ExtendedIWA mainiwa, bool httptunnel)
+			:this(gateway)
+		{
+			_mainiwa = mainiwa;
 			_httptunnel = httptunnel;
 		}
 
@@ -243,13 +299,39 @@ namespace Tallavel.DCIP
 			get { return _httptunnel; }
 			set { _httptunnel = value; }
 		}
+
+		public ExtendedIWA MainIWA 
+		{
+			get 
+			{
+				return _mainiwa;
+			}
+			set 
+			{
+				_mainiwa = value;
+			}
+		}
+
+		public ExtendedDeviceCollection FurtherIWAs 
+		{
+			get 
+			{
+				return _furtheriwas;
+			}
+			set 
+			{
+				_furtheriwas = value;
+			}
+		}
 		#endregion
 	}
 	#endregion
 
 	#region ClientGatewayCollection
 	/// <summary>
-	/// Interface for creating a collection of client gateways
+	/// Interface for creating a collection of client gateways.
+	/// A typed list of ClientGateway that raises an event for each single insert or remove, which
+	/// SystemConfiguration uses to save on change.
 	/// </summary>
 	public class ClientGatewayCollection: CollectionBase
 	{
@@ -286,6 +368,31 @@ namespace Tallavel.DCIP
 
 		#endregion
 
+		#region ClientGatewayCollection override methods
+		/// <summary>
+		/// This fires after the item is already in the list. Replacing an entry through the indexer
+		/// goes through OnSetComplete instead, so it raises no ClientGatewayAdded.
+		/// </summary>
+		protected override void OnInsertComplete(int index, object value)
+		{	
+			OnClientGatewayAdded(new ClientGatewayEventArgs((ClientGateway)value));
+		
+			base.OnInsertComplete (index, value);
+		}
+		
+		/// <summary>
+		/// Clear() goes through OnClear, not this method, so clearing the collection raises no
+		/// ClientGatewayRemoved event.
+		/// </summary>
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			OnClientGatewayRemoved(new ClientGatewayEventArgs((ClientGateway)value));
+		
+			base.OnRemoveComplete (index, value);
+		}
+
+		#endregion
+
 		/// <summary>
 		/// Add given client gateway.
 		/// </summary>
@@ -295,8 +402,6 @@ namespace Tallavel.DCIP
 			// The item is added first and the event fires afterwards; if List.Add throws, no event
 			// is raised.
 			List.Add(gw);
-			OnClientGatewayAdded(new ClientGatewayEventArgs(gw));
-
 		}
 
 		/// <summary>
@@ -312,19 +417,18 @@ namespace Tallavel.DCIP
 			}
 			else
 			{
-				// Fetched before removal so the event can still carry the removed gateway.
-				ClientGateway gw = this[index];
 				List.RemoveAt(index);
-				OnClientGatewayRemoved(new ClientGatewayEventArgs(gw));
 			}
 		}
 
 		/// <summary>
 		/// Returns the client gateway object with given index.
+		/// The setter replaces an entry without raising either event.
 		/// </summary>
 		public ClientGateway this[int Index]
 		{
 			get { return ((ClientGateway)List[Index]) ; }
+			set { List[Index] = value; }
 		}
 
 		/// <summary>
@@ -345,7 +449,6 @@ namespace Tallavel.DCIP
 		public void Insert(int index, ClientGateway value)
 		{
 			List.Insert(index, value);
-			OnClientGatewayAdded(new ClientGatewayEventArgs(value));
 		}
 
 		/// <summary>
@@ -354,10 +457,8 @@ namespace Tallavel.DCIP
 		/// <param name="value">Existing gateway object.</param>
 		public void Remove(ClientGateway value)
 		{
-			// The removed event fires whether or not the value was in the list; List.Remove does
-			// nothing when it is absent.
+			// The removed event fires only when the value was in the list.
 			List.Remove(value);
-			OnClientGatewayRemoved(new ClientGatewayEventArgs(value));
 		}
 
 		/// <summary>

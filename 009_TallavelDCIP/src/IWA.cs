@@ -77,6 +77,10 @@ namespace Tallavel.DCIP
 			return string.Format("{0,2:X2}{1,2:X2}{2,2:X2}", _msb, _middle, _lsb);
 		}
 
+		public string ToDecimalString() { return ((Tallavel.SCP.IWA)this).ToDecimalString(); }
+		public static implicit operator Tallavel.SCP.IWA(IWA address) { return new Tallavel.SCP.IWA(address.Value); }
+		public static implicit operator IWA(Tallavel.SCP.IWA address) { return new IWA(address.Value); }
+
 		public bool Equals(IWA address)
 		{
 			// Compares the three bytes; a null argument throws.

@@ -194,8 +194,8 @@ namespace Tallavel.SCP
 			string rv="";
 
 			Trace.WriteLine(this, "SCP Function : "+String.Format("0x{0,4:X4}",getFunctionType(data[9],data[10])));
-			IWA source = new IWA(data[3],data[4],data[5]);
-			IWA dest = new IWA(data[6],data[7],data[8]);
+			IWA dest = new IWA(data[3],data[4],data[5]);
+			IWA source = new IWA(data[6],data[7],data[8]);
 
 			// Fehlertelegramme ohne Fehlercode auffüllen
 			if (isError(data[11]) && data.Length < 14)

@@ -30,8 +30,7 @@ namespace Tallavel.SCP
 			{
 				_version = header[1];
 				_telenr = header[2];
-				// Bytes 3-5 are read as destination and 6-8 as source here, while the engine's
-				// parser reads 3-5 as source.
+				// Bytes 3-5 are the destination and 6-8 the source, as SCPTelegram writes them.
 				_destination = new IWA(header[3],header[4],header[5]);
 				_source = new IWA(header[6],header[7],header[8]);
 				_function = (SCP_FUNCTION)SCPEngine.getFunctionType(header[9],header[10]);
