@@ -93,7 +93,6 @@ internal sealed partial class _DVaBus32Events_EventProvider : VABUS32Lib._DVaBus
 
     public void Dispose()
     {
-        this.Finalize();
         System.GC.SuppressFinalize(this);
     }
 }

@@ -63,5 +63,9 @@ namespace VABUS32Lib
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), PreserveSig, DispId(-552)]
         public virtual extern void AboutBox();
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void add_TeleReceived(_DVaBus32Events_TeleReceivedEventHandler handler);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void remove_TeleReceived(_DVaBus32Events_TeleReceivedEventHandler handler);
     }
 }

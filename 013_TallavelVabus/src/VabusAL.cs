@@ -18,7 +18,7 @@ namespace Tallavel.Vabus
         private int _pcAddress;
         private bool _pcAnswerMode;
         private bool _useEventMode;
-        public const BaudrateEnum DefaultBaudrate = BaudrateEnum.BPS_9600;
+        public const BaudrateEnum DefaultBaudrate = BaudrateEnum.Standard;
         private Label label1;
         private AxVaBus32 axVaBus321;
         private Container components;
@@ -41,7 +41,7 @@ namespace Tallavel.Vabus
             this.InitializeComponent();
             // Baudrate and PCAddress write through to the driver control, so InitializeComponent
             // must run first.
-            this.Baudrate = BaudrateEnum.BPS_9600;
+            this.Baudrate = BaudrateEnum.Standard;
             this._pcAddress = 240;
             this.PCAddress = this._pcAddress;
         }
@@ -250,7 +250,7 @@ namespace Tallavel.Vabus
                 // NotSet falls back to the 9600 default.
                 if (value == BaudrateEnum.NotSet)
                 {
-                    this._baudrate = BaudrateEnum.BPS_9600;
+                    this._baudrate = BaudrateEnum.Standard;
                 }
                 else
                 {

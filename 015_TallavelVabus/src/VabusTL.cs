@@ -99,7 +99,7 @@ namespace Tallavel.Vabus
 			//
 			// vabusAL1
 			//
-			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.BaudRate9600;
+			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
 			this.vabusAL1.Location = new System.Drawing.Point(31, 54);
 			this.vabusAL1.Name = "vabusAL1";
 			this.vabusAL1.PCAddress = 240;

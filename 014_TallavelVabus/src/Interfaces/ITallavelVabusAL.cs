@@ -83,6 +83,9 @@ namespace Tallavel.Vabus.Interfaces
     /// </summary>
     public enum BaudrateEnum : int
     {
+        /// <summary>  No baudrate chosen; VabusAL then uses Standard.
+        /// </summary>
+        NotSet = 0,
         /// <summary>  VABUS standard - Baud = 9600 (for downwards compatibility).
         /// </summary>
         Standard = 9600,

@@ -297,7 +297,7 @@ namespace Tallavel.DCIP.Config
             // 
             // vabusAL1
             // 
-            this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Baud9600;
+            this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
             resources.ApplyResources(this.vabusAL1, "vabusAL1");
             this.vabusAL1.Name = "vabusAL1";
             this.vabusAL1.PCAddress = ((byte)(240));

@@ -684,7 +684,7 @@ namespace Tallavel.DCIP.Config
 			// 
 			// vabusAL2
 			// 
-			this.vabusAL2.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.B_9600;
+			this.vabusAL2.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
 			resources.ApplyResources(this.vabusAL2, "vabusAL2");
 			this.vabusAL2.Name = "vabusAL2";
 			this.vabusAL2.PCAddress = ((Byte)(240));
@@ -797,7 +797,7 @@ namespace Tallavel.DCIP.Config
 			// 
 			// vabusAL1
 			// 
-			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.B_9600;
+			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
 			resources.ApplyResources(this.vabusAL1, "vabusAL1");
 			this.vabusAL1.Name = "vabusAL1";
 			this.vabusAL1.PCAddress = ((Byte)(240));
