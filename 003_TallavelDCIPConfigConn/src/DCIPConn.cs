@@ -83,7 +83,7 @@ namespace Tallavel.DCIP.Config.Conn
             {
                 // If the file is missing or unreadable, Load throws and the catch falls back to
                 // "de".
-                _appconfig = (AppConfig)_ObjectXMLSerializer.Load(_appconfig, appconffile);
+                _appconfig = (AppConfig)ObjectXMLSerializer.Load(_appconfig, appconffile);
                 Language = _appconfig.Language;
             }
             catch
@@ -1062,10 +1062,10 @@ namespace Tallavel.DCIP.Config.Conn
                             {
                                 while ((i++ < 15) && (this.vabusTL1.ReadDataBlockValues[Position] != 0xff))
                                 {
-                                    // Bytes below 58 are taken as the digits '0'..'9' (48..57) and
-                                    // turned into their digit. Example: 0x35 → "5". Reading stops
-                                    // at 0xFF or after 15 characters.
-                                    if (this.vabusTL1.ReadDataBlockValues[Position] < 58)
+                                    // The digits '0'..'9' (48..57) are turned into their digit,
+                                    // every other byte into its character. Example: 0x35 → "5",
+                                    // 0x2D → "-". Reading stops at 0xFF or after 15 characters.
+                                    if (this.vabusTL1.ReadDataBlockValues[Position] >= 48 && this.vabusTL1.ReadDataBlockValues[Position] < 58)
                                     {
                                         s2 = s2 + Convert.ToString(this.vabusTL1.ReadDataBlockValues[Position++] - 48, 16);
                                     }

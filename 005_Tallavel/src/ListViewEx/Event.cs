@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 
@@ -11,4 +12,18 @@ namespace ListViewEx
 	/// Signature for the event raised when editing of a cell ends.
 	/// </summary>
 	public delegate void SubItemEndEditingEventHandler(object sender, SubItemEndEditingEventArgs e);
+
+	/// <summary>
+	/// Event data for the per-cell events.
+	/// </summary>
+	public class SubItemEventArgs : EventArgs
+	{
+	}
+
+	/// <summary>
+	/// Event data for the end of a cell edit.
+	/// </summary>
+	public class SubItemEndEditingEventArgs : EventArgs
+	{
+	}
 }

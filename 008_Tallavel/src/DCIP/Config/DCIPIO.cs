@@ -8,13 +8,13 @@ namespace Tallavel.DCIP.Config
 	public enum DCIPIOType : byte
 	{
 		/// <summary>
-		/// Input
+		/// Digital (Rufeingänge und Basisausgänge)
 		/// </summary>
-		Input = 0,
+		digital = 0,
 		/// <summary>
-		/// Output
+		/// Schalter (Schaltereingänge und Zusatzausgänge)
 		/// </summary>
-		Output = 1,
+		@switch = 1,
 	}
 
 	/// <summary>
@@ -23,13 +23,13 @@ namespace Tallavel.DCIP.Config
 	public enum DCIPIODirection : byte
 	{
 		/// <summary>
-		/// On/Off
+		/// Eingang
 		/// </summary>
-		OnOff = 0,
+		input = 0,
 		/// <summary>
-		/// Off/On
+		/// Ausgang
 		/// </summary>
-		OffOn = 1
+		output = 1
 	}
 
 	/// <summary>
@@ -62,12 +62,11 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		public DCIPIO()
 		{
-			// A new IO starts as input 1 with OffOn direction and an empty function list, so a
+			// A new IO starts as digital input 1 (a call input) with an empty function list, so a
 			// freshly added IO is always valid against the Number range check.
 			_number = 1;
-			_type = DCIPIOType.Input;
-			// OffOn, not the enum's zero value OnOff, is the default direction here.
-			_direction = DCIPIODirection.OffOn;
+			_type = DCIPIOType.digital;
+			_direction = DCIPIODirection.input;
 			_functioncol = new DCIPIOFunctionCollection();
 		}
 	
@@ -97,7 +96,7 @@ namespace Tallavel.DCIP.Config
 		/// Eigenschaft für den IO-Typ
 		/// </summary>
 		/// <remarks>
-		/// kann nur input oder output sein.
+		/// kann nur digital oder switch sein.
 		/// </remarks>
 		public DCIPIOType IOType
 		{
@@ -109,7 +108,7 @@ namespace Tallavel.DCIP.Config
 		/// Eigenschaft fpr die IO-Richtung.
 		/// </summary>
 		/// <remarks>
-		/// kann nur on/off oder off/on sein.
+		/// kann nur input oder output sein.
 		/// </remarks>
 		public DCIPIODirection Direction
 		{

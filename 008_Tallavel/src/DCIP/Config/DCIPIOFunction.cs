@@ -10,15 +10,23 @@ namespace Tallavel.DCIP.Config
 		/// <summary>
 		/// Türruf von AUT.
 		/// </summary>
-		Türruf = 0,
+		call_door_unit = 0,
 		/// <summary>
 		/// Licht bei AUT.
 		/// </summary>
 		Licht = 1,
 		/// <summary>
-		/// Türöffner bei AUT.
+		/// Türöffner bei AUT (Freigabe für den Rufenden und weitere Teilnehmer).
 		/// </summary>
-		Türöffner = 2,
+		release_callandotherunits = 2,
+		/// <summary>
+		/// Ruf an die DA.
+		/// </summary>
+		Call_to_DA = 3,
+		/// <summary>
+		/// Ruf an die Zentrale.
+		/// </summary>
+		Call_to_Switchbord = 4,
 		/// <summary>
 		/// Reserviert, gleiche Funktion wie Type or Simulationskontakt.
 		/// </summary>
@@ -51,7 +59,7 @@ namespace Tallavel.DCIP.Config
 		public DCIPIOFunction()
 		{
 			_destination = DCIPDestination.SCP;
-			_functiontype = DCIPIOFunctionType.Türruf;
+			_functiontype = DCIPIOFunctionType.call_door_unit;
 			_parameter = "";
 		}
 		

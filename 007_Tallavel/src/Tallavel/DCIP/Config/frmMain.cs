@@ -1637,7 +1637,7 @@ namespace Tallavel.DCIP.Config
 							String aktvalue = Convert.ToString(hexvalue);
 							entryUpdBit.Address = aktvalue;
 							entryUpdBit.COM_AEM_Number = "";
-							entryUpdBit.ConnectedBus = DCIPDestination.Update;
+							entryUpdBit.ConnectedBus = DCIPDestination.DCIP_SELF;
 							entryUpdBit.FreeConfiguration = "";
 							entryUpdBit.Phonenumber = "";
 							entryUpdBit.TME_Code = "";

@@ -217,7 +217,7 @@ namespace Tallavel.DCIP.Config
 		private void initForm ()
 		{
 			// Die verschiedenen IO Funktionen
-			cboParameter.Items.Add ( DCIPIOFunctionType.Door_Call );
+			cboParameter.Items.Add ( DCIPIOFunctionType.call_door_unit );
 			cboParameter.Items.Add ( DCIPIOFunctionType.Call_to_DA );
 			cboParameter.Items.Add ( DCIPIOFunctionType.Call_to_Switchbord );
 			// This text matches no item's display name, so SelectedItem stays null and Add does
@@ -262,30 +262,30 @@ namespace Tallavel.DCIP.Config
 			{
 				// Text that matches none of the branches leaves that field as the new
 				// DCIPIOFunction set it.
-				if ( lvi.Text.Equals ( DCIPDestination.T.ToString()))
+				if ( lvi.Text.Equals ( DCIPDestination.SCP.ToString()))
 				{
-					iofunc.Destination = DCIPDestination.T;
+					iofunc.Destination = DCIPDestination.SCP;
 				}
-				else if ( lvi.Text.Equals ( DCIPDestination.A.ToString()))
+				else if ( lvi.Text.Equals ( DCIPDestination.SCP_SUS.ToString()))
 				{
-					iofunc.Destination = DCIPDestination.A;
+					iofunc.Destination = DCIPDestination.SCP_SUS;
 				}
-				else if ( lvi.Text.Equals ( DCIPDestination.V.ToString()))
+				else if ( lvi.Text.Equals ( DCIPDestination.DCIP_SELF.ToString()))
 				{
-					iofunc.Destination = DCIPDestination.V;
+					iofunc.Destination = DCIPDestination.DCIP_SELF;
 				}
-				else if ( lvi.Text.Equals ( DCIPDestination.S.ToString()))
+				else if ( lvi.Text.Equals ( DCIPDestination.SUS.ToString()))
 				{
-					iofunc.Destination = DCIPDestination.S;
+					iofunc.Destination = DCIPDestination.SUS;
 				}
 
-				if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Door_Call.ToString() ) )
+				if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.call_door_unit.ToString() ) )
 				{
-					iofunc.FunctionType = DCIPIOFunctionType.Door_Call;
+					iofunc.FunctionType = DCIPIOFunctionType.call_door_unit;
 				}
-				else if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Undefined.ToString() ) )
+				else if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Reserved.ToString() ) )
 				{
-					iofunc.FunctionType = DCIPIOFunctionType.Undefined;
+					iofunc.FunctionType = DCIPIOFunctionType.Reserved;
 				}
 				else if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Call_to_DA.ToString() ) )
 				{

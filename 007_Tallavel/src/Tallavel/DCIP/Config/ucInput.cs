@@ -632,7 +632,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=1;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -662,7 +662,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=2;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -692,7 +692,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=3;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -722,7 +722,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=4;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;

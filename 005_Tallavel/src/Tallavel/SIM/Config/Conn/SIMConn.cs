@@ -4,6 +4,8 @@ using System.Resources;
 using System.Threading;
 using System.Text;
 using Tallavel.Vabus.Interfaces;
+using Tallavel.DCIP;
+using Tallavel.DCIP.Config;
 using Tallavel.SIM.Config.Conn;
 using Tallavel.SIM.Config.Conn.Interfaces;
 
@@ -68,7 +70,7 @@ namespace Tallavel.SIM.Config.Conn
 			// A missing or unreadable appconfig.xml leaves the language at "de".
 			try
 			{
-				_appconfig = (AppConfig) _ObjectXMLSerializer.Load(_appconfig, _file);
+				_appconfig = (AppConfig) ObjectXMLSerializer.Load(_appconfig, _file);
 				_Language = _appconfig.Language;
 			}
 			catch
@@ -313,6 +315,7 @@ namespace Tallavel.SIM.Config.Conn
 
 		private void loadGateways(string FileName)
 		{
+			_simgateway = (SIMGateway) ObjectXMLSerializer.Load(_simgateway, FileName);
 		}
 
  		public void StoreAllGatewaysByFileName (SIMGateway gateways, string FileName)
@@ -323,7 +326,7 @@ namespace Tallavel.SIM.Config.Conn
 
 		private void storeGatewaysByFileName(string FileName)
 		{
-
+			ObjectXMLSerializer.Save(_simgateway, FileName);
 		}
 
 		
@@ -366,6 +369,7 @@ namespace Tallavel.SIM.Config.Conn
 		private void helperfkt_ReadDeviceStatusInfo()
 		{
 			vabusTL1.MaximumWaitTimeForRequest = 1;
+			vabusTL1.GetStatusOfAddress(_vabusadr, _tmpbytes[0]);
 			Thread.CurrentThread.Abort();
 		}
 
@@ -1289,6 +1293,36 @@ namespace Tallavel.SIM.Config.Conn
 			if (!StopTransmission)
 			{
 				SIMGateway _gateway = new SIMGateway();
+				if (GetStatusInfo != 0 && vabusTL1.DeviceStatus != null && vabusTL1.DeviceStatus.Length > 0)
+				{
+					// Antwort "ADR:82 INFO:53 49 4D ...": ab Stelle 12 ein Zeichen je Infobyte,
+					// Zeichen bis 25 entfallen (wie bei DCIPConn).
+					string status = vabusTL1.DeviceStatus[0];
+					string name = "";
+					for (int position = 12; position + 1 < status.Length; position += 3)
+					{
+						char ch = Convert.ToChar(Convert.ToByte(status.Substring(position, 2), 16));
+						if (ch > 25)
+							name = name + ch;
+					}
+					// _tmpbytes[0] 1 liefert den Gerätetyp, danach wird die Version (2) gelesen.
+					if (_tmpbytes[0] == 0x01)
+					{
+						_gateway.BaseParameter.DeviceType = name;
+						OnReadStatusProcessFinishInfo_0(new ProgressFinishedEventArgs(_gateway));
+						_tmpbytes[0] = 0x02;
+						Thread helperThread = new Thread(new ThreadStart(helperfkt_ReadDeviceStatusInfo));
+						helperThread.Start();
+					}
+					else
+					{
+						_gateway.BaseParameter.Version = name;
+						GetStatusInfo = 0;
+						OnReadStatusProcessFinishInfo_1(new ProgressFinishedEventArgs(_gateway));
+						vabusTL1.Close();
+					}
+					return;
+				}
 				OnReadStatusProcessFinish(new ProgressFinishedEventArgs(_gateway));
 			}
 			else
