@@ -51,9 +51,9 @@ namespace DCIPConfig.Tests
 			gw.Entries.Add(entry);
 			DCIPIO io = new DCIPIO();
 			io.Number = 2;
-			io.IOType = DCIPIOType.Output;
+			io.IOType = DCIPIOType.@switch;
 			DCIPIOFunction function = new DCIPIOFunction();
-			function.FunctionType = DCIPIOFunctionType.Türöffner;
+			function.FunctionType = DCIPIOFunctionType.release_callandotherunits;
 			function.Parameter = "3";
 			io.Functions.Add(function);
 			gw.IOs.Add(io);
@@ -73,7 +73,7 @@ namespace DCIPConfig.Tests
 			Assert.Equal("Müller", back.Entries[0].Designation);
 			Assert.Equal(DCIPDestination.SCP_SUS, back.Entries[0].ConnectedBus);
 			Assert.Equal(2, back.IOs[0].Number);
-			Assert.Equal(DCIPIOFunctionType.Türöffner, back.IOs[0].Functions[0].FunctionType);
+			Assert.Equal(DCIPIOFunctionType.release_callandotherunits, back.IOs[0].Functions[0].FunctionType);
 			Assert.Equal(new string[] { "Tür", "offen", "", "" }, back.Displaytexts[0].Lines);
 			Assert.True(back.EntrySelect.TME);
 			Assert.Equal("Projekt", back.Project.ProjectName);
