@@ -89,8 +89,10 @@ namespace Tallavel.DCIP.Config
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnBreak;
-			this.ClientSize = new System.Drawing.Size(360, 128);
+			// Text vor ClientSize: ohne ControlBox und Titel hätte das Fenster keine Titelleiste.
+			this.Text = "Status";
 			this.ControlBox = false;
+			this.ClientSize = new System.Drawing.Size(360, 128);
 			this.Controls.Add(this.btnBreak);
 			this.Controls.Add(this.progressBar);
 			this.Controls.Add(this.lblMessage);
@@ -100,7 +102,6 @@ namespace Tallavel.DCIP.Config
 			this.Name = "frmConnStatus";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Status";
 			this.ResumeLayout(false);
 		}
 		#endregion
