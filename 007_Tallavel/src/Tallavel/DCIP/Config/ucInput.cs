@@ -1,6 +1,4 @@
 using Tallavel.DCIP;
-using Tallavel.DCIP.Config.DCIP;
-using Tallavel.DCIP.Config.DCIP.DCSP;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
