@@ -19,7 +19,7 @@ namespace AxVABUS32Lib
 			new BusDevice(0xD1, "DCIP 740", "V2.10", 0x030000),
 			new BusDevice(0x82, "SIM 740", "V1.30", 0x010000) };
 		// A device answers this many ms after the send returned (event path).
-		private const int ReplyDelay = 30;
+		private const int ReplyDelay = 50;
 
 		private readonly AxVaBus32EventMulticaster _eventMulticaster;
 		private readonly object _receiveLock = new object();
