@@ -3215,6 +3215,7 @@ namespace Tallavel.DCIP.Config
 					}
 					else if (this.treeProject.SelectedNode.Text.Substring(0,4).Equals(GetText("Anlage").Substring(0,4)))
 					{
+						this._partid = ((DCIPGateway)this.treeProject.SelectedNode.Tag).PartID;
 						int i = _gwcol.Count;
 						_selectdcip = 0;
 						for (int j = 0; j < i; j++)
