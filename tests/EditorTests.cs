@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Tallavel.DCIP.Config;
+using Tallavel.SIM.Config;
 using Xunit;
 
 namespace DCIPConfig.Tests
@@ -15,6 +17,138 @@ namespace DCIPConfig.Tests
 		static T Find<T>(Control root, string name) where T : Control
 		{
 			return (T)root.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// Runs the action, answering each message box it shows; returns how many were shown.
+		/// </summary>
+		static int Answer(DialogResult answer, Action action)
+		{
+			int shown = 0;
+			Timer t = new Timer();
+			t.Interval = 50;
+			t.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+					{
+						shown++;
+						f.DialogResult = answer;
+						break;
+					}
+				}
+			};
+			t.Start();
+			action();
+			t.Stop();
+			t.Dispose();
+			return shown;
+		}
+
+		/// <summary>
+		/// Calls a control's own event handler, e.g. the grid edit box's KeyDown.
+		/// </summary>
+		static void Handler(object target, string name, params object[] args)
+		{
+			target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		static Form Show(Control uc)
+		{
+			Form f = new Form();
+			f.ClientSize = new System.Drawing.Size(uc.Width + 16, uc.Height + 16);
+			f.Controls.Add(uc);
+			f.Show();
+			Application.DoEvents();
+			return f;
+		}
+
+		static TextBox Column(DataGrid g, string mapping)
+		{
+			return ((DataGridTextBoxColumn)g.TableStyles[0].GridColumnStyles[mapping]).TextBox;
+		}
+
+		/// <summary>
+		/// Types an address into the address cell of a row, then moves on to the next column,
+		/// which commits it.
+		/// </summary>
+		static void TypeAddress(ucEntries uc, DataGrid g, int row, string text)
+		{
+			g.CurrentCell = new DataGridCell(row, 0);
+			TextBox tb = Column(g, "TextBox_Col");
+			tb.Text = text;
+			tb.Select(text.Length, 0);
+			Handler(uc, "dataGridTextBox_KeyDown", tb, new KeyEventArgs(Keys.D0 + (text[text.Length - 1] - '0')));
+			g.CurrentCell = new DataGridCell(row, 1);
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void Entries_AddChangeDelete_RefusesWrongAndDuplicateAddress()
+		{
+			DCIPGateway gw = new DCIPGateway();
+			gw.EntrySelect.ComAem = true;
+			gw.EntrySelect.DCA = true;
+			gw.EntrySelect.TME = true;
+			ucEntries uc = new ucEntries(gw.Entries, gw.EntrySelect, false, gw);
+			using (Form f = Show(uc))
+			{
+				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
+				TypeAddress(uc, g, 0, "42");
+				Assert.Equal(1, gw.Entries.Count);
+				Assert.Equal("000042", gw.Entries[0].Address);
+				Assert.Equal("DCIP Software Client", gw.Entries[0].DeviceType);
+
+				Column(g, "TextBox_Com").Text = "97123456-01";
+				Column(g, "TextBox_TME").Text = "0971";
+				Column(g, "TextBox_Phone").Text = "97123456";
+				Column(g, "TextBox_Designation").Text = "Müller";
+				Assert.Equal("97123456-01", gw.Entries[0].COM_AEM_Number);
+				Assert.Equal("0971", gw.Entries[0].TME_Code);
+				Assert.Equal("97123456", gw.Entries[0].Phonenumber);
+				Assert.Equal("Müller", gw.Entries[0].Designation);
+
+				// A letter is refused with a message; a taken address with a message and no entry.
+				Assert.Equal(1, Answer(DialogResult.OK, () => Handler(uc, "dataGridTextBox_KeyDown", Column(g, "TextBox_Col"), new KeyEventArgs(Keys.A))));
+				Assert.Equal(1, Answer(DialogResult.OK, () => TypeAddress(uc, g, 1, "42")));
+				Assert.Equal(1, gw.Entries.Count);
+
+				g.CurrentCell = new DataGridCell(0, 0);
+				Answer(DialogResult.No, () => Find<Button>(uc, "btnDelete").PerformClick());
+				Assert.Equal(1, gw.Entries.Count);
+				Answer(DialogResult.Yes, () => Find<Button>(uc, "btnDelete").PerformClick());
+				Assert.Equal(0, gw.Entries.Count);
+			}
+		}
+
+		[Fact]
+		public void Entries_Sim740_ShowsDeviceType_KeepsMasterAddress()
+		{
+			DCIPGateway gw = GatewayWithEntries("000005", "000007");
+			gw.Entries[0].DeviceType = "Tür ohne Video";
+			SIMGateway sim = new SIMGateway();
+			sim.BaseParameter.MoAdress = "5";
+			SIMAddresses multi = new SIMAddresses();
+			multi.Addresses = 5;
+			sim.MultiAddresses.Add(multi);
+			gw.SIMGateway.Add(sim);
+			gw.EntrySelect.ComAem = true;
+			ucEntries uc = new ucEntries(gw.Entries, gw.EntrySelect, true, gw);
+			using (Form f = Show(uc))
+			{
+				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
+				Assert.False(Find<CheckBox>(uc, "chkCOM").Visible);
+				// Cells are indexed by column style: 0 address, 1 COM, 2 phone, 3 TME, 4 type.
+				Assert.Equal("Tür ohne Video", g[0, 4].ToString());
+				Assert.True(g.TableStyles[0].GridColumnStyles["TextBox_Type"].ReadOnly);
+
+				g.CurrentCell = new DataGridCell(0, 0);
+				// Confirmed, then refused: address 5 is the SIM's master address.
+				Assert.Equal(2, Answer(DialogResult.Yes, () => Find<Button>(uc, "btnDelete").PerformClick()));
+				Assert.Equal(2, gw.Entries.Count);
+				Assert.Equal(1, sim.MultiAddresses.Count);
+			}
 		}
 
 		static DCIPGateway GatewayWithEntries(params string[] addresses)
