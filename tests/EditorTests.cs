@@ -151,6 +151,47 @@ namespace DCIPConfig.Tests
 			}
 		}
 
+		[Fact]
+		public void ProjectDcipSivs_ChangeIsInModel()
+		{
+			DCIPGateway gw = new DCIPGateway();
+			gw.Project.CEmail = "alt@example.org";
+			ucProject uc = new ucProject(gw.Project);
+			using (Form f = Show(uc))
+			{
+				Assert.Equal("alt@example.org", Find<TextBox>(uc, "txtCEmail").Text);
+				Find<TextBox>(uc, "txtProjectName").Text = "Wohnanlage Süd";
+				Find<TextBox>(uc, "txtIPhone").Text = "0711 123";
+				Assert.Equal("Wohnanlage Süd", gw.Project.ProjectName);
+				Assert.Equal("0711 123", gw.Project.IPhone);
+			}
+
+			TreeNode node = new TreeNode("DCIP 740 DCIP1");
+			ucPcClient pc = new ucPcClient(gw, node);
+			using (Form f = Show(pc))
+			{
+				Find<TextBox>(pc, "txtName").Text = "Haus B";
+				Find<TextBox>(pc, "txtIPAddress").Text = "10.0.0.7";
+				Find<TextBox>(pc, "txtPassword").Text = "geheim";
+				Assert.Equal("Haus B", gw.Name);
+				Assert.Equal("DCIP 740 Haus B", node.Text);
+				Assert.Equal("10.0.0.7", gw.IPAddress);
+				Assert.Equal("geheim", gw.Password);
+			}
+
+			ucGateway sivs = new ucGateway(gw, "SIVS 610", "SIVS 610", "V2.1");
+			using (Form f = Show(sivs))
+			{
+				Assert.Equal("V2.1", Find<Label>(sivs, "lblVersionValue").Text);
+				Find<TextBox>(sivs, "txtAddress").Text = "00FFD2";
+				Find<NumericUpDown>(sivs, "numVabusAddress").Value = 210;
+				Find<ComboBox>(sivs, "cmbCommunication").SelectedItem = "Half Duplex";
+				Assert.Equal("00FFD2", gw.Address);
+				Assert.Equal(210, gw.VabusAddress);
+				Assert.Equal("Half Duplex", gw.Communication);
+			}
+		}
+
 		static DCIPGateway GatewayWithEntries(params string[] addresses)
 		{
 			DCIPGateway gw = new DCIPGateway();
