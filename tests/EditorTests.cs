@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Tallavel.DCIP.Config;
 using Tallavel.SIM.Config;
+using Tallavel.SIM.Config.Conn;
 using Xunit;
 
 namespace DCIPConfig.Tests
@@ -190,6 +191,68 @@ namespace DCIPConfig.Tests
 				Assert.Equal(210, gw.VabusAddress);
 				Assert.Equal("Half Duplex", gw.Communication);
 			}
+		}
+
+		[Fact]
+		public void Sim740_ChangeIsInGiveActData_SetListViewShowsReadDevices()
+		{
+			DCIPGateway gw = new DCIPGateway();
+			SIMGateway sim = new SIMGateway();
+			SIMTaste key = new SIMTaste();
+			key.Taste_Number = "1";
+			sim.Button.Add(key);
+			SIMMessage msg = new SIMMessage();
+			msg.Nr = 1;
+			sim.FixedMultiMessages.Add(msg);
+			ucSIMConfig uc = new ucSIMConfig(sim, "SIM 740", "1.0", gw);
+			using (Form f = Show(uc))
+			{
+				Find<NumericUpDown>(uc, "numGroup").Value = 3;
+				Find<TextBox>(uc, "txtMoAdress").Text = "5";
+				Find<ListView>(uc, "lstKeys").Items[0].Selected = true;
+				Find<TextBox>(uc, "txtKeyDescription").Text = "Licht";
+				Find<ListView>(uc, "lstMessages").Items[0].Selected = true;
+				Find<TextBox>(uc, "txtMessageOn").Text = "Tür offen";
+				SIMGateway act = uc.giveActData();
+				Assert.Same(sim, act);
+				Assert.Equal(3, act.BaseParameter.Group);
+				Assert.Equal("5", act.BaseParameter.MoAdress);
+				Assert.Equal("Licht", act.Button[0].Taste_Description);
+				Assert.Equal("Tür offen", act.FixedMultiMessages[0].Description);
+				Assert.True(gw.GatwayChanged);
+
+				SIMGateway read = new SIMGateway();
+				read.AddressDeviceType[4] = "Tür ohne Video";
+				read.AddressDeviceType[256] = "DCIP Software Client";
+				uc.SetListView(read);
+				ListView list = Find<ListView>(uc, "lstAddresses");
+				Assert.Equal("Tür ohne Video", list.Items[4].SubItems[1].Text);
+				// Addresses 255 and 256 have no row, so row 254 is address 257.
+				Assert.Equal("257", list.Items[254].Text);
+				Assert.Equal("DCIP Software Client", list.Items[254].SubItems[1].Text);
+				Assert.Equal("Tür ohne Video", sim.AddressDeviceType[4]);
+			}
+		}
+
+		[Fact]
+		public void SimCompare_EntriesFollowSimAddressList()
+		{
+			DCIPGateway gw = GatewayWithEntries("000005", "000009");
+			gw.Entries[0].Designation = "Müller";
+			SIMGateway sim = new SIMGateway();
+			sim.AddressDeviceType[4] = "Tür ohne Video";
+			sim.AddressDeviceType[6] = "DCIP Software Client";
+			sim.AddressDeviceType[8] = "unbekannt";
+			gw.SIMGateway.Add(sim);
+			DCIPGatewayCollection col = new DCIPGatewayCollection();
+			col.Add(gw);
+			new frmSimCompare(col, 0, 0);
+			Assert.Equal(2, gw.Entries.Count);
+			Assert.Equal("Müller", gw.Entries[0].Designation);
+			Assert.Equal("Tür ohne Video", gw.Entries[0].DeviceType);
+			Assert.Equal(DCIPDestination.SUS, gw.Entries[0].ConnectedBus);
+			Assert.Equal(7, Convert.ToInt32(gw.Entries[1].Address));
+			Assert.Equal(DCIPDestination.SCP, gw.Entries[1].ConnectedBus);
 		}
 
 		static DCIPGateway GatewayWithEntries(params string[] addresses)
