@@ -1,8 +1,7 @@
 // Stand-in for gma.System.Windows.UserActivityHook, a global keyboard hook that exists only on
 // Windows. This one sees the keys pressed in this program only: a message filter raises KeyDown
 // and KeyUp for every key message of the thread that created it, before the focused control gets
-// the key, with the key code a low-level hook reports (left/right Ctrl, Shift and Alt told apart).
-// Stop ends it.
+// the key, with the key code a low-level hook reports (Ctrl as LControlKey, 162). Stop ends it.
 using System;
 using System.Windows.Forms;
 
@@ -55,20 +54,19 @@ namespace gma.System.Windows
 			if (handler != null)
 			{
 				Keys key = (Keys)(m.WParam.ToInt64() & 0xFFFF);
-				long lParam = m.LParam.ToInt64();
-				bool extended = ((lParam >> 24) & 1) != 0;
+				// A low-level hook reports the left or right key; window messages only say Ctrl,
+				// Shift or Alt (Mono sets no usable extended bit), so these count as the left key.
 				if (key == Keys.ControlKey)
 				{
-					key = extended ? Keys.RControlKey : Keys.LControlKey;
-				}
-				else if (key == Keys.Menu)
-				{
-					key = extended ? Keys.RMenu : Keys.LMenu;
+					key = Keys.LControlKey;
 				}
 				else if (key == Keys.ShiftKey)
 				{
-					// Scan code 0x36 is the right Shift key.
-					key = ((lParam >> 16) & 0xFF) == 0x36 ? Keys.RShiftKey : Keys.LShiftKey;
+					key = Keys.LShiftKey;
+				}
+				else if (key == Keys.Menu)
+				{
+					key = Keys.LMenu;
 				}
 				handler(this, new KeyEventArgs(key));
 			}
