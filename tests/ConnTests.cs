@@ -165,6 +165,8 @@ namespace DCIPConfig.Tests
 				Assert.Equal(gw.Displaytexts[i].DisplaytextType, read.Displaytexts[i].DisplaytextType);
 			}
 			Assert.Equal(3, read.IOs.Count);
+			// ucInput's IOs are the DCIP's call inputs (digital inputs).
+			Assert.Equal(new object[] { DCIPIOType.digital, DCIPIODirection.input }, new object[] { read.IOs[0].IOType, read.IOs[0].Direction });
 			for (int i = 0; i < 3; i++)
 			{
 				DCIPIO a = gw.IOs[i], b = read.IOs[i];
@@ -250,7 +252,7 @@ namespace DCIPConfig.Tests
 			Assert.Equal(2, b.FixedMultiMessages.Count);
 			for (int i = 0; i < 2; i++)
 				Assert.Equal(a.FixedMultiMessages[i].Nr + a.FixedMultiMessages[i].Description, b.FixedMultiMessages[i].Nr + b.FixedMultiMessages[i].Description);
-			Assert.Equal(1, b.Button.Count);
+			Assert.Single(b.Button);
 			Assert.Equal(new[] { "4", a.Button[0].Taste_Function, "7", "Garage" },
 				new[] { b.Button[0].Taste_Number, b.Button[0].Taste_Function, b.Button[0].Taste_Parameter, b.Button[0].Taste_Description });
 			Assert.Equal(2, b.MultiAddresses.Count);
