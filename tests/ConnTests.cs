@@ -261,7 +261,7 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
-		public void Job3_SimFoundWithTypeAndVersion()
+		public void Job3_SimFoundWithTypeAndVersion_UnknownAddressNotFound()
 		{
 			SIMConn sim = NewSim();
 			FindSim(sim);
@@ -271,6 +271,14 @@ namespace DCIPConfig.Tests
 			Assert.Equal(130, sim.GetCurrentSIMInfo());
 			Assert.Contains("SIM", type.Get().SIMGateway.BaseParameter.DeviceType);
 			Assert.NotEqual("", version.Get().SIMGateway.BaseParameter.Version);
+
+			// No device at 131: the status reports address 0, which frmMain refuses.
+			sim.SetDeviceAddress(131);
+			Waiter<SFinished> status = new Waiter<SFinished>();
+			sim.ReadStatusProcessFinish += (s, e) => status.Set(e);
+			sim.GetCurrentSIM();
+			Assert.Equal(0, status.Get().SIMGateway.BaseParameter.SimAdress);
+			sim.CloseVaBus();
 		}
 
 		[Fact]

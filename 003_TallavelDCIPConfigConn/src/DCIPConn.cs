@@ -1336,6 +1336,8 @@ namespace Tallavel.DCIP.Config.Conn
                     DCIPGateway tmp = new DCIPGateway();
                     // ReadDataBlockValues now holds the entry table of the second read.
                     tmp = SaveConfigurationFromDCIP(tmp, vabusTL1.ReadDataBlockValues);
+                    // frmMain finds the read gateway in its collection by this address.
+                    tmp.VabusAddress = this._dcipaddress;
                     this.Aktiv = false;
 
                     for (int i = 0; i < 3; i++)

@@ -1323,6 +1323,10 @@ namespace Tallavel.SIM.Config.Conn
 					}
 					return;
 				}
+				// frmMain prüft die Adresse des antwortenden SIM; 0, wenn keines antwortet.
+				_gateway.BaseParameter.SimAdress = 0;
+				if (vabusTL1.DeviceStatus != null && vabusTL1.DeviceStatus.Length > 0)
+					_gateway.BaseParameter.SimAdress = Convert.ToByte(vabusTL1.DeviceStatus[0].Substring(4, 2), 16);
 				OnReadStatusProcessFinish(new ProgressFinishedEventArgs(_gateway));
 			}
 			else
