@@ -12,6 +12,7 @@ namespace DCIPConfig.Tests
 	/// The bus jobs through VabusTL over VabusAL, driven as DCIPConn and SIMConn drive them: open the
 	/// port, call on the calling thread, take the results from the result events.
 	/// </summary>
+	[Collection("VABUS")]
 	public class BusTests
 	{
 		private const byte Dcip = 0xD1;

@@ -173,6 +173,10 @@ namespace DCIPConfig.Tests
 				Assert.Equal(new object[] { a.Number, a.IOType, a.Direction, a.Functions[0].FunctionType, a.Functions[0].Destination, a.Functions[0].Parameter.Substring(0, 6) },
 					new object[] { b.Number, b.IOType, b.Direction, b.Functions[0].FunctionType, b.Functions[0].Destination, b.Functions[0].Parameter });
 			}
+			// Leave the DCIP's configuration empty for the other bus tests.
+			FindDcip(conn);
+			Erase(conn);
+			conn.CloseVaBus();
 		}
 
 		[Fact]
@@ -301,14 +305,11 @@ namespace DCIPConfig.Tests
 			AssertSimConfig(gw, read.Get().SIMGateway);
 			sim.ReadConfigurationProcessFinish -= h;
 
-			// The SIM keeps the device types it found at 0x01D000, two bytes an address from byte 2.
-			byte[] list = new byte[0x400];
-			list[2] = 0x08;
-			list[4] = 0x18;
-			list[6] = 0x80;
+			// The SIM keeps the device types it found from 0x01D002, two bytes an address:
+			// addresses 100 to 103 here.
 			Tallavel.Vabus.VabusTL tl = new Tallavel.Vabus.VabusTL();
 			tl.Open("1");
-			tl.WriteDataBlock(130, new byte[] { 1, 0xD0, 0 }, list);
+			tl.WriteDataBlock(130, new byte[] { 1, 0xD0, 202 }, new byte[] { 0x08, 0, 0x18, 0, 0x80, 0, 0x00, 0 });
 			tl.Close();
 			Waiter<SFinished> devices = new Waiter<SFinished>();
 			sim.ReadConfigurationProcessFinish += (s, e) => devices.Set(e);
@@ -316,7 +317,7 @@ namespace DCIPConfig.Tests
 			sim.ReadDeviceListFromSIM(130);
 			string[] types = devices.Get().SIMGateway.AddressDeviceType;
 			Assert.Equal(new[] { sim.GetText("selAddress_04"), sim.GetText("selAddress_03"), "Tallavel HT", sim.GetText("unbekannt") },
-				new[] { types[0], types[1], types[2], types[3] });
+				new[] { types[100], types[101], types[102], types[103] });
 		}
 
 		[Fact]
