@@ -11,6 +11,8 @@ namespace Tallavel.DCIP.Config
     using System.Resources;
     using System.Text;
     using System.Windows.Forms;
+    using ProgressChangedEventHandler = Tallavel.SIM.Config.Conn.Interfaces.ProgressChangedEventHandler;
+    using ProgressChangedEventArgs = Tallavel.SIM.Config.Conn.Interfaces.ProgressChangedEventArgs;
 
     public class frmMultiDeviceList : Form
     {
