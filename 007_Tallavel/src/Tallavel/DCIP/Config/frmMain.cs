@@ -3330,6 +3330,9 @@ namespace Tallavel.DCIP.Config
 			frmLanguage frmLanguage = new frmLanguage(_appconfig.Language);
 			if (frmLanguage.Test().Equals(true))
 			{
+				// frmLanguage hat die Sprache in appconfig.xml gespeichert; neu einlesen, da
+				// frmMain_Closing beim Beenden _appconfig speichert.
+				_appconfig = (AppConfig)ObjectXMLSerializer.Load(_appconfig, APPCONFIGFILENAME);
 				//Programm beenden
 				Application.Exit();
 			}
