@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Text;
+using System.Threading;
 using Tallavel.Vabus;
 using Tallavel.Vabus.Interfaces;
 using Xunit;
@@ -126,8 +127,10 @@ namespace DCIPConfig.Tests
 			{
 				BlockingCollection<int> written = Results(h => tl.WriteDataBlockResultEvent += h);
 				BlockingCollection<int> checks = Results(h => tl.SystemCheckResultEvent += h);
-				BlockingCollection<int> deleted = Results(h => tl.DeleteMemoryResultEvent += h);
 				BlockingCollection<int> read = Results(h => tl.ReadDataBlockResultEvent += h);
+				// This handler takes its time, as the firmware dialog's does: still one result only.
+				BlockingCollection<int> deleted = new BlockingCollection<int>();
+				tl.DeleteMemoryResultEvent += (s, e) => { Thread.Sleep(30); deleted.Add(e.Result); };
 
 				tl.DeleteMemory(Dcip, new byte[] { 0x00, 0x01, 0x02, 0x03 });
 				Assert.Equal(0, Next(deleted));
@@ -146,6 +149,7 @@ namespace DCIPConfig.Tests
 
 				tl.DeleteMemory(Dcip, new byte[] { 0x00, 0x01, 0x02, 0x03 });
 				Assert.Equal(0, Next(deleted));
+				Assert.Equal(0, deleted.Count);
 				tl.ReadDataBlock(Dcip, start, 20);
 				Assert.Equal(0, Next(read));
 				Assert.All(tl.ReadDataBlockValues, b => Assert.Equal(0xFF, b));

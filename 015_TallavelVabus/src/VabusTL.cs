@@ -1165,6 +1165,9 @@ namespace Tallavel.Vabus
 					// delete acknowledgement.
 					if(this.waitForDeleteMemReply)
 					{
+						// Cleared before telegramReceived, so the waiting DeleteMemory does not
+						// report a timeout besides this result.
+						waitForDeleteMemReply = false;
 						this.telegramReceived = true;
 						if(e.Info[0] == this.countOfMemBlocksToDelete)
 						{
@@ -1180,7 +1183,6 @@ namespace Tallavel.Vabus
 							StatusChangedEventArgs ar = new StatusChangedEventArgs(statusCode);
 							OnDeleteMemoryResultEvent(ar);
 						}
-						waitForDeleteMemReply = false;
 					}
 					else if(waitForWriteDataReply)
 					{
