@@ -684,7 +684,7 @@ namespace Tallavel.DCIP.Config
 			// 
 			// vabusAL2
 			// 
-			this.vabusAL2.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.B_9600;
+			this.vabusAL2.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
 			resources.ApplyResources(this.vabusAL2, "vabusAL2");
 			this.vabusAL2.Name = "vabusAL2";
 			this.vabusAL2.PCAddress = ((Byte)(240));
@@ -797,7 +797,7 @@ namespace Tallavel.DCIP.Config
 			// 
 			// vabusAL1
 			// 
-			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.B_9600;
+			this.vabusAL1.Baudrate = Tallavel.Vabus.Interfaces.BaudrateEnum.Standard;
 			resources.ApplyResources(this.vabusAL1, "vabusAL1");
 			this.vabusAL1.Name = "vabusAL1";
 			this.vabusAL1.PCAddress = ((Byte)(240));
@@ -1637,7 +1637,7 @@ namespace Tallavel.DCIP.Config
 							String aktvalue = Convert.ToString(hexvalue);
 							entryUpdBit.Address = aktvalue;
 							entryUpdBit.COM_AEM_Number = "";
-							entryUpdBit.ConnectedBus = DCIPDestination.Update;
+							entryUpdBit.ConnectedBus = DCIPDestination.DCIP_SELF;
 							entryUpdBit.FreeConfiguration = "";
 							entryUpdBit.Phonenumber = "";
 							entryUpdBit.TME_Code = "";
@@ -3330,6 +3330,9 @@ namespace Tallavel.DCIP.Config
 			frmLanguage frmLanguage = new frmLanguage(_appconfig.Language);
 			if (frmLanguage.Test().Equals(true))
 			{
+				// frmLanguage hat die Sprache in appconfig.xml gespeichert; neu einlesen, da
+				// frmMain_Closing beim Beenden _appconfig speichert.
+				_appconfig = (AppConfig)ObjectXMLSerializer.Load(_appconfig, APPCONFIGFILENAME);
 				//Programm beenden
 				Application.Exit();
 			}

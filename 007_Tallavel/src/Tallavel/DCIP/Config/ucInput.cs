@@ -630,7 +630,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=1;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -660,7 +660,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=2;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -690,7 +690,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=3;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
@@ -720,7 +720,7 @@ namespace Tallavel.DCIP.Config
 				DCIPIOFunction ioFunc=new DCIPIOFunction();
 	
 				io.Number=4;
-				ioFunc.Destination=DCIPDestination.Device;
+				ioFunc.Destination=DCIPDestination.SCP;
 				io.Functions.Add(ioFunc);
 				_iocol.Add(io);
 				i++;
