@@ -65,6 +65,17 @@ namespace DCIPConfig.Tests
 			return f;
 		}
 
+		/// <summary>
+		/// ucEntries as frmMain creates it. Made by name: it joins the build only with frmMain,
+		/// whose texts it reads.
+		/// </summary>
+		static UserControl NewEntries(DCIPGateway gw, bool sim740)
+		{
+			Type t = typeof(DCIPGateway).Assembly.GetType("Tallavel.DCIP.Config.ucEntries");
+			Assert.True(t != null, "ucEntries is not in the build yet (it needs frmMain)");
+			return (UserControl)Activator.CreateInstance(t, gw.Entries, gw.EntrySelect, sim740, gw);
+		}
+
 		static TextBox Column(DataGrid g, string mapping)
 		{
 			return ((DataGridTextBoxColumn)g.TableStyles[0].GridColumnStyles[mapping]).TextBox;
@@ -74,7 +85,7 @@ namespace DCIPConfig.Tests
 		/// Types an address into the address cell of a row, then moves on to the next column,
 		/// which commits it.
 		/// </summary>
-		static void TypeAddress(ucEntries uc, DataGrid g, int row, string text)
+		static void TypeAddress(UserControl uc, DataGrid g, int row, string text)
 		{
 			g.CurrentCell = new DataGridCell(row, 0);
 			TextBox tb = Column(g, "TextBox_Col");
@@ -92,7 +103,7 @@ namespace DCIPConfig.Tests
 			gw.EntrySelect.ComAem = true;
 			gw.EntrySelect.DCA = true;
 			gw.EntrySelect.TME = true;
-			ucEntries uc = new ucEntries(gw.Entries, gw.EntrySelect, false, gw);
+			UserControl uc = NewEntries(gw, false);
 			using (Form f = Show(uc))
 			{
 				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
@@ -135,7 +146,7 @@ namespace DCIPConfig.Tests
 			sim.MultiAddresses.Add(multi);
 			gw.SIMGateway.Add(sim);
 			gw.EntrySelect.ComAem = true;
-			ucEntries uc = new ucEntries(gw.Entries, gw.EntrySelect, true, gw);
+			UserControl uc = NewEntries(gw, true);
 			using (Form f = Show(uc))
 			{
 				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
