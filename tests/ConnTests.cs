@@ -165,12 +165,18 @@ namespace DCIPConfig.Tests
 				Assert.Equal(gw.Displaytexts[i].DisplaytextType, read.Displaytexts[i].DisplaytextType);
 			}
 			Assert.Equal(3, read.IOs.Count);
+			// ucInput's IOs are the DCIP's call inputs (digital inputs).
+			Assert.Equal(new object[] { DCIPIOType.digital, DCIPIODirection.input }, new object[] { read.IOs[0].IOType, read.IOs[0].Direction });
 			for (int i = 0; i < 3; i++)
 			{
 				DCIPIO a = gw.IOs[i], b = read.IOs[i];
 				Assert.Equal(new object[] { a.Number, a.IOType, a.Direction, a.Functions[0].FunctionType, a.Functions[0].Destination, a.Functions[0].Parameter.Substring(0, 6) },
 					new object[] { b.Number, b.IOType, b.Direction, b.Functions[0].FunctionType, b.Functions[0].Destination, b.Functions[0].Parameter });
 			}
+			// Leave the DCIP's configuration empty for the other bus tests.
+			FindDcip(conn);
+			Erase(conn);
+			conn.CloseVaBus();
 		}
 
 		[Fact]
@@ -250,7 +256,7 @@ namespace DCIPConfig.Tests
 			Assert.Equal(2, b.FixedMultiMessages.Count);
 			for (int i = 0; i < 2; i++)
 				Assert.Equal(a.FixedMultiMessages[i].Nr + a.FixedMultiMessages[i].Description, b.FixedMultiMessages[i].Nr + b.FixedMultiMessages[i].Description);
-			Assert.Equal(1, b.Button.Count);
+			Assert.Single(b.Button);
 			Assert.Equal(new[] { "4", a.Button[0].Taste_Function, "7", "Garage" },
 				new[] { b.Button[0].Taste_Number, b.Button[0].Taste_Function, b.Button[0].Taste_Parameter, b.Button[0].Taste_Description });
 			Assert.Equal(2, b.MultiAddresses.Count);
@@ -259,7 +265,7 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
-		public void Job3_SimFoundWithTypeAndVersion()
+		public void Job3_SimFoundWithTypeAndVersion_UnknownAddressNotFound()
 		{
 			SIMConn sim = NewSim();
 			FindSim(sim);
@@ -269,6 +275,14 @@ namespace DCIPConfig.Tests
 			Assert.Equal(130, sim.GetCurrentSIMInfo());
 			Assert.Contains("SIM", type.Get().SIMGateway.BaseParameter.DeviceType);
 			Assert.NotEqual("", version.Get().SIMGateway.BaseParameter.Version);
+
+			// No device at 131: the status reports address 0, which frmMain refuses.
+			sim.SetDeviceAddress(131);
+			Waiter<SFinished> status = new Waiter<SFinished>();
+			sim.ReadStatusProcessFinish += (s, e) => status.Set(e);
+			sim.GetCurrentSIM();
+			Assert.Equal(0, status.Get().SIMGateway.BaseParameter.SimAdress);
+			sim.CloseVaBus();
 		}
 
 		[Fact]
@@ -291,14 +305,11 @@ namespace DCIPConfig.Tests
 			AssertSimConfig(gw, read.Get().SIMGateway);
 			sim.ReadConfigurationProcessFinish -= h;
 
-			// The SIM keeps the device types it found at 0x01D000, two bytes an address from byte 2.
-			byte[] list = new byte[0x400];
-			list[2] = 0x08;
-			list[4] = 0x18;
-			list[6] = 0x80;
+			// The SIM keeps the device types it found from 0x01D002, two bytes an address:
+			// addresses 100 to 103 here.
 			Tallavel.Vabus.VabusTL tl = new Tallavel.Vabus.VabusTL();
 			tl.Open("1");
-			tl.WriteDataBlock(130, new byte[] { 1, 0xD0, 0 }, list);
+			tl.WriteDataBlock(130, new byte[] { 1, 0xD0, 202 }, new byte[] { 0x08, 0, 0x18, 0, 0x80, 0, 0x00, 0 });
 			tl.Close();
 			Waiter<SFinished> devices = new Waiter<SFinished>();
 			sim.ReadConfigurationProcessFinish += (s, e) => devices.Set(e);
@@ -306,7 +317,7 @@ namespace DCIPConfig.Tests
 			sim.ReadDeviceListFromSIM(130);
 			string[] types = devices.Get().SIMGateway.AddressDeviceType;
 			Assert.Equal(new[] { sim.GetText("selAddress_04"), sim.GetText("selAddress_03"), "Tallavel HT", sim.GetText("unbekannt") },
-				new[] { types[0], types[1], types[2], types[3] });
+				new[] { types[100], types[101], types[102], types[103] });
 		}
 
 		[Fact]
