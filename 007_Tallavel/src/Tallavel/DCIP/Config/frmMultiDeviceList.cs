@@ -3,8 +3,6 @@ namespace Tallavel.DCIP.Config
     using Tallavel.SIM.Config;
     using Tallavel.SIM.Config.Conn;
     using Tallavel.SIM.Config.Conn.Interfaces;
-    using ProgressChangedEventArgs = Tallavel.SIM.Config.Conn.Interfaces.ProgressChangedEventArgs;
-    using ProgressChangedEventHandler = Tallavel.SIM.Config.Conn.Interfaces.ProgressChangedEventHandler;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
