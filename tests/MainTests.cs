@@ -1,0 +1,314 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Tallavel.DCIP.Config;
+using Xunit;
+
+namespace DCIPConfig.Tests
+{
+	/// <summary>
+	/// The main window's jobs, run through frmMain's own handlers. The dialogs they open are
+	/// answered by <see cref="Answers"/>.
+	/// </summary>
+	[Collection("frmMain")]
+	public class MainTests
+	{
+		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+		static readonly string ConfigFile = Path.Combine(Application.UserAppDataPath, "appconfig.xml");
+
+		/// <summary>
+		/// Answers the modal windows that a handler opens, one step per window, in order. A step runs
+		/// from the window's own message loop, so a step may open the next window.
+		/// </summary>
+		sealed class Answers : IDisposable
+		{
+			readonly Queue<Action<Form>> _steps;
+			readonly Timer _timer = new Timer();
+			Form _last;
+
+			public Answers(params Action<Form>[] steps)
+			{
+				_steps = new Queue<Action<Form>>(steps);
+				_timer.Interval = 50;
+				_timer.Tick += delegate
+				{
+					Form top = null;
+					foreach (Form f in new ArrayList(Application.OpenForms))
+					{
+						if (f.Modal && f.Visible)
+						{
+							top = f;
+						}
+					}
+					if (top != null && top != _last && _steps.Count > 0)
+					{
+						_last = top;
+						top.BeginInvoke(_steps.Dequeue(), top);
+					}
+				};
+				_timer.Start();
+			}
+
+			public void Dispose()
+			{
+				_timer.Dispose();
+			}
+		}
+
+		static Action<Form> Reply(DialogResult result)
+		{
+			return f => f.DialogResult = result;
+		}
+
+		/// <summary>frmCreateObject: part name, DCIP name (null: unchanged) and type.</summary>
+		static Action<Form> Create(string part, string dcip, bool dcip740)
+		{
+			return f =>
+			{
+				((TextBox)f.Controls.Find("textBox1", true)[0]).Text = part;
+				if (dcip != null)
+				{
+					((TextBox)f.Controls.Find("textBox2", true)[0]).Text = dcip;
+				}
+				((RadioButton)f.Controls.Find(dcip740 ? "rdoDCIP740" : "rdoDCIP600", true)[0]).Checked = true;
+				f.DialogResult = DialogResult.OK;
+			};
+		}
+
+		/// <summary>The file dialog of <paramref name="field"/> accepts <paramref name="path"/>.</summary>
+		static Action<Form> File(frmMain main, string field, string path)
+		{
+			return f =>
+			{
+				FileDialog dialog = Get<FileDialog>(main, field);
+				Get<ComboBox>(dialog, "fileNameComboBox", typeof(FileDialog)).Text = path;
+				Get<Button>(dialog, "openSaveButton", typeof(FileDialog)).PerformClick();
+			};
+		}
+
+		static T Get<T>(object o, string name, Type type = null)
+		{
+			return (T)(type ?? o.GetType()).GetField(name, ALL).GetValue(o);
+		}
+
+		static void Call(frmMain main, string handler)
+		{
+			typeof(frmMain).GetMethod(handler, ALL).Invoke(main, new object[] { null, EventArgs.Empty });
+		}
+
+		static DCIPGatewayCollection Gateways(frmMain main)
+		{
+			return Get<DCIPGatewayCollection>(main, "_gwcol");
+		}
+
+		static TreeView Tree(frmMain main)
+		{
+			return Get<TreeView>(main, "treeProject");
+		}
+
+		/// <summary>All node texts, indented by level.</summary>
+		static string Texts(TreeNodeCollection nodes, string indent = "")
+		{
+			string s = "";
+			foreach (TreeNode n in nodes)
+			{
+				s += indent + n.Text + "\n" + Texts(n.Nodes, indent + " ");
+			}
+			return s;
+		}
+
+		/// <summary>Selects a node with the mouse, as a user would.</summary>
+		static void Click(frmMain main, string text)
+		{
+			TreeNode node = Node(main, text);
+			Tree(main).SelectedNode = node;
+			typeof(frmMain).GetMethod("treeProject_MouseDown", ALL).Invoke(main, new object[] { null,
+				new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0) });
+		}
+
+		static TreeNode Node(frmMain main, string text)
+		{
+			return Find(Tree(main).Nodes, text);
+		}
+
+		static TreeNode Find(TreeNodeCollection nodes, string text)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				TreeNode hit = n.Text == text ? n : Find(n.Nodes, text);
+				if (hit != null)
+				{
+					return hit;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Starts the main window with the given settings; no project file is loaded.</summary>
+		static frmMain Start(string language, string lastfile = "fehlt.xml")
+		{
+			Directory.CreateDirectory(Application.UserAppDataPath);
+			System.IO.File.WriteAllText(ConfigFile, "<?xml version=\"1.0\"?><AppConfig><Language>" + language
+				+ "</Language><ComPort>1</ComPort><LastFilename>" + lastfile + "</LastFilename></AppConfig>");
+			frmMain main = new frmMain();
+			main.Show();
+			return main;
+		}
+
+		/// <summary>File New on an empty project: part "Haus" with a DCIP 740 or 600 "DCIP1".</summary>
+		static frmMain StartWithPart(string language, bool dcip740)
+		{
+			frmMain main = Start(language);
+			using (new Answers(Create("Haus", "DCIP1", dcip740)))
+			{
+				Call(main, "mnuMain_File_New_Click");
+			}
+			return main;
+		}
+
+		[Fact]
+		public void Start_WritesConfigOnFirstStartAndReadsItOnTheNext()
+		{
+			string cwd = Environment.CurrentDirectory;
+			try
+			{
+				System.IO.File.Delete(ConfigFile);
+				using (frmMain first = new frmMain())
+				{
+					Assert.True(System.IO.File.Exists(ConfigFile));
+					Assert.Equal(4, first.Menu.MenuItems.Count);
+					Assert.All(new ArrayList(first.Menu.MenuItems).ToArray(), m => Assert.NotEqual("", ((MenuItem)m).Text));
+					Assert.Equal(first.GetText("Projekt"), Tree(first).Nodes[0].Text);
+				}
+				using (frmMain de = Start("de"))
+				{
+					Assert.Equal("Projekt", Tree(de).Nodes[0].Text);
+					Assert.Equal("&Datei", de.Menu.MenuItems[0].Text);
+					Assert.Equal(10, Get<ToolBar>(de, "tobMain").Buttons.Count);
+					Assert.Equal(8, Get<ImageList>(de, "imgLst").Images.Count);
+				}
+				using (frmMain en = Start("en"))
+				{
+					Assert.Equal("Project", Tree(en).Nodes[0].Text);
+					Assert.Equal("&File", en.Menu.MenuItems[0].Text);
+					Assert.Equal("Entries", en.GetText("Einträge"));
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void ProjectTree_NewPartsDevicesRenameDeleteClear()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = StartWithPart("de", true))
+			try
+			{
+				Assert.Equal("Projekt\n Anlage Haus\n  DCIP 740 DCIP1\n   SIM 740\n   SIVS 610\n    Einträge\n", Texts(Tree(main).Nodes));
+				Assert.Single(Gateways(main));
+
+				// A part name used twice gets "(1)"; the DCIP 600 gets SIVS 600 with entries and inputs.
+				using (new Answers(Create("Haus", "DCIP2", false)))
+				{
+					Call(main, "mnuMain_File_New_Click");
+				}
+				Assert.NotNull(Node(main, "Anlage Haus(1)"));
+				Assert.Equal("Haus(1)", Gateways(main)[1].PartName);
+
+				// A SIVS added to the DCIP 600 is a further gateway in the same part.
+				Click(main, "DCIP 600 DCIP2");
+				Call(main, "contextMenu2_Click");
+				Assert.Equal(3, Gateways(main).Count);
+				Assert.Equal(2, Node(main, "DCIP 600 DCIP2").Nodes.Count);
+				Assert.Equal(Gateways(main)[1].PartID, Gateways(main)[2].PartID);
+
+				// Deleting a part removes its gateways with its node.
+				Click(main, "Anlage Haus(1)");
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "menuDelete_Click");
+				}
+				Assert.Null(Node(main, "Anlage Haus(1)"));
+				Assert.Single(Gateways(main));
+
+				// Rename the remaining part.
+				Click(main, "Anlage Haus");
+				using (new Answers(Create("Garten", null, true)))
+				{
+					Call(main, "menuEditName_Click");
+				}
+				Assert.NotNull(Node(main, "Anlage Garten"));
+				Assert.Equal("Garten", Gateways(main)[0].PartName);
+
+				// Clear all empties the project and offers a new part at once.
+				using (new Answers(Reply(DialogResult.Cancel)))
+				{
+					Call(main, "mnuMain_File_ClearAll_Click");
+				}
+				Assert.Null(Node(main, "Anlage Garten"));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void Files_SaveAsOpenAndSaveOnClosing()
+		{
+			string cwd = Environment.CurrentDirectory;
+			string dir = Path.Combine(Path.GetTempPath(), "i7main" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			using (frmMain main = StartWithPart("de", false))
+			try
+			{
+				DCIPEntry entry = new DCIPEntry();
+				entry.Address = "000011";
+				entry.Designation = "Müller";
+				entry.DeviceType = "Tür ohne Video";
+				Gateways(main)[0].Entries.Add(entry);
+				string tree = Texts(Tree(main).Nodes);
+				string file = Path.Combine(dir, "haus.xml");
+				using (new Answers(File(main, "saveFileDialog1", file), Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Store_Click");
+				}
+				Assert.True(System.IO.File.Exists(file));
+
+				using (new Answers(Create("Garage", "DCIP9", false)))
+				{
+					Call(main, "mnuMain_File_New_Click");
+				}
+				using (new Answers(File(main, "openFileDialog1", file)))
+				{
+					Call(main, "mnuMain_File_Load_Click");
+				}
+				Assert.Equal(tree, Texts(Tree(main).Nodes));
+				Assert.Single(Gateways(main));
+				DCIPEntry loaded = Gateways(main)[0].Entries[0];
+				Assert.Equal("Müller", loaded.Designation);
+				Assert.Equal("Tür ohne Video", loaded.DeviceType);
+
+				// A change marked on the project is offered for saving when the window closes.
+				main.frmMain_DCIPGatewayChanged(null, EventArgs.Empty);
+				string second = Path.Combine(dir, "zweite.xml");
+				using (new Answers(File(main, "saveFileDialog1", second), Reply(DialogResult.OK)))
+				{
+					typeof(frmMain).GetMethod("frmMain_Closing", ALL).Invoke(main, new object[] { null, null });
+				}
+				Assert.True(System.IO.File.Exists(second));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				Directory.Delete(dir, true);
+			}
+		}
+	}
+}
