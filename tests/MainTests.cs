@@ -310,5 +310,43 @@ namespace DCIPConfig.Tests
 				Directory.Delete(dir, true);
 			}
 		}
+
+		[Fact]
+		public void Editors_EachNodeShowsItsEditorAndEditsStay()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = StartWithPart("de", true))
+			try
+			{
+				using (new Answers(Create("Hof", "DCIP2", false)))
+				{
+					Call(main, "mnuMain_File_New_Click");
+				}
+				Panel panel = Get<Panel>(main, "panClientArea");
+				string[,] editors = { { "Projekt", "ucProject" }, { "DCIP 740 DCIP1", "ucPcClient" }, { "SIVS 610", "ucGateway" },
+					{ "SIM 740", "ucSIMConfig" }, { "Eingänge", "ucInput" }, { "SIVS 600", "ucGateway" } };
+				for (int i = 0; i < editors.GetLength(0); i++)
+				{
+					Click(main, editors[i, 0]);
+					Assert.Equal(editors[i, 1], panel.Controls[panel.Controls.Count - 1].GetType().Name);
+				}
+				// The entries of the SIVS 610 are compared with the SIM's device list first.
+				Gateways(main)[0].SIMGateway[0].AddressDeviceType[4] = "HWO";
+				Tree(main).SelectedNode = Node(main, "SIVS 610").Nodes[0];
+				Assert.IsType<ucEntries>(panel.Controls[0]);
+				Assert.Equal("000005", Gateways(main)[0].Entries[0].Address);
+				Assert.Equal("HWO", Gateways(main)[0].Entries[0].DeviceType);
+
+				Click(main, "Projekt");
+				((TextBox)panel.Controls.Find("txtProjectName", true)[0]).Text = "Schule";
+				Click(main, "SIVS 600");
+				Click(main, "Projekt");
+				Assert.Equal("Schule", ((TextBox)panel.Controls.Find("txtProjectName", true)[0]).Text);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
 	}
 }
