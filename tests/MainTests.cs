@@ -13,6 +13,14 @@ namespace DCIPConfig.Tests
 	/// The main window's jobs, run through frmMain's own handlers. The dialogs they open are
 	/// answered by <see cref="Answers"/>.
 	/// </summary>
+	[CollectionDefinition("frmMain", DisableParallelization = true)]
+	public class MainCollection
+	{
+	}
+
+	/// <remarks>
+	/// frmMain sets the process's current directory, so these tests run alone.
+	/// </remarks>
 	[Collection("frmMain")]
 	public class MainTests
 	{
@@ -78,12 +86,12 @@ namespace DCIPConfig.Tests
 			};
 		}
 
-		/// <summary>The file dialog of <paramref name="field"/> accepts <paramref name="path"/>.</summary>
-		static Action<Form> File(frmMain main, string field, string path)
+		/// <summary>The file dialog in field <paramref name="field"/> of <paramref name="owner"/> accepts <paramref name="path"/>.</summary>
+		static Action<Form> File(Func<object> owner, string field, string path)
 		{
 			return f =>
 			{
-				FileDialog dialog = Get<FileDialog>(main, field);
+				FileDialog dialog = Get<FileDialog>(owner(), field);
 				Get<ComboBox>(dialog, "fileNameComboBox", typeof(FileDialog)).Text = path;
 				Get<Button>(dialog, "openSaveButton", typeof(FileDialog)).PerformClick();
 			};
@@ -275,7 +283,7 @@ namespace DCIPConfig.Tests
 				Gateways(main)[0].Entries.Add(entry);
 				string tree = Texts(Tree(main).Nodes);
 				string file = Path.Combine(dir, "haus.xml");
-				using (new Answers(File(main, "saveFileDialog1", file), Reply(DialogResult.OK)))
+				using (new Answers(File(() => main, "saveFileDialog1", file), Reply(DialogResult.OK)))
 				{
 					Call(main, "mnuMain_File_Store_Click");
 				}
@@ -285,7 +293,7 @@ namespace DCIPConfig.Tests
 				{
 					Call(main, "mnuMain_File_New_Click");
 				}
-				using (new Answers(File(main, "openFileDialog1", file)))
+				using (new Answers(File(() => main, "openFileDialog1", file)))
 				{
 					Call(main, "mnuMain_File_Load_Click");
 				}
@@ -298,7 +306,7 @@ namespace DCIPConfig.Tests
 				// A change marked on the project is offered for saving when the window closes.
 				main.frmMain_DCIPGatewayChanged(null, EventArgs.Empty);
 				string second = Path.Combine(dir, "zweite.xml");
-				using (new Answers(File(main, "saveFileDialog1", second), Reply(DialogResult.OK)))
+				using (new Answers(File(() => main, "saveFileDialog1", second), Reply(DialogResult.OK)))
 				{
 					typeof(frmMain).GetMethod("frmMain_Closing", ALL).Invoke(main, new object[] { null, null });
 				}
@@ -346,6 +354,54 @@ namespace DCIPConfig.Tests
 			finally
 			{
 				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void Settings_ComPortExportAbout()
+		{
+			string cwd = Environment.CurrentDirectory;
+			string csv = Path.Combine(Path.GetTempPath(), "i7export" + Guid.NewGuid().ToString("N") + ".csv");
+			using (frmMain main = StartWithPart("de", false))
+			try
+			{
+				int ports = 0;
+				using (new Answers(f =>
+				{
+					ComboBox cmb = (ComboBox)f.Controls.Find("cmbComPort", true)[0];
+					ports = cmb.Items.Count;
+					cmb.Text = "3";
+					((Button)f.Controls.Find("cmbSave", true)[0]).PerformClick();
+				}))
+				{
+					Call(main, "mnuMain_Extras_ComPort_Click");
+				}
+				Assert.Contains("<ComPort>3</ComPort>", System.IO.File.ReadAllText(ConfigFile));
+				Assert.Equal(new HashSet<string>(Array.ConvertAll(System.IO.Ports.SerialPort.GetPortNames(),
+					p => new string(Array.FindAll(p.ToCharArray(), char.IsDigit)))).Count, ports);
+
+				DCIPEntry entry = new DCIPEntry();
+				entry.Address = "000011";
+				entry.Designation = "Müller";
+				Gateways(main)[0].Entries.Add(entry);
+				Form export = null;
+				using (new Answers(f => { export = f; ((Button)f.Controls.Find("btnExport", true)[0]).PerformClick(); },
+					File(() => export, "saveFileDialog1", csv)))
+				{
+					Call(main, "mnuMain_File_Export_Click");
+				}
+				Assert.Contains("000011", System.IO.File.ReadAllText(csv));
+				Assert.Contains("Müller", System.IO.File.ReadAllText(csv));
+
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_Help_About_Click");
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				System.IO.File.Delete(csv);
 			}
 		}
 	}
