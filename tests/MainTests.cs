@@ -29,7 +29,8 @@ namespace DCIPConfig.Tests
 
 		/// <summary>
 		/// Answers the modal windows that a handler opens, one step per window, in order. A step runs
-		/// from the window's own message loop, so a step may open the next window.
+		/// from the window's own message loop, so a step may open the next window. The bus status
+		/// windows close themselves and are left alone.
 		/// </summary>
 		sealed class Answers : IDisposable
 		{
@@ -46,7 +47,7 @@ namespace DCIPConfig.Tests
 					Form top = null;
 					foreach (Form f in new ArrayList(Application.OpenForms))
 					{
-						if (f.Modal && f.Visible)
+						if (f.Modal && f.Visible && !(f is frmConnStatus))
 						{
 							top = f;
 						}
@@ -402,6 +403,60 @@ namespace DCIPConfig.Tests
 			{
 				Environment.CurrentDirectory = cwd;
 				System.IO.File.Delete(csv);
+			}
+		}
+
+		[Fact]
+		public void Bus_TransmitLockReceiveAndReadTypeVersion()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = StartWithPart("de", false))
+			try
+			{
+				DCIPEntry entry = new DCIPEntry();
+				entry.Address = "000011";
+				entry.Phonenumber = "0815";
+				entry.Designation = "Müller";
+				Gateways(main)[0].Entries.Add(entry);
+				Click(main, "SIVS 600");
+				using (new Answers(Reply(DialogResult.Yes), Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Transmit_Click");
+				}
+				Assert.Single(Gateways(main)[0].Entries);
+
+				// A second bus job within the lock time is refused with a message only.
+				string caption = null;
+				using (new Answers(f => { caption = f.Text; f.DialogResult = DialogResult.OK; }))
+				{
+					Call(main, "mnuMain_File_Receive_Click");
+				}
+				Assert.Equal(main.GetText("Tipp"), caption);
+				typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static).Invoke(null, new object[] { null, EventArgs.Empty });
+
+				// The device's data replace the project's; designations stay from the project.
+				entry.Phonenumber = "4711";
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Receive_Click");
+				}
+				Assert.Single(Gateways(main));
+				DCIPEntry read = Gateways(main)[0].Entries[0];
+				Assert.Equal(entry.Address, read.Address);
+				Assert.Equal("0815", read.Phonenumber);
+				Assert.Equal("Müller", read.Designation);
+				typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static).Invoke(null, new object[] { null, EventArgs.Empty });
+
+				Click(main, "Eingänge");
+				Click(main, "SIVS 600");
+				Call(main, "menuItem11_Click");
+				Panel panel = Get<Panel>(main, "panClientArea");
+				Assert.NotEqual("", panel.Controls.Find("lblDeviceTypeValue", true)[0].Text);
+				Assert.NotEqual("", panel.Controls.Find("lblVersionValue", true)[0].Text);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
 			}
 		}
 	}
