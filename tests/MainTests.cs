@@ -222,20 +222,29 @@ namespace DCIPConfig.Tests
 				Assert.Equal("Projekt\n Anlage Haus\n  DCIP 740 DCIP1\n   SIM 740\n   SIVS 610\n    Einträge\n", Texts(Tree(main).Nodes));
 				Assert.Single(Gateways(main));
 
+				// A further DCIP in the part stays in that part.
+				Click(main, "Anlage Haus");
+				using (new Answers(Create("Haus", "DCIP3", false)))
+				{
+					Call(main, "contextMenu1_Click");
+				}
+				Assert.Equal("Anlage Haus", Node(main, "DCIP 600 DCIP3").Parent.Text);
+				Assert.Equal("Haus", Gateways(main)[1].PartName);
+
 				// A part name used twice gets "(1)"; the DCIP 600 gets SIVS 600 with entries and inputs.
 				using (new Answers(Create("Haus", "DCIP2", false)))
 				{
 					Call(main, "mnuMain_File_New_Click");
 				}
 				Assert.NotNull(Node(main, "Anlage Haus(1)"));
-				Assert.Equal("Haus(1)", Gateways(main)[1].PartName);
+				Assert.Equal("Haus(1)", Gateways(main)[2].PartName);
 
 				// A SIVS added to the DCIP 600 is a further gateway in the same part.
 				Click(main, "DCIP 600 DCIP2");
 				Call(main, "contextMenu2_Click");
-				Assert.Equal(3, Gateways(main).Count);
+				Assert.Equal(4, Gateways(main).Count);
 				Assert.Equal(2, Node(main, "DCIP 600 DCIP2").Nodes.Count);
-				Assert.Equal(Gateways(main)[1].PartID, Gateways(main)[2].PartID);
+				Assert.Equal(Gateways(main)[2].PartID, Gateways(main)[3].PartID);
 
 				// Deleting a part removes its gateways with its node.
 				Click(main, "Anlage Haus(1)");
@@ -244,9 +253,9 @@ namespace DCIPConfig.Tests
 					Call(main, "menuDelete_Click");
 				}
 				Assert.Null(Node(main, "Anlage Haus(1)"));
-				Assert.Single(Gateways(main));
+				Assert.Equal(2, Gateways(main).Count);
 
-				// Rename the remaining part.
+				// Renaming the remaining part renames it for both its DCIPs.
 				Click(main, "Anlage Haus");
 				using (new Answers(Create("Garten", null, true)))
 				{
@@ -254,6 +263,7 @@ namespace DCIPConfig.Tests
 				}
 				Assert.NotNull(Node(main, "Anlage Garten"));
 				Assert.Equal("Garten", Gateways(main)[0].PartName);
+				Assert.Equal("Garten", Gateways(main)[1].PartName);
 
 				// Clear all empties the project and offers a new part at once.
 				using (new Answers(Reply(DialogResult.Cancel)))

@@ -2875,10 +2875,10 @@ namespace Tallavel.DCIP.Config
 				name = _frmObject.give_ObjName();
 				int length = mySelectedNodeText.Length;
 				int j = 0;
-				// When a part with this name exists, "(1)" is appended, and the number rises until
-				// the name is unused. For example, "Haus" gives "Haus(1)", or "Haus(2)" if
-				// "Haus(1)" also exists.
-				for (int i = 0; i < _gwcol.Count; i++)
+				// When a new part gets the name of an existing part, "(1)" is appended, and the number
+				// rises until the name is unused. For example, "Haus" gives "Haus(1)", or "Haus(2)" if
+				// "Haus(1)" also exists. A new DCIP keeps the name of the part it is added to.
+				for (int i = 0; !NewDevice && i < _gwcol.Count; i++)
 				{
 					if (_gwcol[i].PartName != "" && _gwcol[i].PartName.Length == length && _gwcol[i].PartName.Substring(0,length) == mySelectedNodeText.Substring(0,length))
 					{
@@ -3382,8 +3382,15 @@ namespace Tallavel.DCIP.Config
 				{
 					myName = myName + "(" + j.ToString() + ")";
 				}
- 				_gwcol[_selectdcip].PartName = myName;
-				treeProject.SelectedNode.Text = "Anlage " + myName;
+ 				int partid = _gwcol[_selectdcip].PartID;
+				for (int i = 0; i < _gwcol.Count; i++)
+				{
+					if (_gwcol[i].PartID == partid)
+					{
+						_gwcol[i].PartName = myName;
+					}
+				}
+				treeProject.SelectedNode.Text = GetText("Anlage") + " " + myName;
 			}		
 		}
 
