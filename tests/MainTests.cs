@@ -469,5 +469,50 @@ namespace DCIPConfig.Tests
 				Environment.CurrentDirectory = cwd;
 			}
 		}
+
+		[Fact]
+		public void Sim_TransmitAndMultiDeviceImport()
+		{
+			string cwd = Environment.CurrentDirectory;
+			MethodInfo unlock = typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static);
+			using (frmMain main = StartWithPart("de", true))
+			try
+			{
+				unlock.Invoke(null, new object[] { null, EventArgs.Empty });
+				Click(main, "SIM 740");
+				string done = null;
+				using (new Answers(Reply(DialogResult.Yes), f => { done = f.Text; f.DialogResult = DialogResult.OK; }))
+				{
+					Call(main, "mnuMain_File_Transmit_Click");
+				}
+				Assert.Equal(main.GetText("TextDaten_002"), done);
+				Assert.True((bool)typeof(frmMain).GetField("doNotVario", ALL | BindingFlags.Static).GetValue(null));
+				unlock.Invoke(null, new object[] { null, EventArgs.Empty });
+
+				// The SIM's device list is read and accepted into the SIM configuration.
+				ListView list = null;
+				using (new Answers(f =>
+				{
+					list = (ListView)f.Controls.Find("listView1", true)[0];
+					((Button)f.Controls.Find("btnStart", true)[0]).PerformClick();
+				}, Reply(DialogResult.OK), f =>
+				{
+					((Button)f.Controls.Find("btnAccept", true)[0]).PerformClick();
+					f.Close();
+				}))
+				{
+					Call(main, "mnuMain_Multi_Import_Click");
+				}
+				string read = list.Items[0].SubItems[2].Text;
+				Assert.NotEqual("", read.Trim());
+				Assert.Equal(read, list.Items[0].SubItems[1].Text);
+				Assert.Equal(read, Get<Tallavel.SIM.Config.SIMGateway>(main, "_simcol").AddressDeviceType[0]);
+				Assert.Equal("ucSIMConfig", Get<Panel>(main, "panClientArea").Controls[0].GetType().Name);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
 	}
 }
