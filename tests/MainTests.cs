@@ -514,5 +514,30 @@ namespace DCIPConfig.Tests
 				Environment.CurrentDirectory = cwd;
 			}
 		}
+
+		[Fact]
+		public void Firmware_StartWithoutAddressDoesNothing()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = Start("de"))
+			try
+			{
+				bool fileDialog = false;
+				using (new Answers(f =>
+				{
+					((TextBox)f.Controls.Find("txtAdresse", true)[0]).Text = "";
+					((Button)f.Controls.Find("btnStart", true)[0]).PerformClick();
+					f.Close();
+				}, f => { fileDialog = true; f.DialogResult = DialogResult.Cancel; }))
+				{
+					Call(main, "menuItem14_Click");
+				}
+				Assert.False(fileDialog);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
 	}
 }
