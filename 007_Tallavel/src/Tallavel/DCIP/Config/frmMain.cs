@@ -3382,7 +3382,7 @@ namespace Tallavel.DCIP.Config
 				{
 					myName = myName + "(" + j.ToString() + ")";
 				}
- 				int partid = _gwcol[_selectdcip].PartID;
+				int partid = _gwcol[_selectdcip].PartID;
 				for (int i = 0; i < _gwcol.Count; i++)
 				{
 					if (_gwcol[i].PartID == partid)
