@@ -27,6 +27,11 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		private bool _break;
 
+		/// <summary>
+		/// true, wenn das Ende-Ereignis Close() rief, bevor das Fenster gezeigt wurde.
+		/// </summary>
+		private bool _closedEarly;
+
 		public frmConnStatus()
 		{
 			InitializeComponent();
@@ -38,6 +43,12 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			// Close() vor dem Anzeigen gibt das Fenster frei (Mono): nur merken, OnLoad schließt es.
+			if( disposing && !IsHandleCreated && !_closedEarly )
+			{
+				_closedEarly = true;
+				return;
+			}
 			if( disposing )
 			{
 				if( components != null )
@@ -149,6 +160,15 @@ namespace Tallavel.DCIP.Config
 			_break = false;
 			this.ShowDialog();
 			return _break;
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (_closedEarly)
+			{
+				BeginInvoke(new MethodInvoker(Close));
+			}
 		}
 
 		private void btnBreak_Click(object sender, System.EventArgs e)

@@ -528,11 +528,11 @@ namespace Tallavel.DCIP.Config
                     {
                         Thread.Sleep(1);
                     }
-                    // The status form for the erase is created after the erase is started. The
-                    // delete-finish handler closes whatever _frmstatus refers to at that moment.
+                    // Each status form is made before its step starts, so the step's finish
+                    // handler closes this form even when the device answers at once.
+                    _frmstatus = new frmConnStatus();
                     _dcipconn.Delete_Firmware();
 
-                    _frmstatus = new frmConnStatus();
                     _frmstatus.DisableProgressBar();
                     _frmstatus.ControlBox = true;
                     _frmstatus.lblMessage.Text = _frmMain.GetText("TextDaten_008");
@@ -550,9 +550,9 @@ namespace Tallavel.DCIP.Config
                     // record). It must be set before WriteFirmware, because the completion handler
                     // advances from here.
                     _aktPosition = iLength + 4;
+                    _frmstatus = new frmConnStatus();
                     _dcipconn.WriteFirmware(tele);
 
-                    _frmstatus = new frmConnStatus();
                     _frmstatus.lblMessage.Text = "Update Firmware";
                     _frmstatus.lblMessage.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
                     _frmstatus.SetProgressBar();
@@ -601,9 +601,9 @@ namespace Tallavel.DCIP.Config
                             }
                         }
                     }
+                    _frmstatus = new frmConnStatus();
                     _dcipconn.ReadChkSum(_usbPriAktiv);
 
-                    _frmstatus = new frmConnStatus();
                     _frmstatus.lblMessage.Text = _frmMain.GetText("ReadChksum");
                     _frmstatus.ControlBox = true;
                     _frmstatus.DisableProgressBar();
@@ -674,9 +674,9 @@ namespace Tallavel.DCIP.Config
                         tele[3] = 0x02;
                         tele[4] = _adr_low;
                         tele[5] = _adr_high;
+                        _frmstatus = new frmConnStatus();
                         _dcipconn.WriteFirmware(tele);
 
-                        _frmstatus = new frmConnStatus();
                         _frmstatus.lblMessage.Text = _frmMain.GetText("ReadChksum");
                         _frmstatus.ControlBox = true;
                         _frmstatus.DisableProgressBar();
@@ -689,8 +689,8 @@ namespace Tallavel.DCIP.Config
                         // This gives the device time to store the checksum block before the
                         // checksum is read again.
                         Thread.Sleep(200);
-                        dcipConn1.ReadChkSum(_usbPriAktiv);
                         _frmstatus = new frmConnStatus();
+                        dcipConn1.ReadChkSum(_usbPriAktiv);
                         _frmstatus.lblMessage.Text = _frmMain.GetText("ReadChksum");
                         _frmstatus.ControlBox = true;
                         _frmstatus.DisableProgressBar();
