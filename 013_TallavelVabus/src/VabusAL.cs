@@ -140,12 +140,13 @@ namespace Tallavel.Vabus
             this.axVaBus321.CommPort = Convert.ToInt16(values);
             this.axVaBus321.Baudrate = (int) this._baudrate;
             this.axVaBus321.PCAdr = (short) this._pcAddress;
-            // Answer mode and event notification are always switched on here, whatever
-            // PCAnswerMode and UseEventMode hold.
+            // Answer mode is always switched on here, whatever PCAnswerMode holds. Event mode is
+            // switched on through UseEventMode, so that a block write, which restores the mode it
+            // found, leaves event notification on.
             this.axVaBus321.PCAnswerMode = true;
             this.axVaBus321.TeleAllBytes = false;
             this.axVaBus321.TestForInterface = true;
-            this.axVaBus321.UseEventNotification = true;
+            this.UseEventMode = true;
             // Returns the driver's OpenPort result unchanged, cast to ushort.
             return (ushort) this.axVaBus321.OpenPort();
         }

@@ -1,0 +1,268 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Tallavel.DCIP.Config;
+using Xunit;
+
+namespace DCIPConfig.Tests
+{
+	/// <summary>
+	/// Issue 8: the device jobs of the main window and its dialogs, on the bus stand-in
+	/// (DCIP at 0xD1, SIM 740 at 130).
+	/// </summary>
+	[Collection("VABUS")]
+	public class DeviceJobTests
+	{
+		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+
+		/// <summary>
+		/// Runs <paramref name="job"/> while a timer answers each new modal window: message boxes
+		/// with Yes/OK, other windows with <paramref name="other"/> (null: left to close themselves).
+		/// Returns the texts of the message boxes; a window still open 30 s after the start is closed
+		/// and reported as "hangs: ...".
+		/// </summary>
+		static List<string> Run(Action job, Action<Form> other = null)
+		{
+			List<string> boxes = new List<string>();
+			Form last = null;
+			DateTime end = DateTime.Now.AddSeconds(30);
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				Form top = null;
+				foreach (Form f in new ArrayList(Application.OpenForms))
+				{
+					if (f.Modal && f.Visible)
+					{
+						top = f;
+					}
+				}
+				if (top != null && DateTime.Now > end)
+				{
+					Label label = top is frmConnStatus ? ((frmConnStatus)top).lblMessage : null;
+					boxes.Add("hangs: " + top.GetType().Name + " " + (label != null ? label.Text : ""));
+					end = DateTime.Now.AddSeconds(30);
+					top.Close();
+				}
+				else if (top != null && top != last)
+				{
+					last = top;
+					if (top.GetType().Name == "MessageBoxForm")
+					{
+						boxes.Add(((string)top.GetType().GetField("msgbox_text", ALL).GetValue(top)));
+						top.BeginInvoke((Action)delegate { top.DialogResult = top.AcceptButton != null ? DialogResult.Yes : DialogResult.OK; });
+					}
+					else if (other != null)
+					{
+						top.BeginInvoke(other, top);
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				job();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			return boxes;
+		}
+
+		static T Get<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, ALL).GetValue(o);
+		}
+
+		static void Call(frmMain main, string handler)
+		{
+			typeof(frmMain).GetMethod(handler, ALL).Invoke(main, new object[] { null, EventArgs.Empty });
+		}
+
+		static TreeNode Find(TreeNodeCollection nodes, string text)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				TreeNode hit = n.Text == text ? n : Find(n.Nodes, text);
+				if (hit != null)
+				{
+					return hit;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>The main window with part "Haus" and a DCIP 740 "DCIP1" at 0xD1.</summary>
+		static frmMain Start()
+		{
+			Directory.CreateDirectory(Application.UserAppDataPath);
+			File.WriteAllText(Path.Combine(Application.UserAppDataPath, "appconfig.xml"),
+				"<?xml version=\"1.0\"?><AppConfig><Language>de</Language><ComPort>1</ComPort><LastFilename>fehlt.xml</LastFilename></AppConfig>");
+			frmMain main = new frmMain();
+			main.Show();
+			Run(() => Call(main, "mnuMain_File_New_Click"), f =>
+			{
+				((TextBox)f.Controls.Find("textBox1", true)[0]).Text = "Haus";
+				((TextBox)f.Controls.Find("textBox2", true)[0]).Text = "DCIP1";
+				f.DialogResult = DialogResult.OK;
+			});
+			typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+			return main;
+		}
+
+		static void Select(frmMain main, string text)
+		{
+			Get<TreeView>(main, "treeProject").SelectedNode = Find(Get<TreeView>(main, "treeProject").Nodes, text);
+		}
+
+		static Control Editor(frmMain main)
+		{
+			return Get<Panel>(main, "panClientArea").Controls[0];
+		}
+
+		[Fact]
+		public void TransmitReceive_DcipNode_LockRefusesSecondJob_EntriesComeBackWithDesignations()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = Start())
+			try
+			{
+				DCIPGateway gw = Get<DCIPGatewayCollection>(main, "_gwcol")[0];
+				DCIPEntry entry = new DCIPEntry();
+				entry.Address = "000011";
+				entry.Designation = "Müller";
+				gw.Entries.Add(entry);
+				Select(main, "SIVS 610");
+				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextDaten_001") },
+					Run(() => Call(main, "mnuMain_File_Transmit_Click")));
+				Assert.Single(gw.Entries);
+				// Within the bus lock time the next job is refused.
+				Assert.Equal(new[] { main.GetText("VarioBusReady") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
+
+				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				DCIPEntry extra = new DCIPEntry();
+				extra.Address = "000012";
+				gw.Entries.Add(extra);
+				Assert.Equal(new[] { main.GetText("TextDaten_001") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
+				Assert.Single(Get<DCIPGatewayCollection>(main, "_gwcol"));
+				Assert.Single(gw.Entries);
+				Assert.Equal("000011", gw.Entries[0].Address);
+				Assert.Equal("Müller", gw.Entries[0].Designation);
+				Assert.IsType<ucEntries>(Editor(main));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void TransmitReceive_SimNode_Toolbar()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = Start())
+			try
+			{
+				Tallavel.SIM.Config.SIMGateway sim = Get<DCIPGatewayCollection>(main, "_gwcol")[0].SIMGateway[0];
+				sim.BaseParameter.VideoMode = 2;
+				Select(main, "SIM 740");
+				MethodInfo click = typeof(frmMain).GetMethod("tobMain_ButtonClick", ALL);
+				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextDaten_001") }, Run(() => click.Invoke(main,
+					new object[] { null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(main, "tbb_Transmit")) })));
+
+				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				sim.BaseParameter.VideoMode = 3;
+				Assert.Equal(new[] { main.GetText("TextDaten_001") }, Run(() => click.Invoke(main,
+					new object[] { null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(main, "tbb_Receive")) })));
+				Assert.Equal(2, Get<DCIPGatewayCollection>(main, "_gwcol")[0].SIMGateway[0].BaseParameter.VideoMode);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void ReadTypeAndVersion_ContextMenu_ShownInEditor()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = Start())
+			try
+			{
+				Select(main, "SIVS 610");
+				Assert.Empty(Run(() => Call(main, "menuItem11_Click")));
+				Control editor = Editor(main);
+				Assert.IsType<ucGateway>(editor);
+				Assert.StartsWith("DCIP", editor.Controls.Find("lblDeviceTypeValue", true)[0].Text);
+				Assert.NotEqual("", editor.Controls.Find("lblVersionValue", true)[0].Text);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void MultiDeviceImport_ReadsListAndAcceptTakesIt()
+		{
+			Tallavel.SIM.Config.SIMGateway sim = new Tallavel.SIM.Config.SIMGateway();
+			using (frmMultiDeviceList multi = new frmMultiDeviceList(sim, "1", new DCIPGateway(), "de"))
+			{
+				multi.Show();
+				ListView list = (ListView)multi.Controls.Find("listView1", true)[0];
+				Assert.Equal("", list.Items[0].SubItems[1].Text);
+				((TextBox)multi.Controls.Find("txtGateway", true)[0]).Text = "D1";
+				Assert.Equal(new[] { "Die Daten wurden übertragen." }, Run(() => typeof(frmMultiDeviceList)
+					.GetMethod("btnStart_Click_1", ALL).Invoke(multi, new object[] { null, EventArgs.Empty })));
+				string read = list.Items[0].SubItems[2].Text;
+				Assert.NotEqual("", read.Trim());
+				((Button)multi.Controls.Find("btnAccept", true)[0]).PerformClick();
+				Assert.Equal(read, list.Items[0].SubItems[1].Text);
+				Assert.Equal(read, sim.AddressDeviceType[0]);
+			}
+		}
+
+		[Fact]
+		public void FirmwareUpdate_EmptyAddressDoesNothing_HexFileWrittenAndChecksumRead()
+		{
+			string cwd = Environment.CurrentDirectory;
+			string hex = Path.Combine(Path.GetTempPath(), "i8fw" + Guid.NewGuid().ToString("N") + ".hex");
+			File.WriteAllText(hex, ":100000000102030405060708090A0B0C0D0E0F1068\r\n:0400100011121314A2\r\n:00000001FF\r\n");
+			using (frmFirmwareUpdate fw = new frmFirmwareUpdate("1", "de"))
+			try
+			{
+				fw.Show();
+				MethodInfo start = typeof(frmFirmwareUpdate).GetMethod("btnStart_Click_1", ALL);
+				int windows = 0;
+				Get<TextBox>(fw, "txtAdresse").Text = "";
+				Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), f => windows++);
+				Assert.Equal(0, windows);
+
+				Get<TextBox>(fw, "txtAdresse").Text = "D1";
+				List<string> boxes = Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), f =>
+				{
+					windows++;
+					if (!(f is frmConnStatus))
+					{
+						FileDialog dialog = Get<FileDialog>(fw, "openFileDialog1");
+						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(dialog)).Text = hex;
+						((Button)typeof(FileDialog).GetField("openSaveButton", ALL).GetValue(dialog)).PerformClick();
+					}
+				});
+				Assert.Empty(boxes);
+				Assert.True(windows > 5);
+				Assert.NotEqual(0, Get<byte>(fw, "_adr_low") + Get<byte>(fw, "_adr_high"));
+			}
+			finally
+			{
+				File.Delete(hex);
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+	}
+}
