@@ -10,6 +10,16 @@ using Xunit;
 namespace DCIPConfig.Tests
 {
 	/// <summary>
+	/// The bus tests share the devices' memory; the device jobs also show modal windows, which
+	/// another collection's window answerer would see (Application.OpenForms is process-wide).
+	/// So this collection runs alone.
+	/// </summary>
+	[CollectionDefinition("VABUS", DisableParallelization = true)]
+	public class VabusCollection
+	{
+	}
+
+	/// <summary>
 	/// Issue 8: the device jobs of the main window and its dialogs, on the bus stand-in
 	/// (DCIP at 0xD1, SIM 740 at 130).
 	/// </summary>
