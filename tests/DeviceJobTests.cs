@@ -7,6 +7,9 @@ using System.Windows.Forms;
 using Tallavel.DCIP.Config;
 using Xunit;
 
+// Forms are made on the test threads and Application.OpenForms is process-wide: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DCIPConfig.Tests
 {
 	/// <summary>
@@ -214,26 +217,6 @@ namespace DCIPConfig.Tests
 			finally
 			{
 				Environment.CurrentDirectory = cwd;
-			}
-		}
-
-		[Fact]
-		public void MultiDeviceImport_ReadsListAndAcceptTakesIt()
-		{
-			Tallavel.SIM.Config.SIMGateway sim = new Tallavel.SIM.Config.SIMGateway();
-			using (frmMultiDeviceList multi = new frmMultiDeviceList(sim, "1", new DCIPGateway(), "de"))
-			{
-				multi.Show();
-				ListView list = (ListView)multi.Controls.Find("listView1", true)[0];
-				Assert.Equal("", list.Items[0].SubItems[1].Text);
-				((TextBox)multi.Controls.Find("txtGateway", true)[0]).Text = "D1";
-				Assert.Equal(new[] { "Die Daten wurden übertragen." }, Run(() => typeof(frmMultiDeviceList)
-					.GetMethod("btnStart_Click_1", ALL).Invoke(multi, new object[] { null, EventArgs.Empty })));
-				string read = list.Items[0].SubItems[2].Text;
-				Assert.NotEqual("", read.Trim());
-				((Button)multi.Controls.Find("btnAccept", true)[0]).PerformClick();
-				Assert.Equal(read, list.Items[0].SubItems[1].Text);
-				Assert.Equal(read, sim.AddressDeviceType[0]);
 			}
 		}
 

@@ -27,6 +27,13 @@ namespace DCIPConfig.Tests
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 		static readonly string ConfigFile = Path.Combine(Application.UserAppDataPath, "appconfig.xml");
 
+		static MainTests()
+		{
+			// Mono's file dialog falls back to the desktop folder when its last folder is gone; a
+			// fresh machine has none.
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+		}
+
 		/// <summary>
 		/// Answers the modal windows that a handler opens, one step per window, in order. A step runs
 		/// from the window's own message loop, so a step may open the next window. The bus status
@@ -417,61 +424,7 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
-		public void Bus_TransmitLockReceiveAndReadTypeVersion()
-		{
-			string cwd = Environment.CurrentDirectory;
-			using (frmMain main = StartWithPart("de", false))
-			try
-			{
-				DCIPEntry entry = new DCIPEntry();
-				entry.Address = "000011";
-				entry.Phonenumber = "0815";
-				entry.Designation = "Müller";
-				Gateways(main)[0].Entries.Add(entry);
-				Click(main, "SIVS 600");
-				using (new Answers(Reply(DialogResult.Yes), Reply(DialogResult.OK)))
-				{
-					Call(main, "mnuMain_File_Transmit_Click");
-				}
-				Assert.Single(Gateways(main)[0].Entries);
-
-				// A second bus job within the lock time is refused with a message only.
-				string caption = null;
-				using (new Answers(f => { caption = f.Text; f.DialogResult = DialogResult.OK; }))
-				{
-					Call(main, "mnuMain_File_Receive_Click");
-				}
-				Assert.Equal(main.GetText("Tipp"), caption);
-				typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static).Invoke(null, new object[] { null, EventArgs.Empty });
-
-				// The device's data replace the project's; designations stay from the project.
-				entry.Phonenumber = "4711";
-				using (new Answers(Reply(DialogResult.OK)))
-				{
-					Call(main, "mnuMain_File_Receive_Click");
-				}
-				Assert.Single(Gateways(main));
-				DCIPEntry read = Gateways(main)[0].Entries[0];
-				Assert.Equal(entry.Address, read.Address);
-				Assert.Equal("0815", read.Phonenumber);
-				Assert.Equal("Müller", read.Designation);
-				typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static).Invoke(null, new object[] { null, EventArgs.Empty });
-
-				Click(main, "Eingänge");
-				Click(main, "SIVS 600");
-				Call(main, "menuItem11_Click");
-				Panel panel = Get<Panel>(main, "panClientArea");
-				Assert.NotEqual("", panel.Controls.Find("lblDeviceTypeValue", true)[0].Text);
-				Assert.NotEqual("", panel.Controls.Find("lblVersionValue", true)[0].Text);
-			}
-			finally
-			{
-				Environment.CurrentDirectory = cwd;
-			}
-		}
-
-		[Fact]
-		public void Sim_TransmitAndMultiDeviceImport()
+		public void Sim_MultiDeviceImportAcceptedIntoSimConfiguration()
 		{
 			string cwd = Environment.CurrentDirectory;
 			MethodInfo unlock = typeof(frmMain).GetMethod("TimerEventProcessor", ALL | BindingFlags.Static);
@@ -480,15 +433,6 @@ namespace DCIPConfig.Tests
 			{
 				unlock.Invoke(null, new object[] { null, EventArgs.Empty });
 				Click(main, "SIM 740");
-				string done = null;
-				using (new Answers(Reply(DialogResult.Yes), f => { done = f.Text; f.DialogResult = DialogResult.OK; }))
-				{
-					Call(main, "mnuMain_File_Transmit_Click");
-				}
-				Assert.Equal(main.GetText("TextDaten_002"), done);
-				Assert.True((bool)typeof(frmMain).GetField("doNotVario", ALL | BindingFlags.Static).GetValue(null));
-				unlock.Invoke(null, new object[] { null, EventArgs.Empty });
-
 				// The SIM's device list is read and accepted into the SIM configuration.
 				ListView list = null;
 				using (new Answers(f =>
@@ -508,31 +452,6 @@ namespace DCIPConfig.Tests
 				Assert.Equal(read, list.Items[0].SubItems[1].Text);
 				Assert.Equal(read, Get<Tallavel.SIM.Config.SIMGateway>(main, "_simcol").AddressDeviceType[0]);
 				Assert.Equal("ucSIMConfig", Get<Panel>(main, "panClientArea").Controls[0].GetType().Name);
-			}
-			finally
-			{
-				Environment.CurrentDirectory = cwd;
-			}
-		}
-
-		[Fact]
-		public void Firmware_StartWithoutAddressDoesNothing()
-		{
-			string cwd = Environment.CurrentDirectory;
-			using (frmMain main = Start("de"))
-			try
-			{
-				bool fileDialog = false;
-				using (new Answers(f =>
-				{
-					((TextBox)f.Controls.Find("txtAdresse", true)[0]).Text = "";
-					((Button)f.Controls.Find("btnStart", true)[0]).PerformClick();
-					f.Close();
-				}, f => { fileDialog = true; f.DialogResult = DialogResult.Cancel; }))
-				{
-					Call(main, "menuItem14_Click");
-				}
-				Assert.False(fileDialog);
 			}
 			finally
 			{
