@@ -120,6 +120,8 @@ namespace DCIPConfig.Tests
 				Assert.Equal("0971", gw.Entries[0].TME_Code);
 				Assert.Equal("97123456", gw.Entries[0].Phonenumber);
 				Assert.Equal("Müller", gw.Entries[0].Designation);
+				// Shift passes without a message (Mono's KeyValue holds the Shift bit as well).
+				Assert.Equal(0, Answer(DialogResult.OK, () => Handler(uc, "dataGridCOM_KeyDown", Column(g, "TextBox_Com"), new KeyEventArgs(Keys.ShiftKey | Keys.Shift))));
 
 				// A letter is refused with a message; a taken address with a message and no entry.
 				Assert.Equal(1, Answer(DialogResult.OK, () => Handler(uc, "dataGridTextBox_KeyDown", Column(g, "TextBox_Col"), new KeyEventArgs(Keys.A))));
@@ -151,8 +153,14 @@ namespace DCIPConfig.Tests
 			{
 				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
 				Assert.False(Find<CheckBox>(uc, "chkCOM").Visible);
-				// Cells are indexed by column style: 0 address, 1 COM, 2 phone, 3 TME, 4 type.
-				Assert.Equal("Tür ohne Video", g[0, 4].ToString());
+				// Only the shown columns have a style (Mono draws none after a style without a
+				// column): 0 address, 1 type, 2 designation.
+				Assert.Equal(3, g.TableStyles[0].GridColumnStyles.Count);
+				Assert.Equal("Tür ohne Video", g[0, 1].ToString());
+				// A column switched on is bound and shown before the type.
+				gw.Entries[0].Phonenumber = "0971123";
+				Find<CheckBox>(uc, "chkPhone").Checked = true;
+				Assert.Equal("0971123", g[0, 1].ToString());
 				Assert.True(g.TableStyles[0].GridColumnStyles["TextBox_Type"].ReadOnly);
 
 				g.CurrentCell = new DataGridCell(0, 0);

@@ -647,9 +647,11 @@ namespace Tallavel.DCIP.Config
             if (this.ds.Tables.Count > 0)
             {
                 this._simcol.GatwayChanged = true;
+                // Mono binds a newly shown column's style only when the grid is bound anew, and its
+                // DataSource setter drops the DataMember of a bound grid, so both are set at once.
+                dataGrid1.SetDataBinding(null, "");
                 FillData();
-                dataGrid1.DataMember = "myDT";
-                dataGrid1.DataSource = ds;
+                dataGrid1.SetDataBinding(ds, "myDT");
             }
         }
 
@@ -699,6 +701,18 @@ namespace Tallavel.DCIP.Config
             dc = new DataColumn("TextBox_Designation", System.Type.GetType("System.String"));
             this.dt.Columns.Add(dc);
             MaxWidthGridView = MaxWidthGridView + 80;
+
+            // Mono's DataGrid draws and edits only as many styles as are bound, counted from the
+            // first, so a style without a table column hides those after it. Only the styles of
+            // the table's columns stay, in their order.
+            this.dataGridStyle.GridColumnStyles.Clear();
+            foreach (DataGridColumnStyle cs in new DataGridColumnStyle[] { dataGridTextBox, dataGridCOM, dataGridPhone, dataGridTME, dataGridType, dataGridDesign })
+            {
+                if (this.dt.Columns.Contains(cs.MappingName))
+                {
+                    this.dataGridStyle.GridColumnStyles.Add(cs);
+                }
+            }
 
 
             DataRow dr;
@@ -807,8 +821,8 @@ namespace Tallavel.DCIP.Config
 
         
         /// <summary>
-        /// Column styles are added once. FillData changes only the table columns, and each style is
-        /// tied to a column by MappingName.
+        /// Column styles are set up once. FillData keeps those whose table column exists, and each
+        /// style is tied to a column by MappingName.
         /// </summary>
         private void DesignTableStyle()
         {
@@ -1122,7 +1136,8 @@ namespace Tallavel.DCIP.Config
 
         /// <summary>
         /// Control makes the grid read-only until the next mouse-down. Other keys go through
-        /// chkValue, and the caret is put back because assigning Text moves it.
+        /// chkValue, and the caret is put back because assigning Text moves it. The key handlers
+        /// read KeyCode: Mono's KeyValue also holds the Shift bit, which Convert.ToChar refuses.
         /// </summary>
         private void txtTMECode_KeyDown(object sender, KeyEventArgs e)
         {
@@ -1135,7 +1150,7 @@ namespace Tallavel.DCIP.Config
 
             int iPosition;
             iPosition = dataGridTME.TextBox.SelectionStart;
-            dataGridTME.TextBox.Text = chkValue(e.KeyValue, dataGridTME.TextBox.Text, dataGridTME.TextBox.SelectionStart);
+            dataGridTME.TextBox.Text = chkValue((int)e.KeyCode, dataGridTME.TextBox.Text, dataGridTME.TextBox.SelectionStart);
             dataGridTME.TextBox.Select(iPosition, 0);
         }
 
@@ -1150,7 +1165,7 @@ namespace Tallavel.DCIP.Config
             
             int iPosition;
             iPosition = dataGridCOM.TextBox.SelectionStart;
-            dataGridCOM.TextBox.Text = chkValue(e.KeyValue, dataGridCOM.TextBox.Text, dataGridCOM.TextBox.SelectionStart);
+            dataGridCOM.TextBox.Text = chkValue((int)e.KeyCode, dataGridCOM.TextBox.Text, dataGridCOM.TextBox.SelectionStart);
             dataGridCOM.TextBox.Select(iPosition, 0);
         }
 
@@ -1225,7 +1240,7 @@ namespace Tallavel.DCIP.Config
                     this.dataGridTextBox.TextBox.Text = "";
                 }
                 int iPosition = this.dataGridTextBox.TextBox.SelectionStart;
-                this.dataGridTextBox.TextBox.Text = this.chkValueNumerisch(this.dataGridTextBox.TextBox.SelectionLength == this.dataGridTextBox.TextBox.Text.Length ? e.KeyValue : e.KeyValue, this.dataGridTextBox.TextBox.Text, iPosition);
+                this.dataGridTextBox.TextBox.Text = this.chkValueNumerisch(this.dataGridTextBox.TextBox.SelectionLength == this.dataGridTextBox.TextBox.Text.Length ? (int)e.KeyCode : (int)e.KeyCode, this.dataGridTextBox.TextBox.Text, iPosition);
                 this.dataGridTextBox.TextBox.Select(iPosition, 0);
                 this.dataGridTextBox.TextBox.Tag = this.dataGrid1.CurrentRowIndex;
             }
@@ -1255,14 +1270,14 @@ namespace Tallavel.DCIP.Config
                 this.dataGridPhone.TextBox.Text = "";
             }
             int iPosition = this.dataGridPhone.TextBox.SelectionStart;
-            if (e.KeyValue == 70)
+            if ((int)e.KeyCode == 70)
             {
                 this.dataGridPhone.TextBox.Text = this.dataGridPhone.TextBox.Text;
                 this.dataGridPhone.TextBox.Select(this.dataGridPhone.TextBox.Text.Length + 1, 1);
             }
-            else if (e.KeyValue != 191 && e.KeyValue != 16 && e.KeyValue != 187)
+            else if ((int)e.KeyCode != 191 && (int)e.KeyCode != 16 && (int)e.KeyCode != 187)
             {
-                this.dataGridPhone.TextBox.Text = this.chkValueNumerisch(this.dataGridPhone.TextBox.SelectionLength == this.dataGridPhone.TextBox.Text.Length ? e.KeyValue : e.KeyValue, this.dataGridPhone.TextBox.Text, iPosition);
+                this.dataGridPhone.TextBox.Text = this.chkValueNumerisch(this.dataGridPhone.TextBox.SelectionLength == this.dataGridPhone.TextBox.Text.Length ? (int)e.KeyCode : (int)e.KeyCode, this.dataGridPhone.TextBox.Text, iPosition);
                 this.dataGridPhone.TextBox.Select(iPosition, 0);
             }
         }
@@ -1351,8 +1366,8 @@ namespace Tallavel.DCIP.Config
         }
 
         /// <summary>
-        /// On Up/Down, commits the current column's edit box. Column numbers follow the table style
-        /// order: 0 address, 1 COM, 2 phone, 3 TME, 5 designation. Type, at 4, has no handler.
+        /// On Up/Down, commits the current column's edit box: address, COM, phone, TME or
+        /// designation. Type has no handler.
         /// </summary>
         public void MyKeyDown(object sender, KeyEventArgs e)
         {
@@ -1377,23 +1392,24 @@ namespace Tallavel.DCIP.Config
                 }
                 #endregion
 
-                if (this.dataGrid1.CurrentCell.ColumnNumber == 0)
+                DataGridColumnStyle col = this.dataGridStyle.GridColumnStyles[this.dataGrid1.CurrentCell.ColumnNumber];
+                if (col == this.dataGridTextBox)
                 {
                     this.txtTextLeave(null, null);
                 }
-                else if (this.dataGrid1.CurrentCell.ColumnNumber == 1)
+                else if (col == this.dataGridCOM)
                 {
                     this.txtTextLeaveCOM(null, null);
                 }
-                else if (this.dataGrid1.CurrentCell.ColumnNumber == 2)
+                else if (col == this.dataGridPhone)
                 {
                     this.txtTextLeavePhone(null, null);
                 }
-                else if (this.dataGrid1.CurrentCell.ColumnNumber == 3)
+                else if (col == this.dataGridTME)
                 {
                     this.txtTextLeaveTME(null, null);
                 }
-                else if (this.dataGrid1.CurrentCell.ColumnNumber == 5)
+                else if (col == this.dataGridDesign)
                 {
                     this.txtTextLeaveDesign(null, null);
                 }
