@@ -140,7 +140,8 @@ namespace AxVABUS32Lib
 
 		/// <summary>
 		/// Puts the transmit telegram on the bus and returns the devices' replies. Send status: 0 for
-		/// a broadcast, 6 when a device took the unicast, 0xF001 when no device has that address.
+		/// a broadcast, 6 when a device took the unicast, 0xF001 (after the reply time) when no device has
+		/// that address.
 		/// </summary>
 		private List<short[]> Send()
 		{
@@ -173,6 +174,9 @@ namespace AxVABUS32Lib
 					}
 				}
 			}
+			// Like a driver, the send reports a missing acknowledgement only after waiting for it.
+			if (!broadcast && !taken)
+				Thread.Sleep(ReplyDelay);
 			this.TransmitTeleStatus = broadcast ? (short) 0 : (taken ? (short) 6 : unchecked((short) 0xF001));
 			return replies;
 		}

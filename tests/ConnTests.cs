@@ -213,6 +213,8 @@ namespace DCIPConfig.Tests
 		{
 			SIMGateway gw = new SIMGateway();
 			gw.BaseParameter.Speach2 = "00";
+			gw.BaseParameter.Country = 49;
+			gw.BaseParameter.Transparent = 1;
 			gw.BaseParameter.Group = 5;
 			gw.BaseParameter.VideoMode = 2;
 			gw.BaseParameter.System = "3";
@@ -248,8 +250,8 @@ namespace DCIPConfig.Tests
 		static void AssertSimConfig(SIMGateway a, SIMGateway b)
 		{
 			SIMBaseParameter p = a.BaseParameter, q = b.BaseParameter;
-			Assert.Equal(new object[] { p.Speach2, p.Group, p.VideoMode, p.System, p.KaAdress, p.MoAdress },
-				new object[] { q.Speach2, q.Group, q.VideoMode, q.System, q.KaAdress, q.MoAdress });
+			Assert.Equal(new object[] { p.Country, p.Speach2, p.Group, p.VideoMode, p.Transparent, p.System, p.KaAdress, p.MoAdress },
+				new object[] { q.Country, q.Speach2, q.Group, q.VideoMode, q.Transparent, q.System, q.KaAdress, q.MoAdress });
 			Assert.Equal(a.ReciveDCIP.DoorOpen, b.ReciveDCIP.DoorOpen);
 			Assert.Equal(a.ReciveDCIP.Light, b.ReciveDCIP.Light);
 			Assert.Equal(a.ReciveDCIP.HV_left, b.ReciveDCIP.HV_left);

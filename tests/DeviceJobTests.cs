@@ -175,6 +175,27 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
+		public void TransmitReceive_NoDeviceAtAddress_EndInDoesNotAnswer()
+		{
+			string cwd = Environment.CurrentDirectory;
+			using (frmMain main = Start())
+			try
+			{
+				// The SIVS's bus address is changed to one where no device is.
+				Select(main, "SIVS 610");
+				Get<DCIPGatewayCollection>(main, "_gwcol")[0].VabusAddress = 210;
+				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextRecive_006") },
+					Run(() => Call(main, "mnuMain_File_Transmit_Click")));
+				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				Assert.Equal(new[] { main.GetText("TextRecive_006") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
 		public void TransmitReceive_SimNode_Toolbar()
 		{
 			string cwd = Environment.CurrentDirectory;

@@ -338,6 +338,76 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
+		public void ProjectTree_DcipRenamedWithBothSivs_StaysOneNodeAfterSaveAndOpen()
+		{
+			string cwd = Environment.CurrentDirectory;
+			string file = Path.Combine(Path.GetTempPath(), "i12rename" + Guid.NewGuid().ToString("N") + ".xml");
+			using (frmMain main = StartWithPart("de", false))
+			try
+			{
+				Click(main, "DCIP 600 DCIP1");
+				Call(main, "contextMenu2_Click");
+				Click(main, "DCIP 600 DCIP1");
+				((TextBox)Get<Panel>(main, "panClientArea").Controls.Find("txtName", true)[0]).Text = "Tor600B";
+				using (new Answers(File(() => main, "saveFileDialog1", file), Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Store_Click");
+				}
+				using (new Answers(File(() => main, "openFileDialog1", file)))
+				{
+					Call(main, "mnuMain_File_Load_Click");
+				}
+				Assert.Equal(2, Node(main, "DCIP 600 Tor600B").Nodes.Count);
+				Assert.Null(Node(main, "DCIP 600 DCIP1"));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void ProjectTree_SaveAfterDeletingSivsOrLastPart_WritesWhatIsLeft()
+		{
+			string cwd = Environment.CurrentDirectory;
+			string file = Path.Combine(Path.GetTempPath(), "i12delete" + Guid.NewGuid().ToString("N") + ".xml");
+			using (frmMain main = StartWithPart("de", false))
+			try
+			{
+				using (new Answers(File(() => main, "saveFileDialog1", file), Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Store_Click");
+				}
+				for (int i = 0; i < 2; i++)
+				{
+					Click(main, "DCIP 600 DCIP1");
+					Call(main, "contextMenu2_Click");
+				}
+				Tree(main).SelectedNode = Node(main, "DCIP 600 DCIP1").Nodes[2];
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "menuDelete_Click");
+				}
+				Call(main, "mnuMain_File_Store_0_Click");
+				Assert.Equal(2, new Tallavel.DCIP.Config.DB.DALGateway().GetAllGatewaysByFileName(file).Count);
+
+				Click(main, "Anlage Haus");
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "menuDelete_Click");
+				}
+				Call(main, "mnuMain_File_Store_0_Click");
+				Assert.Empty(new Tallavel.DCIP.Config.DB.DALGateway().GetAllGatewaysByFileName(file));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void Editors_EachNodeShowsItsEditorAndEditsStay()
 		{
 			string cwd = Environment.CurrentDirectory;

@@ -1454,19 +1454,19 @@ namespace Tallavel.DCIP.Config
 				// Device type and version read from the devices are written into the selected
 				// gateway before saving. An empty string means nothing was read, and the stored
 				// value stays.
-				if (_DeviceTypeDCIP != "")
+				if (_DeviceTypeDCIP != "" && _gwcol.Count > 0)
 				{
 					_gwcol[_selectdcip].DeviceType = _DeviceTypeDCIP;
 				}
-				if (_VersionDCIP != "")
+				if (_VersionDCIP != "" && _gwcol.Count > 0)
 				{
 					_gwcol[_selectdcip].Version = _VersionDCIP;
 				}
-				if (_DeviceTypeSIM != "" && _gwcol[_selectdcip].SIMGateway.Count > 0)
+				if (_DeviceTypeSIM != "" && _gwcol.Count > 0 && _gwcol[_selectdcip].SIMGateway.Count > 0)
 				{
 					_gwcol[_selectdcip].SIMGateway[0].BaseParameter.DeviceType = _DeviceTypeSIM;
 				}
-				if (_VersionSIM != "" && _gwcol[_selectdcip].SIMGateway.Count > 0)
+				if (_VersionSIM != "" && _gwcol.Count > 0 && _gwcol[_selectdcip].SIMGateway.Count > 0)
 				{
 					_gwcol[_selectdcip].SIMGateway[0].BaseParameter.Version = _VersionSIM;
 				}
@@ -1614,6 +1614,7 @@ namespace Tallavel.DCIP.Config
 							if (_selectGatway != aktvabusaddress)
 							{
 								MessageBox.Show(this, GetText("TextRecive_006"), GetText("TextDaten_002"), MessageBoxButtons.OK, MessageBoxIcon.Information);			
+								_dcipconn.CloseVaBus();
 								return;
 							}
 							_dcipconn.SetDCIPVaBusAddress(aktvabusaddress);
@@ -3244,6 +3245,11 @@ namespace Tallavel.DCIP.Config
 							this.treeProject.SelectedNode.Remove();
 						}
 					}
+					// The selection stays on a gateway that is left: the loops above end at Count.
+					if (_selectdcip >= _gwcol.Count)
+					{
+						_selectdcip = 0;
+					}
 				}
 			}
 		}
@@ -3269,15 +3275,15 @@ namespace Tallavel.DCIP.Config
 			else
 			{      
 				saveFileDialog1.FileName = _appconfig.LastFilename;
-				if (_DeviceTypeDCIP != "")
+				if (_DeviceTypeDCIP != "" && _gwcol.Count > 0)
 				{
 					_gwcol[_selectdcip].DeviceType = _DeviceTypeDCIP;
 				}
-				if (_VersionDCIP != "")
+				if (_VersionDCIP != "" && _gwcol.Count > 0)
 				{
 					_gwcol[_selectdcip].Version = _VersionDCIP;
 				}
-				if (_gwcol[_selectdcip].SIMGateway.Count > 0)
+				if (_gwcol.Count > 0 && _gwcol[_selectdcip].SIMGateway.Count > 0)
 				{
 					if (_DeviceTypeSIM != "")
 					{

@@ -124,13 +124,23 @@ namespace Tallavel.DCIP.Config
 		}
 
 		/// <summary>
-		/// The node reads e.g. "DCIP 740 DCIP1"; its trailing name is replaced by the new one.
+		/// The name belongs to every gateway of the DCIP: each SIVS node below it holds one, with
+		/// the same PartID and name. The node reads e.g. "DCIP 740 DCIP1"; its trailing name is
+		/// replaced by the new one.
 		/// </summary>
 		private void txtName_TextChanged(object sender, System.EventArgs e)
 		{
 			string oldName = _gateway.Name;
 			_gateway.Name = txtName.Text;
-			if (_node != null && _node.Text.EndsWith(oldName))
+			foreach (TreeNode child in _node.Nodes)
+			{
+				DCIPGateway gateway = child.Tag as DCIPGateway;
+				if (gateway != null && gateway.PartID == _gateway.PartID && gateway.Name == oldName)
+				{
+					gateway.Name = txtName.Text;
+				}
+			}
+			if (_node.Text.EndsWith(oldName))
 			{
 				_node.Text = _node.Text.Substring(0, _node.Text.Length - oldName.Length) + txtName.Text;
 			}

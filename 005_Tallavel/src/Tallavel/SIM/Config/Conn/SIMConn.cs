@@ -495,16 +495,18 @@ namespace Tallavel.SIM.Config.Conn
 			byte [] _tmpArray = new Byte[1524];
 			if (_eeprom == 0)
 			{
-				Int32 j =1;
-				// The base block mirrors the 16 bytes written by WriteConfigurationToSIM. Byte 1
-				// is the speech flag, 2 the group, 3 the video mode, 5 the flag for the address in
-				// 6-7, 8-9 the second address, and 14 the system. Byte 4 is skipped, and byte 14
-				// is read directly.
+				Int32 j =0;
+				// The base block mirrors the 16 bytes written by WriteConfigurationToSIM. Byte 0
+				// is the country, 1 the speech flag, 2 the group, 3 the video mode, 4 the
+				// transparency, 5 the flag for the address in 6-7, 8-9 the second address, and 14
+				// the system, which is read directly.
+				configuration.BaseParameter.Country = _test[j++];
 				configuration.BaseParameter.Speach2="01";
 				if (_test[j++] == 0) configuration.BaseParameter.Speach2 ="00";
 				configuration.BaseParameter.Group = (byte) _test[j++];
 				configuration.BaseParameter.VideoMode = (byte) _test[j++];
-				configuration.BaseParameter.System = Convert.ToString(_test[14]); j++;
+				configuration.BaseParameter.System = Convert.ToString(_test[14]);
+				configuration.BaseParameter.Transparent = _test[j++];
 				if (_test[j++] != 0)
 				{
 					// Big-endian pair: 0x01, 0x2C gives "300". When the flag byte is zero,
