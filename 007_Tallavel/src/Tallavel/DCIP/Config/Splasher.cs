@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Tallavel.DCIP.Config
@@ -26,7 +28,7 @@ namespace Tallavel.DCIP.Config
 			Label lblName = new Label();
 			lblName.Dock = DockStyle.Fill;
 			lblName.Font = new Font("Microsoft Sans Serif", 14F, FontStyle.Bold);
-			lblName.Text = "DCIP Konfiguration";
+			lblName.Text = RessourceHelper.GetText("DCIPCO600", getCulture());
 			lblName.TextAlign = ContentAlignment.MiddleCenter;
 			_frmSplash.Controls.Add(lblName);
 			_frmSplash.BackColor = Color.White;
@@ -42,6 +44,23 @@ namespace Tallavel.DCIP.Config
 			_timer.Interval = SHOWTIME;
 			_timer.Tick += new EventHandler(Timer_Tick);
 			_timer.Start();
+		}
+
+		/// <summary>
+		/// Sprache wie frmMain.InitStartUp: aus appconfig.xml, beim ersten Start nach der Systemsprache.
+		/// Das Startbild kommt vor frmMain, das die UI-Kultur erst setzt.
+		/// </summary>
+		private static CultureInfo getCulture()
+		{
+			try
+			{
+				string etc = Path.Combine(Application.UserAppDataPath, "appconfig.xml");
+				return new CultureInfo(((AppConfig)ObjectXMLSerializer.Load(new AppConfig(), etc)).Language);
+			}
+			catch
+			{
+				return new CultureInfo(Convert.ToString(CultureInfo.InstalledUICulture) == "de-DE" ? "de" : "en");
+			}
 		}
 
 		private static void Timer_Tick(object sender, EventArgs e)

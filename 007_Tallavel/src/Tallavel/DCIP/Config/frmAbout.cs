@@ -49,7 +49,7 @@ namespace Tallavel.DCIP.Config
 			this.lblName.Name = "lblName";
 			this.lblName.Size = new System.Drawing.Size(276, 24);
 			this.lblName.TabIndex = 0;
-			this.lblName.Text = "DCIP Konfiguration";
+			this.lblName.Text = RessourceHelper.GetText("DCIPCO600");
 			this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// lblVersion
@@ -84,7 +84,7 @@ namespace Tallavel.DCIP.Config
 			this.Name = "frmAbout";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Info";
+			this.Text = RessourceHelper.GetText("Info");
 			this.ResumeLayout(false);
 		}
 		#endregion

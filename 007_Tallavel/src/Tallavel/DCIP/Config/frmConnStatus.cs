@@ -88,7 +88,7 @@ namespace Tallavel.DCIP.Config
 			this.btnBreak.Name = "btnBreak";
 			this.btnBreak.Size = new System.Drawing.Size(90, 24);
 			this.btnBreak.TabIndex = 2;
-			this.btnBreak.Text = "Abbrechen";
+			this.btnBreak.Text = RessourceHelper.GetText("frmCom_02");
 			this.btnBreak.Click += new System.EventHandler(this.btnBreak_Click);
 			// 
 			// timerTimeOut

@@ -61,7 +61,7 @@ namespace Tallavel.DCIP.Config
 			this.lblObject.Name = "lblObject";
 			this.lblObject.Size = new System.Drawing.Size(100, 20);
 			this.lblObject.TabIndex = 0;
-			this.lblObject.Text = "Anlage:";
+			this.lblObject.Text = RessourceHelper.GetText("Anlage") + ":";
 			// 
 			// textBox1
 			// 
@@ -76,7 +76,7 @@ namespace Tallavel.DCIP.Config
 			this.lblDCIP.Name = "lblDCIP";
 			this.lblDCIP.Size = new System.Drawing.Size(100, 20);
 			this.lblDCIP.TabIndex = 2;
-			this.lblDCIP.Text = "DCIP-Name:";
+			this.lblDCIP.Text = RessourceHelper.GetText("DCIP-Name") + ":";
 			// 
 			// textBox2
 			// 
@@ -95,7 +95,7 @@ namespace Tallavel.DCIP.Config
 			this.grpType.Size = new System.Drawing.Size(284, 48);
 			this.grpType.TabIndex = 4;
 			this.grpType.TabStop = false;
-			this.grpType.Text = "Gerät";
+			this.grpType.Text = RessourceHelper.GetText("Gerät");
 			// 
 			// rdoDCIP740
 			// 
@@ -131,7 +131,7 @@ namespace Tallavel.DCIP.Config
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(90, 24);
 			this.btnCancel.TabIndex = 6;
-			this.btnCancel.Text = "Abbrechen";
+			this.btnCancel.Text = RessourceHelper.GetText("frmCom_02");
 			// 
 			// frmCreateObject
 			// 
@@ -152,7 +152,7 @@ namespace Tallavel.DCIP.Config
 			this.Name = "frmCreateObject";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Neue Anlage";
+			this.Text = RessourceHelper.GetText("Neue Anlage");
 			this.grpType.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -197,7 +197,7 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		public void setMaske()
 		{
-			this.Text = "Anlage umbenennen";
+			this.Text = RessourceHelper.GetText("Anlage umbenennen");
 			lblDCIP.Visible = false;
 			textBox2.Visible = false;
 			grpType.Visible = false;

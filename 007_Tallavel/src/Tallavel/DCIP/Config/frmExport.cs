@@ -28,7 +28,7 @@ namespace Tallavel.DCIP.Config
 			_gateway = gateway;
 			_entrycol = entrycol;
 			lblGateway.Text = _gateway.PartName + " - " + _gateway.Name + " (" + _gateway.Address + "): "
-				+ _entrycol.Count.ToString() + " Einträge";
+				+ _entrycol.Count.ToString() + " " + RessourceHelper.GetText("Einträge");
 			saveFileDialog1.FileName = _gateway.PartName + "_" + _gateway.Name + ".csv";
 		}
 
@@ -67,7 +67,7 @@ namespace Tallavel.DCIP.Config
 			this.btnExport.Name = "btnExport";
 			this.btnExport.Size = new System.Drawing.Size(90, 24);
 			this.btnExport.TabIndex = 1;
-			this.btnExport.Text = "Exportieren...";
+			this.btnExport.Text = RessourceHelper.GetText("Exportieren...");
 			this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 			// 
 			// btnClose
@@ -77,12 +77,12 @@ namespace Tallavel.DCIP.Config
 			this.btnClose.Name = "btnClose";
 			this.btnClose.Size = new System.Drawing.Size(90, 24);
 			this.btnClose.TabIndex = 2;
-			this.btnClose.Text = "Schließen";
+			this.btnClose.Text = RessourceHelper.GetText("Schließen");
 			// 
 			// saveFileDialog1
 			// 
 			this.saveFileDialog1.DefaultExt = "csv";
-			this.saveFileDialog1.Filter = "CSV (*.csv)|*.csv|Alle Dateien (*.*)|*.*";
+			this.saveFileDialog1.Filter = "CSV (*.csv)|*.csv|" + RessourceHelper.GetText("Alle Dateien") + " (*.*)|*.*";
 			// 
 			// frmExport
 			// 

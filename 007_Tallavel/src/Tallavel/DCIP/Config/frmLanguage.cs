@@ -101,7 +101,7 @@ namespace Tallavel.DCIP.Config
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(90, 24);
 			this.btnCancel.TabIndex = 2;
-			this.btnCancel.Text = "Abbrechen";
+			this.btnCancel.Text = RessourceHelper.GetText("frmCom_02");
 			// 
 			// frmLanguage
 			// 

@@ -90,7 +90,7 @@ namespace Tallavel.DCIP.Config
 			this.lblAddress.Location = new System.Drawing.Point(8, 24);
 			this.lblAddress.Name = "lblAddress";
 			this.lblAddress.Size = new System.Drawing.Size(96, 20);
-			this.lblAddress.Text = "Adresse";
+			this.lblAddress.Text = RessourceHelper.GetText("Adresse");
 			// 
 			// txtAddress
 			// 
@@ -105,7 +105,7 @@ namespace Tallavel.DCIP.Config
 			this.lblVabusAddress.Location = new System.Drawing.Point(8, 52);
 			this.lblVabusAddress.Name = "lblVabusAddress";
 			this.lblVabusAddress.Size = new System.Drawing.Size(96, 20);
-			this.lblVabusAddress.Text = "Busadresse";
+			this.lblVabusAddress.Text = RessourceHelper.GetText("Busadresse");
 			// 
 			// numVabusAddress
 			// 
@@ -120,7 +120,7 @@ namespace Tallavel.DCIP.Config
 			this.lblCommunication.Location = new System.Drawing.Point(8, 80);
 			this.lblCommunication.Name = "lblCommunication";
 			this.lblCommunication.Size = new System.Drawing.Size(96, 20);
-			this.lblCommunication.Text = "Kommunikation";
+			this.lblCommunication.Text = RessourceHelper.GetText("Kommunikation");
 			// 
 			// cmbCommunication
 			// 
@@ -136,7 +136,7 @@ namespace Tallavel.DCIP.Config
 			this.lblDeviceType.Location = new System.Drawing.Point(8, 112);
 			this.lblDeviceType.Name = "lblDeviceType";
 			this.lblDeviceType.Size = new System.Drawing.Size(96, 20);
-			this.lblDeviceType.Text = "Gerätetyp";
+			this.lblDeviceType.Text = RessourceHelper.GetText("Gerätetype");
 			// 
 			// lblDeviceTypeValue
 			// 

@@ -98,7 +98,7 @@ namespace Tallavel.DCIP.Config
 			this.grpOutputs.Size = new System.Drawing.Size(480, 256);
 			this.grpOutputs.TabIndex = 0;
 			this.grpOutputs.TabStop = false;
-			this.grpOutputs.Text = "Ausgänge";
+			this.grpOutputs.Text = RessourceHelper.GetText("Ausgänge");
 			// 
 			// lstOutputs
 			// 
@@ -116,11 +116,11 @@ namespace Tallavel.DCIP.Config
 			this.lstOutputs.TabIndex = 0;
 			this.lstOutputs.View = System.Windows.Forms.View.Details;
 			this.lstOutputs.SelectedIndexChanged += new System.EventHandler(this.lstOutputs_SelectedIndexChanged);
-			this.colNumber.Text = "Nr";
+			this.colNumber.Text = RessourceHelper.GetText("Nr");
 			this.colNumber.Width = 40;
-			this.colType.Text = "Typ";
+			this.colType.Text = RessourceHelper.GetText("Typ");
 			this.colType.Width = 80;
-			this.colFunction.Text = "Funktion";
+			this.colFunction.Text = RessourceHelper.GetText("Funktion");
 			this.colFunction.Width = 180;
 			this.colParameter.Text = "Parameter";
 			this.colParameter.Width = 150;
@@ -130,7 +130,7 @@ namespace Tallavel.DCIP.Config
 			this.lblNumber.Location = new System.Drawing.Point(8, 144);
 			this.lblNumber.Name = "lblNumber";
 			this.lblNumber.Size = new System.Drawing.Size(72, 20);
-			this.lblNumber.Text = "Nummer";
+			this.lblNumber.Text = RessourceHelper.GetText("Nummer");
 			// 
 			// numNumber
 			// 
@@ -147,7 +147,7 @@ namespace Tallavel.DCIP.Config
 			this.lblType.Location = new System.Drawing.Point(160, 144);
 			this.lblType.Name = "lblType";
 			this.lblType.Size = new System.Drawing.Size(64, 20);
-			this.lblType.Text = "Typ";
+			this.lblType.Text = RessourceHelper.GetText("Typ");
 			// 
 			// cmbType
 			// 
@@ -162,7 +162,7 @@ namespace Tallavel.DCIP.Config
 			this.lblFunction.Location = new System.Drawing.Point(8, 172);
 			this.lblFunction.Name = "lblFunction";
 			this.lblFunction.Size = new System.Drawing.Size(72, 20);
-			this.lblFunction.Text = "Funktion";
+			this.lblFunction.Text = RessourceHelper.GetText("Funktion");
 			// 
 			// cmbFunction
 			// 
@@ -193,7 +193,7 @@ namespace Tallavel.DCIP.Config
 			this.btnAdd.Name = "btnAdd";
 			this.btnAdd.Size = new System.Drawing.Size(120, 23);
 			this.btnAdd.TabIndex = 5;
-			this.btnAdd.Text = "Hinzufügen";
+			this.btnAdd.Text = RessourceHelper.GetText("Hinzufügen");
 			this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
 			// 
 			// btnDelete
@@ -203,7 +203,7 @@ namespace Tallavel.DCIP.Config
 			this.btnDelete.Name = "btnDelete";
 			this.btnDelete.Size = new System.Drawing.Size(120, 23);
 			this.btnDelete.TabIndex = 6;
-			this.btnDelete.Text = "Löschen";
+			this.btnDelete.Text = RessourceHelper.GetText("Löschen");
 			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
 			// 
 			// ucOutputs

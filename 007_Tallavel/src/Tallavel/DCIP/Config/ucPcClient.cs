@@ -90,7 +90,7 @@ namespace Tallavel.DCIP.Config
 			this.lblIPAddress.Location = new System.Drawing.Point(8, 52);
 			this.lblIPAddress.Name = "lblIPAddress";
 			this.lblIPAddress.Size = new System.Drawing.Size(96, 20);
-			this.lblIPAddress.Text = "IP-Adresse";
+			this.lblIPAddress.Text = RessourceHelper.GetText("IP-Adresse");
 			// 
 			// txtIPAddress
 			// 
@@ -104,7 +104,7 @@ namespace Tallavel.DCIP.Config
 			this.lblPassword.Location = new System.Drawing.Point(8, 80);
 			this.lblPassword.Name = "lblPassword";
 			this.lblPassword.Size = new System.Drawing.Size(96, 20);
-			this.lblPassword.Text = "Passwort";
+			this.lblPassword.Text = RessourceHelper.GetText("Passwort");
 			// 
 			// txtPassword
 			// 

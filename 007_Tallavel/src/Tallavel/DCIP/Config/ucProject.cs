@@ -50,7 +50,7 @@ namespace Tallavel.DCIP.Config
 			this.grpProject.Size = new System.Drawing.Size(600, 100);
 			this.grpProject.TabIndex = 0;
 			this.grpProject.TabStop = false;
-			this.grpProject.Text = "Projekt";
+			this.grpProject.Text = RessourceHelper.GetText("Projekt");
 			this.addField(this.grpProject, 0, 0, "Projektnummer", "ProjectNumber");
 			this.addField(this.grpProject, 1, 0, "Projektname", "ProjectName");
 			this.addField(this.grpProject, 0, 1, "Straße", "ProjectStreet");
@@ -66,7 +66,7 @@ namespace Tallavel.DCIP.Config
 			this.grpCustomer.Size = new System.Drawing.Size(600, 172);
 			this.grpCustomer.TabIndex = 1;
 			this.grpCustomer.TabStop = false;
-			this.grpCustomer.Text = "Kunde";
+			this.grpCustomer.Text = RessourceHelper.GetText("Kunde");
 			this.addContact(this.grpCustomer, "C");
 			// 
 			// grpInstaller
@@ -77,7 +77,7 @@ namespace Tallavel.DCIP.Config
 			this.grpInstaller.Size = new System.Drawing.Size(600, 172);
 			this.grpInstaller.TabIndex = 2;
 			this.grpInstaller.TabStop = false;
-			this.grpInstaller.Text = "Errichter";
+			this.grpInstaller.Text = RessourceHelper.GetText("Errichter");
 			this.addContact(this.grpInstaller, "I");
 			// 
 			// ucProject
@@ -115,6 +115,7 @@ namespace Tallavel.DCIP.Config
 
 		/// <summary>
 		/// Adds a label and a text box named "txt" + property in column col (0 or 1), row row.
+		/// text is the label's key in Texts.resx.
 		/// </summary>
 		private void addField(GroupBox grp, int col, int row, string text, string property)
 		{
@@ -124,7 +125,7 @@ namespace Tallavel.DCIP.Config
 			lbl.Location = new System.Drawing.Point(8 + col * 296, 20 + row * 24);
 			lbl.Name = "lbl" + property;
 			lbl.Size = new System.Drawing.Size(96, 20);
-			lbl.Text = text;
+			lbl.Text = RessourceHelper.GetText(text);
 			txt.Location = new System.Drawing.Point(104 + col * 296, 18 + row * 24);
 			txt.Name = "txt" + property;
 			txt.Size = new System.Drawing.Size(184, 20);

@@ -71,7 +71,7 @@ namespace Tallavel.SIM.Config.Conn
 			_simcol = simcol;
 			_gateway = gateway;
 			InitializeComponent();
-			lblDeviceType.Text = "Gerätetyp: " + (deviceType != "" ? deviceType : _simcol.BaseParameter.DeviceType);
+			lblDeviceType.Text = RessourceHelper.GetText("Gerätetype") + ": " + (deviceType != "" ? deviceType : _simcol.BaseParameter.DeviceType);
 			lblVersion.Text = "Version: " + (version != "" ? version : _simcol.BaseParameter.Version);
 			_loading = true;
 			numSimAdress.Value = _simcol.BaseParameter.SimAdress;
@@ -185,14 +185,14 @@ namespace Tallavel.SIM.Config.Conn
 			this.grpBase.Size = new System.Drawing.Size(624, 128);
 			this.grpBase.TabIndex = 0;
 			this.grpBase.TabStop = false;
-			this.grpBase.Text = "Basisparameter";
+			this.grpBase.Text = RessourceHelper.GetText("Basisparameter");
 			// 
 			// lblSimAdress
 			// 
 			this.lblSimAdress.Location = new System.Drawing.Point(8, 22);
 			this.lblSimAdress.Name = "lblSimAdress";
 			this.lblSimAdress.Size = new System.Drawing.Size(88, 20);
-			this.lblSimAdress.Text = "SIM-Adresse";
+			this.lblSimAdress.Text = RessourceHelper.GetText("SIM-Adresse");
 			// 
 			// numSimAdress
 			// 
@@ -207,7 +207,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblCountry.Location = new System.Drawing.Point(216, 22);
 			this.lblCountry.Name = "lblCountry";
 			this.lblCountry.Size = new System.Drawing.Size(88, 20);
-			this.lblCountry.Text = "Land";
+			this.lblCountry.Text = RessourceHelper.GetText("Land");
 			// 
 			// numCountry
 			// 
@@ -222,7 +222,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblSpeach2.Location = new System.Drawing.Point(424, 22);
 			this.lblSpeach2.Name = "lblSpeach2";
 			this.lblSpeach2.Size = new System.Drawing.Size(88, 20);
-			this.lblSpeach2.Text = "Sprache 2";
+			this.lblSpeach2.Text = RessourceHelper.GetText("Sprache 2");
 			// 
 			// txtSpeach2
 			// 
@@ -236,7 +236,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblGroup.Location = new System.Drawing.Point(8, 48);
 			this.lblGroup.Name = "lblGroup";
 			this.lblGroup.Size = new System.Drawing.Size(88, 20);
-			this.lblGroup.Text = "Gruppe";
+			this.lblGroup.Text = RessourceHelper.GetText("Gruppe");
 			// 
 			// numGroup
 			// 
@@ -251,7 +251,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblVideoMode.Location = new System.Drawing.Point(216, 48);
 			this.lblVideoMode.Name = "lblVideoMode";
 			this.lblVideoMode.Size = new System.Drawing.Size(88, 20);
-			this.lblVideoMode.Text = "Videomodus";
+			this.lblVideoMode.Text = RessourceHelper.GetText("Videomodus");
 			// 
 			// numVideoMode
 			// 
@@ -281,7 +281,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblKaAdress.Location = new System.Drawing.Point(8, 74);
 			this.lblKaAdress.Name = "lblKaAdress";
 			this.lblKaAdress.Size = new System.Drawing.Size(88, 20);
-			this.lblKaAdress.Text = "KA-Adresse";
+			this.lblKaAdress.Text = RessourceHelper.GetText("KA-Adresse");
 			// 
 			// txtKaAdress
 			// 
@@ -295,7 +295,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblMoAdress.Location = new System.Drawing.Point(216, 74);
 			this.lblMoAdress.Name = "lblMoAdress";
 			this.lblMoAdress.Size = new System.Drawing.Size(88, 20);
-			this.lblMoAdress.Text = "MO-Adresse";
+			this.lblMoAdress.Text = RessourceHelper.GetText("MO-Adresse");
 			// 
 			// txtMoAdress
 			// 
@@ -343,7 +343,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.grpKeys.Size = new System.Drawing.Size(308, 200);
 			this.grpKeys.TabIndex = 1;
 			this.grpKeys.TabStop = false;
-			this.grpKeys.Text = "Tasten";
+			this.grpKeys.Text = RessourceHelper.GetText("Tasten");
 			// 
 			// lstKeys
 			// 
@@ -361,13 +361,13 @@ namespace Tallavel.SIM.Config.Conn
 			this.lstKeys.TabIndex = 0;
 			this.lstKeys.View = System.Windows.Forms.View.Details;
 			this.lstKeys.SelectedIndexChanged += new System.EventHandler(this.lstKeys_SelectedIndexChanged);
-			this.colKeyNumber.Text = "Nr";
+			this.colKeyNumber.Text = RessourceHelper.GetText("Nr");
 			this.colKeyNumber.Width = 32;
-			this.colKeyFunction.Text = "Funktion";
+			this.colKeyFunction.Text = RessourceHelper.GetText("Funktion");
 			this.colKeyFunction.Width = 100;
 			this.colKeyParameter.Text = "Parameter";
 			this.colKeyParameter.Width = 64;
-			this.colKeyDescription.Text = "Bezeichnung";
+			this.colKeyDescription.Text = RessourceHelper.GetText("Bezeichnung");
 			this.colKeyDescription.Width = 92;
 			// 
 			// lblKeyParameter
@@ -390,7 +390,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblKeyDescription.Location = new System.Drawing.Point(8, 172);
 			this.lblKeyDescription.Name = "lblKeyDescription";
 			this.lblKeyDescription.Size = new System.Drawing.Size(88, 20);
-			this.lblKeyDescription.Text = "Bezeichnung";
+			this.lblKeyDescription.Text = RessourceHelper.GetText("Bezeichnung");
 			// 
 			// txtKeyDescription
 			// 
@@ -413,7 +413,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.grpMessages.Size = new System.Drawing.Size(308, 200);
 			this.grpMessages.TabIndex = 2;
 			this.grpMessages.TabStop = false;
-			this.grpMessages.Text = "Meldungen";
+			this.grpMessages.Text = RessourceHelper.GetText("Meldungen");
 			// 
 			// lstMessages
 			// 
@@ -430,11 +430,11 @@ namespace Tallavel.SIM.Config.Conn
 			this.lstMessages.TabIndex = 0;
 			this.lstMessages.View = System.Windows.Forms.View.Details;
 			this.lstMessages.SelectedIndexChanged += new System.EventHandler(this.lstMessages_SelectedIndexChanged);
-			this.colMessageNumber.Text = "Nr";
+			this.colMessageNumber.Text = RessourceHelper.GetText("Nr");
 			this.colMessageNumber.Width = 32;
-			this.colMessageOn.Text = "Text Ein";
+			this.colMessageOn.Text = RessourceHelper.GetText("Text Ein");
 			this.colMessageOn.Width = 128;
-			this.colMessageOff.Text = "Text Aus";
+			this.colMessageOff.Text = RessourceHelper.GetText("Text Aus");
 			this.colMessageOff.Width = 128;
 			// 
 			// lblMessageOn
@@ -442,7 +442,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblMessageOn.Location = new System.Drawing.Point(8, 146);
 			this.lblMessageOn.Name = "lblMessageOn";
 			this.lblMessageOn.Size = new System.Drawing.Size(88, 20);
-			this.lblMessageOn.Text = "Text Ein";
+			this.lblMessageOn.Text = RessourceHelper.GetText("Text Ein");
 			// 
 			// txtMessageOn
 			// 
@@ -457,7 +457,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.lblMessageOff.Location = new System.Drawing.Point(8, 172);
 			this.lblMessageOff.Name = "lblMessageOff";
 			this.lblMessageOff.Size = new System.Drawing.Size(88, 20);
-			this.lblMessageOff.Text = "Text Aus";
+			this.lblMessageOff.Text = RessourceHelper.GetText("Text Aus");
 			// 
 			// txtMessageOff
 			// 
@@ -476,7 +476,7 @@ namespace Tallavel.SIM.Config.Conn
 			this.grpAddresses.Size = new System.Drawing.Size(624, 160);
 			this.grpAddresses.TabIndex = 3;
 			this.grpAddresses.TabStop = false;
-			this.grpAddresses.Text = "Adressliste";
+			this.grpAddresses.Text = RessourceHelper.GetText("Adressliste");
 			// 
 			// lstAddresses
 			// 
@@ -489,9 +489,9 @@ namespace Tallavel.SIM.Config.Conn
 			this.lstAddresses.Size = new System.Drawing.Size(608, 132);
 			this.lstAddresses.TabIndex = 0;
 			this.lstAddresses.View = System.Windows.Forms.View.Details;
-			this.colAddress.Text = "Adresse";
+			this.colAddress.Text = RessourceHelper.GetText("Adresse");
 			this.colAddress.Width = 80;
-			this.colDeviceType.Text = "Gerätetyp";
+			this.colDeviceType.Text = RessourceHelper.GetText("Gerätetype");
 			this.colDeviceType.Width = 500;
 			// 
 			// ucSIMConfig
