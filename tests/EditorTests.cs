@@ -94,6 +94,8 @@ namespace DCIPConfig.Tests
 			Handler(uc, "dataGridTextBox_KeyDown", tb, new KeyEventArgs(Keys.D0 + (text[text.Length - 1] - '0')));
 			g.CurrentCell = new DataGridCell(row, 1);
 			Application.DoEvents();
+			// Under Mono the Tab that moved on then reaches the address box as a key press.
+			typeof(TextBox).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tb, new object[] { new KeyPressEventArgs('\t') });
 		}
 
 		[Fact]
@@ -115,24 +117,39 @@ namespace DCIPConfig.Tests
 				Column(g, "TextBox_Com").Text = "97123456-01";
 				Column(g, "TextBox_TME").Text = "0971";
 				Column(g, "TextBox_Phone").Text = "97123456";
-				Column(g, "TextBox_Designation").Text = "Müller";
+				g.CurrentCell = new DataGridCell(0, 4);
+				TextBox design = Column(g, "TextBox_Designation");
+				design.Text = "Müller";
 				Assert.Equal("97123456-01", gw.Entries[0].COM_AEM_Number);
 				Assert.Equal("0971", gw.Entries[0].TME_Code);
 				Assert.Equal("97123456", gw.Entries[0].Phonenumber);
+				Assert.Equal("Müller", gw.Entries[0].Designation);
+				// Down from the designation: the grid moves on to the new row, and the key's release
+				// puts the cursor into its address cell, which stays empty.
+				design.Focus();
+				g.CurrentCell = new DataGridCell(1, 4);
+				uc.GetType().GetMethod("MyKeyUp").Invoke(uc, new object[] { null, new KeyEventArgs(Keys.Down) });
+				Assert.Equal("", g[1, 0].ToString());
+				// A second entry: its designation box, left once the grid is back on the first row,
+				// still holds the second row's text, which must not reach the first entry.
+				TypeAddress(uc, g, 1, "43");
+				g.CurrentCell = new DataGridCell(1, 4);
+				design.Focus();
+				g.CurrentCell = new DataGridCell(0, 0);
 				Assert.Equal("Müller", gw.Entries[0].Designation);
 				// Shift passes without a message (Mono's KeyValue holds the Shift bit as well).
 				Assert.Equal(0, Answer(DialogResult.OK, () => Handler(uc, "dataGridCOM_KeyDown", Column(g, "TextBox_Com"), new KeyEventArgs(Keys.ShiftKey | Keys.Shift))));
 
 				// A letter is refused with a message; a taken address with a message and no entry.
 				Assert.Equal(1, Answer(DialogResult.OK, () => Handler(uc, "dataGridTextBox_KeyDown", Column(g, "TextBox_Col"), new KeyEventArgs(Keys.A))));
-				Assert.Equal(1, Answer(DialogResult.OK, () => TypeAddress(uc, g, 1, "42")));
-				Assert.Equal(1, gw.Entries.Count);
+				Assert.Equal(1, Answer(DialogResult.OK, () => TypeAddress(uc, g, 2, "42")));
+				Assert.Equal(2, gw.Entries.Count);
 
 				g.CurrentCell = new DataGridCell(0, 0);
 				Answer(DialogResult.No, () => Find<Button>(uc, "btnDelete").PerformClick());
-				Assert.Equal(1, gw.Entries.Count);
+				Assert.Equal(2, gw.Entries.Count);
 				Answer(DialogResult.Yes, () => Find<Button>(uc, "btnDelete").PerformClick());
-				Assert.Equal(0, gw.Entries.Count);
+				Assert.Equal(1, gw.Entries.Count);
 			}
 		}
 
@@ -302,6 +319,8 @@ namespace DCIPConfig.Tests
 					Find<CheckBox>(uc, "chkInput" + n).Checked = true;
 					ComboBox cmb = Find<ComboBox>(uc, "cmbInput" + n);
 					Assert.True(cmb.Enabled);
+					// The list draws its items only at the height the toolkit gives the font.
+					Assert.Equal(new ComboBox { Font = cmb.Font }.ItemHeight, cmb.ItemHeight);
 					cmb.SelectedIndex = 1;
 				}
 				Assert.Equal(4, gw.IOs.Count);

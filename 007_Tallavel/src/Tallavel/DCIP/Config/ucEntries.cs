@@ -422,6 +422,10 @@ namespace Tallavel.DCIP.Config
             dataGridPhone.TextBox.TextChanged += new System.EventHandler(this.TextBoxPhone_TextChanged);
             dataGridTME.TextBox.TextChanged += new System.EventHandler(this.TextBoxTME_TextChanged);
             dt.RowDeleting += new DataRowChangeEventHandler(this.dt_RowDeleting);
+            foreach (DataGridTextBoxColumn col in new DataGridTextBoxColumn[] { dataGridTextBox, dataGridCOM, dataGridPhone, dataGridTME, dataGridDesign })
+            {
+                col.TextBox.KeyPress += new KeyPressEventHandler(this.TextBox_KeyPress);
+            }
             // 
             // this
             // 
@@ -997,10 +1001,17 @@ namespace Tallavel.DCIP.Config
         /// <summary>
         /// Copies the COM box into the entry whose address equals column 0 of the current row. Rows
         /// with no matching entry are ignored, and errors reading the cell are swallowed. Also
-        /// called on every TextChanged, so the entry follows each keystroke.
+        /// called on every TextChanged, so the entry follows each keystroke. On Leave (sender is
+        /// the box) only a box still holding the user's edit is copied: the grid moves the focus
+        /// between its boxes after it has changed the current row, and a box whose edit has ended
+        /// (navigate mode) still shows the text of another row.
         /// </summary>
         private void txtTextLeaveCOM(object sender, System.EventArgs e)
         {
+            if (sender != null && ((DataGridTextBox)sender).IsInEditOrNavigateMode)
+            {
+                return;
+            }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
                 try
@@ -1022,6 +1033,10 @@ namespace Tallavel.DCIP.Config
         /// </summary>
         private void txtTextLeavePhone(object sender, System.EventArgs e)
         {
+            if (sender != null && ((DataGridTextBox)sender).IsInEditOrNavigateMode)
+            {
+                return;
+            }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
                 if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
@@ -1037,6 +1052,10 @@ namespace Tallavel.DCIP.Config
         /// </summary>
         private void txtTextLeaveTME(object sender, System.EventArgs e)
         {
+            if (sender != null && ((DataGridTextBox)sender).IsInEditOrNavigateMode)
+            {
+                return;
+            }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
                 if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
@@ -1052,6 +1071,10 @@ namespace Tallavel.DCIP.Config
         /// </summary>
         private void txtTextLeaveDesign(object sender, System.EventArgs e)
         {
+            if (sender != null && ((DataGridTextBox)sender).IsInEditOrNavigateMode)
+            {
+                return;
+            }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
                 try
@@ -1340,6 +1363,19 @@ namespace Tallavel.DCIP.Config
                     int Count = System.Convert.ToInt32(tmp.Substring(0, 1));
                     }
                 }
+        }
+
+        /// <summary>
+        /// Under Mono the Tab that moved the grid on reaches the edit box it left as a key press,
+        /// which marks that hidden box as edited: the grid would then write its old text into the
+        /// next row it enters. Nothing is pending once Tab has moved the grid on.
+        /// </summary>
+        private void TextBox_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\t')
+            {
+                ((DataGridTextBox)sender).IsInEditOrNavigateMode = true;
+            }
         }
 
         /// <summary>
