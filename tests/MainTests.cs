@@ -389,6 +389,8 @@ namespace DCIPConfig.Tests
 				{
 					Call(main, "menuDelete_Click");
 				}
+				// The DCIP takes the selection (Mono's tree fails on the next mouse move without one).
+				Assert.Equal("DCIP 600 DCIP1", Tree(main).SelectedNode.Text);
 				Call(main, "mnuMain_File_Store_0_Click");
 				Assert.Equal(2, new Tallavel.DCIP.Config.DB.DALGateway().GetAllGatewaysByFileName(file).Count);
 

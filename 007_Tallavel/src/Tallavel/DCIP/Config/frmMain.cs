@@ -3171,6 +3171,10 @@ namespace Tallavel.DCIP.Config
 				DialogResult result = MessageBox.Show(this, message, "Tree", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 				if (result == DialogResult.OK)
 				{
+					// The parent takes the selection of the removed node: under Mono the tree still
+					// tracks the mouse-down that opened the context menu and fails on the next mouse
+					// move when no node is selected.
+					TreeNode parent = this.treeProject.SelectedNode.Parent;
 					// Deleting the project also forgets the file name.
 					if (this.treeProject.SelectedNode.Text.Equals(GetText("Projekt")))
 					{
@@ -3249,6 +3253,10 @@ namespace Tallavel.DCIP.Config
 					if (_selectdcip >= _gwcol.Count)
 					{
 						_selectdcip = 0;
+					}
+					if (parent != null && parent.TreeView != null)
+					{
+						this.treeProject.SelectedNode = parent;
 					}
 				}
 			}
