@@ -97,19 +97,6 @@ namespace DCIPConfig.Tests
 			typeof(frmMain).GetMethod(handler, ALL).Invoke(main, new object[] { null, EventArgs.Empty });
 		}
 
-		static TreeNode Find(TreeNodeCollection nodes, string text)
-		{
-			foreach (TreeNode n in nodes)
-			{
-				TreeNode hit = n.Text == text ? n : Find(n.Nodes, text);
-				if (hit != null)
-				{
-					return hit;
-				}
-			}
-			return null;
-		}
-
 		/// <summary>The main window with part "Haus" and a DCIP 740 "DCIP1" at 0xD1.</summary>
 		static frmMain Start()
 		{
@@ -130,7 +117,7 @@ namespace DCIPConfig.Tests
 
 		static void Select(frmMain main, string text)
 		{
-			Get<TreeView>(main, "treeProject").SelectedNode = Find(Get<TreeView>(main, "treeProject").Nodes, text);
+			Get<TreeView>(main, "treeProject").SelectedNode = MainTests.Find(Get<TreeView>(main, "treeProject").Nodes, text);
 		}
 
 		static Control Editor(frmMain main)

@@ -150,7 +150,7 @@ namespace DCIPConfig.Tests
 			return Find(Tree(main).Nodes, text);
 		}
 
-		static TreeNode Find(TreeNodeCollection nodes, string text)
+		internal static TreeNode Find(TreeNodeCollection nodes, string text)
 		{
 			foreach (TreeNode n in nodes)
 			{

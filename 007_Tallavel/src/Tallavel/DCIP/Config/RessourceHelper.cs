@@ -5,8 +5,8 @@ using System.Resources;
 namespace Tallavel.DCIP.Config
 {
 	/// <summary>
-	/// Hilfsklasse für Ressourcen: Texte aus res/texts/Texts.resx wie frmMain.GetText, für Fenster
-	/// ohne frmMain-Instanz. ucEntries legt sie nur an.
+	/// Hilfsklasse für Ressourcen: Texte aus res/texts/Texts.resx, für frmMain.GetText und für
+	/// Fenster ohne frmMain-Instanz. ucEntries legt sie nur an.
 	/// </summary>
 	public class RessourceHelper
 	{

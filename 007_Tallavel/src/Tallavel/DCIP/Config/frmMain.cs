@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.IO;
 using System.IO.Ports;
-using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using System.Globalization;
@@ -37,7 +36,6 @@ namespace Tallavel.DCIP.Config
 		/// frmConnStatus.SetTimeOut.
 		/// </summary>
 		private const int STATUSWAIT = 5000;
-		private const string STDTEXTRESFILE = "Tallavel.DCIP.Config.res.texts.Texts";
 
 		/// <summary>
 		/// This node text is compared in the selection dispatch, transmit, receive, the context
@@ -55,7 +53,6 @@ namespace Tallavel.DCIP.Config
 		#endregion
 		#region attribute
 		// Resourcen
-		private ResourceManager _rm_texts;
 		/// <summary>
 		/// This timer and the lock flag are static, so every frmMain instance in the process shares
 		/// one bus lock.
@@ -844,22 +841,9 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		public string GetText(string name)
 		{
-			if (_rm_texts == null)
-			{
-				_rm_texts = new ResourceManager(STDTEXTRESFILE,
-					System.Reflection.Assembly.GetExecutingAssembly());
-			}
 			// The language is read from _appconfig on every call, so GetText must not run before
 			// InitStartUp has created it. A key with no resource entry returns an empty string.
-			CultureInfo info = new CultureInfo(_appconfig.Language);
-
-			string result = _rm_texts.GetString(name, info);
-			if (result == null)
-			{
-				return string.Empty;
-			}
-			
-			return result;
+			return RessourceHelper.GetText(name, new CultureInfo(_appconfig.Language));
 		}
 	#endregion
 
