@@ -111,8 +111,14 @@ namespace DCIPConfig.Tests
 				((TextBox)f.Controls.Find("textBox2", true)[0]).Text = "DCIP1";
 				f.DialogResult = DialogResult.OK;
 			});
-			typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+			Unlock();
 			return main;
+		}
+
+		/// <summary>The bus lock time is over: the lock timer ticks.</summary>
+		static void Unlock()
+		{
+			typeof(frmMain).GetMethod("TimerEventProcessor", ALL).Invoke(null, new object[] { null, EventArgs.Empty });
 		}
 
 		static void Select(frmMain main, string text)
@@ -141,10 +147,11 @@ namespace DCIPConfig.Tests
 				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextDaten_001") },
 					Run(() => Call(main, "mnuMain_File_Transmit_Click")));
 				Assert.Single(gw.Entries);
-				// Within the bus lock time the next job is refused.
+				// Within the bus lock time the next job is refused, also after the COM port dialog.
+				Run(() => Call(main, "mnuMain_Extras_ComPort_Click"), f => f.Close());
 				Assert.Equal(new[] { main.GetText("VarioBusReady") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
 
-				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				Unlock();
 				DCIPEntry extra = new DCIPEntry();
 				extra.Address = "000012";
 				gw.Entries.Add(extra);
@@ -173,7 +180,7 @@ namespace DCIPConfig.Tests
 				Get<DCIPGatewayCollection>(main, "_gwcol")[0].VabusAddress = 210;
 				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextRecive_006") },
 					Run(() => Call(main, "mnuMain_File_Transmit_Click")));
-				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				Unlock();
 				Assert.Equal(new[] { main.GetText("TextRecive_006") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
 			}
 			finally
@@ -196,7 +203,7 @@ namespace DCIPConfig.Tests
 				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextDaten_001") }, Run(() => click.Invoke(main,
 					new object[] { null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(main, "tbb_Transmit")) })));
 
-				typeof(frmMain).GetField("doNotVario", ALL).SetValue(null, false);
+				Unlock();
 				sim.BaseParameter.VideoMode = 3;
 				Assert.Equal(new[] { main.GetText("TextDaten_001") }, Run(() => click.Invoke(main,
 					new object[] { null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(main, "tbb_Receive")) })));

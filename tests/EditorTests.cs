@@ -154,6 +154,39 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
+		public void Entries_RowChangeKeepsOwnAddressAndAddsTypedRow_DelInNewRow()
+		{
+			DCIPGateway gw = GatewayWithEntries("000042");
+			UserControl uc = NewEntries(gw, false);
+			using (Form f = Show(uc))
+			{
+				DataGrid g = Find<DataGrid>(uc, "dataGrid1");
+				TextBox tb = Column(g, "TextBox_Col");
+				// An arrow key in an existing address, then another cell: no 'in use' message.
+				g.CurrentCell = new DataGridCell(0, 0);
+				tb.Select(tb.Text.Length, 0);
+				Assert.Equal(0, Answer(DialogResult.OK, () =>
+				{
+					Handler(uc, "dataGridTextBox_KeyDown", tb, new KeyEventArgs(Keys.Right));
+					g.CurrentCell = new DataGridCell(0, 1);
+				}));
+				Assert.Equal("000042", gw.Entries[0].Address);
+				// An address typed in the new row, then a click onto the existing row, is added.
+				g.CurrentCell = new DataGridCell(1, 0);
+				tb.Text = "43";
+				tb.Select(2, 0);
+				Handler(uc, "dataGridTextBox_KeyDown", tb, new KeyEventArgs(Keys.D3));
+				g.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(2, gw.Entries.Count);
+				Assert.Equal("000043", gw.Entries[1].Address);
+				// Del in the new row leaves the entries alone.
+				g.CurrentCell = new DataGridCell(2, 0);
+				Handler(uc, "dataGridTextBox_KeyDown", tb, new KeyEventArgs(Keys.Delete));
+				Assert.Equal(2, gw.Entries.Count);
+			}
+		}
+
+		[Fact]
 		public void Entries_Sim740_ShowsDeviceType_KeepsMasterAddress()
 		{
 			DCIPGateway gw = GatewayWithEntries("000005", "000007");

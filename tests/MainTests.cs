@@ -229,6 +229,18 @@ namespace DCIPConfig.Tests
 				Assert.Equal("Projekt\n Anlage Haus\n  DCIP 740 DCIP1\n   SIM 740\n   SIVS 610\n    Einträge\n", Texts(Tree(main).Nodes));
 				Assert.Single(Gateways(main));
 
+				// The SIVS 610 deleted and added again: the DCIP's gateway, kept for its SIM data, takes it.
+				Click(main, "SIVS 610");
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "menuDelete_Click");
+				}
+				Click(main, "DCIP 740 DCIP1");
+				Call(main, "contextMenu2_Click");
+				Assert.NotNull(Node(main, "SIVS 610"));
+				Assert.Single(Gateways(main));
+				Assert.Equal("0xFFD1", Gateways(main)[0].Address);
+
 				// A further DCIP in the part stays in that part.
 				Click(main, "Anlage Haus");
 				using (new Answers(Create("Haus", "DCIP3", false)))
@@ -271,6 +283,13 @@ namespace DCIPConfig.Tests
 				Assert.NotNull(Node(main, "Anlage Garten"));
 				Assert.Equal("Garten", Gateways(main)[0].PartName);
 				Assert.Equal("Garten", Gateways(main)[1].PartName);
+				// A DCIP 740 part of a used name shows the name with "(1)" as well.
+				using (new Answers(Create("Garten", "DCIP4", true)))
+				{
+					Call(main, "mnuMain_File_New_Click");
+				}
+				Assert.NotNull(Node(main, "Anlage Garten(1)"));
+				Assert.Equal("Garten(1)", Gateways(main)[2].PartName);
 
 				// Clear all empties the project and offers a new part at once.
 				using (new Answers(Reply(DialogResult.Cancel)))
@@ -507,9 +526,15 @@ namespace DCIPConfig.Tests
 				Click(main, "SIM 740");
 				// The SIM's device list is read and accepted into the SIM configuration.
 				ListView list = null;
+				// A gateway address that is no hex number is refused, and the bus is closed for the next Start.
 				using (new Answers(f =>
 				{
+					f.Controls.Find("txtGateway", true)[0].Text = "D1x";
+					((Button)f.Controls.Find("btnStart", true)[0]).PerformClick();
+				}, Reply(DialogResult.OK), f =>
+				{
 					list = (ListView)f.Controls.Find("listView1", true)[0];
+					f.Controls.Find("txtGateway", true)[0].Text = "D1";
 					((Button)f.Controls.Find("btnStart", true)[0]).PerformClick();
 				}, Reply(DialogResult.OK), f =>
 				{
@@ -524,6 +549,36 @@ namespace DCIPConfig.Tests
 				Assert.Equal(read, list.Items[0].SubItems[1].Text);
 				Assert.Equal(read, Get<Tallavel.SIM.Config.SIMGateway>(main, "_simcol").AddressDeviceType[0]);
 				Assert.Equal("ucSIMConfig", Get<Panel>(main, "panClientArea").Controls[0].GetType().Name);
+
+				// A receive from the SIM of a DCIP 740 that follows a DCIP 600 in the project builds
+				// the entries from that DCIP's SIM data.
+				unlock.Invoke(null, new object[] { null, EventArgs.Empty });
+				using (new Answers(Create("Hof", "DCIP6", false)))
+				{
+					Call(main, "mnuMain_File_New_Click");
+				}
+				Click(main, "Anlage Hof");
+				using (new Answers(Create("Hof", "DCIP7", true)))
+				{
+					Call(main, "contextMenu1_Click");
+				}
+				Click(main, "Anlage Haus");
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "menuDelete_Click");
+				}
+				DCIPGateway gw = Gateways(main)[1];
+				DCIPEntry entry = new DCIPEntry();
+				entry.Address = "000001";
+				gw.Entries.Add(entry);
+				Click(main, "DCIP 740 DCIP7");
+				Tree(main).SelectedNode = Node(main, "DCIP 740 DCIP7").Nodes[0];
+				using (new Answers(Reply(DialogResult.OK)))
+				{
+					Call(main, "mnuMain_File_Receive_Click");
+				}
+				Assert.Equal("ucSIMConfig", Get<Panel>(main, "panClientArea").Controls[0].GetType().Name);
+				Assert.Same(Get<Tallavel.SIM.Config.SIMGateway>(main, "_simcol"), gw.SIMGateway[0]);
 			}
 			finally
 			{

@@ -230,7 +230,8 @@ namespace Tallavel.DCIP.Config
 			
 			//Taktgeben/Anzeige Interval kann im Frontend mitgegeben werden
 			myTimer.Interval = 20000;
-			doNotVario = false;
+			// A further instance, as the dialogs make for their texts, keeps a running bus lock.
+			doNotVario = myTimer.Enabled;
 			// Each instance adds one more Tick handler to the shared timer. The handler only stops
 			// the timer and clears the flag, so several handlers have the same effect as one.
 			myTimer.Tick += new EventHandler(TimerEventProcessor);
@@ -914,7 +915,7 @@ namespace Tallavel.DCIP.Config
 			//Bezeichnungen  durchg"ag. f"ur die verschiedenen Ger"ate.
 			TXTDOORWITHOUT = GetText("TextAllgemein_001");
 			TXTDOORMECHANISCH = GetText("TextAllgemein_002");
-			TXTDOORDIGITAL = GetText("TextAllgemein_002");
+			TXTDOORDIGITAL = GetText("Tür mit Video HV digital");
 			TXTSIEDLEHT = "Tallavel HT";
 			TXTSOFTPHONE = "DCIP Software Client";
 		}
@@ -1599,6 +1600,7 @@ namespace Tallavel.DCIP.Config
 							{
 								MessageBox.Show(this, GetText("TextRecive_006"), GetText("TextDaten_002"), MessageBoxButtons.OK, MessageBoxIcon.Information);			
 								_dcipconn.CloseVaBus();
+								_selectdcip = tmpSelectDCIP;
 								return;
 							}
 							_dcipconn.SetDCIPVaBusAddress(aktvabusaddress);
@@ -1628,8 +1630,8 @@ namespace Tallavel.DCIP.Config
 							entryUpdBit.TME_Code = "";
 							entryUpdBit.DeviceType = "";
 							// The update entry is appended only for this transfer. After the write
-							// and its status window it is taken off the end of the list, so the
-							// saved project does not hold it.
+							// and its status window, or a cancel before the write, it is taken off
+							// the end of the list, so the saved project does not hold it.
 							_gwcol[i].Entries.Add(entryUpdBit);
 
 							//setze Adresse ermittelt mit Sprung 1.
@@ -1650,9 +1652,9 @@ namespace Tallavel.DCIP.Config
 								myTimer.Interval = 20000;
 								Start_Timer();
 								MessageBox.Show(this, GetText("TextDaten_001"), GetText("TextDaten_002"), MessageBoxButtons.OK, MessageBoxIcon.Information);
-								//Entfernen des 0xFFD1 in der Collection
-								_gwcol[i].Entries.Remove(_gwcol[i].Entries.Count-1);
 							}
+							//Entfernen des 0xFFD1 in der Collection
+							_gwcol[i].Entries.Remove(_gwcol[i].Entries.Count-1);
 						}
 					}					
 				_selectdcip = tmpSelectDCIP;
@@ -2196,7 +2198,7 @@ namespace Tallavel.DCIP.Config
 						{
 							if (entries[k].Address != "" && j == Convert.ToInt32(entries[k].Address))
 							{
-								if (_gwcol[0].SIMGateway[0].AddressDeviceType[j-1].ToString() != this.GetText("unbekannt"))
+								if (_gwcol[TempSelectDCIP].SIMGateway[0].AddressDeviceType[j-1].ToString() != this.GetText("unbekannt"))
 								{
 									entries[k].DeviceType = _gwcol[TempSelectDCIP].SIMGateway[0].AddressDeviceType[j-1].ToString();	
 									if (entries[k].DeviceType.Equals(this.TXTSOFTPHONE))
@@ -2222,7 +2224,7 @@ namespace Tallavel.DCIP.Config
 						// differs from the "unknown" text.
 						if (! result && _gwcol[TempSelectDCIP].SIMGateway.Count > 0 && 
 							_gwcol[TempSelectDCIP].SIMGateway[0].AddressDeviceType[j - 1] != null &&
-							_gwcol[0].SIMGateway[0].AddressDeviceType[j-1].ToString() != this.GetText("unbekannt"))
+							_gwcol[TempSelectDCIP].SIMGateway[0].AddressDeviceType[j-1].ToString() != this.GetText("unbekannt"))
 						{
 							DCIPEntry entry = new DCIPEntry();
 							entry.Address = System.Convert.ToString(j);
@@ -2889,7 +2891,7 @@ namespace Tallavel.DCIP.Config
 				if (gatewayType == 1)
 				{
 					_gwcol[_selectdcip].SIMGateway.Add(new SIMGateway());
-					addNodeDCIP740(_frmObject.give_ObjName(),_frmObject.give_DCIPName(), NewDevice);
+					addNodeDCIP740(mySelectedNodeText,_frmObject.give_DCIPName(), NewDevice);
 					
 				}
 				else if(gatewayType == 2)
@@ -3040,6 +3042,7 @@ namespace Tallavel.DCIP.Config
 			if (_gwcol[_selectdcip].Address.Equals(""))
 			{
 				number = 0;
+				snr = _selectdcip;
 			}
 			else
 			{
@@ -3552,9 +3555,9 @@ namespace Tallavel.DCIP.Config
 
 		private void mnuMain_Help_Contens_Click(object sender, System.EventArgs e)
 		{
-			// This relative path resolves against the current directory that InitStartUp set. The
-			// tree's own help builds its path from StartupPath instead.
-			Help.ShowHelp(this, "help\\" + _appconfig.Language + "\\DoorCom_IP_Configuration.chm", HelpNavigator.TableOfContents);
+			// The help file comes from the language folder below the program folder, as for the
+			// tree's own help.
+			Help.ShowHelp(this, Application.StartupPath + "\\help\\" + _appconfig.Language + "\\DoorCom_IP_Configuration.chm", HelpNavigator.TableOfContents);
 		}
 
 		/// <summary>

@@ -437,8 +437,20 @@ namespace Tallavel.DCIP.Config
             }
             else
             {
-                // The gateway text is parsed as hexadecimal, so "1A" selects 26.
-                this._simconn.ReadDeviceListFromSIM(Convert.ToByte(this.txtGateway.Text, 0x10));
+                // The gateway text is parsed as hexadecimal, so "1A" selects 26. Other text ends
+                // the run with a message, and the bus is closed.
+                byte device;
+                try
+                {
+                    device = Convert.ToByte(this.txtGateway.Text, 0x10);
+                }
+                catch
+                {
+                    MessageBox.Show(this, this._frmMain.GetText("chkHexValue"), this._frmMain.GetText("chkWrong"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    this._simconn.CloseVaBus();
+                    return;
+                }
+                this._simconn.ReadDeviceListFromSIM(device);
                 this._frmstatus.lblMessage.Text = this._frmMain.GetText("Import");
                 this._frmstatus.SetProgressBar();
                 // This blocks until simConn1_ReadConfigurationProcessFinish has replaced _simcol

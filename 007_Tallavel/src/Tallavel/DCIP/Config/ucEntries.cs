@@ -134,6 +134,7 @@ namespace Tallavel.DCIP.Config
 
 		protected override void Dispose(bool disposing)
 		{
+			actHook.Stop();
 			if(disposing && myComponents != null)
 			{
 				myComponents.Dispose();
@@ -744,6 +745,7 @@ namespace Tallavel.DCIP.Config
                         if (dezAdress == 0)
                         {
                             this._entrycol.Remove(i);
+                            i--;
                         }
 
                         string adress = Convert.ToString(dezAdress).ToUpper();
@@ -968,9 +970,9 @@ namespace Tallavel.DCIP.Config
 
                 for (int i = 0; i < _entrycol.Count; i++)
                 {
-                    if (_entrycol[i].Address == dataGridTextBox.TextBox.Text)
+                    if (_entrycol[i].Address == TmpBoxContent)
                     {
-                        _entrycol[i].Address = dataGridTextBox.TextBox.Text;
+                        _entrycol[i].Address = TmpBoxContent;
                         return;
                     }
                 }
@@ -1029,7 +1031,7 @@ namespace Tallavel.DCIP.Config
         }
 
         /// <summary>
-        /// Same as txtTextLeaveCOM for the phone number, without the try block.
+        /// Same as txtTextLeaveCOM for the phone number.
         /// </summary>
         private void txtTextLeavePhone(object sender, System.EventArgs e)
         {
@@ -1039,10 +1041,16 @@ namespace Tallavel.DCIP.Config
             }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
-                if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
+                try
                 {
-                    _entrycol[i].Phonenumber = dataGridPhone.TextBox.Text;
-                    return;
+                    if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
+                    {
+                        _entrycol[i].Phonenumber = dataGridPhone.TextBox.Text;
+                        return;
+                    }
+                }
+                catch
+                {
                 }
             }
         }
@@ -1058,10 +1066,16 @@ namespace Tallavel.DCIP.Config
             }
             for (int i = 0; i < this._entrycol.Count; i++)
             {
-                if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
+                try
                 {
-                    _entrycol[i].TME_Code = dataGridTME.TextBox.Text;
-                    return;
+                    if (this._entrycol[i].Address == dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString())
+                    {
+                        _entrycol[i].TME_Code = dataGridTME.TextBox.Text;
+                        return;
+                    }
+                }
+                catch
+                {
                 }
             }
         }
@@ -1115,7 +1129,7 @@ namespace Tallavel.DCIP.Config
                     if (_entrycol[i].Address == dataGridTextBox.TextBox.Text)
                     {
                         string AddressText = dataGridTextBox.TextBox.Text;
-                        MessageBox.Show(_frmMain.GetText("LastAddress") + AddressText + _frmMain.GetText("DoDelete"), _frmMain.GetText("Wrong") + this.Text + _frmMain.GetText("occupied"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(_frmMain.GetText("LastAddress") + AddressText + _frmMain.GetText("DoDelete"), _frmMain.GetText("Wrong") + AddressText + _frmMain.GetText("occupied"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                         dataGrid1[dataGrid1.CurrentRowIndex, 0] = "";
                         dataGridTextBox.TextBox.Text = "";
                         FillData();
@@ -1141,10 +1155,11 @@ namespace Tallavel.DCIP.Config
                     entry.DeviceType = TXTSOFTPHONE;
                 }
 
-                //Add entry to collection
-                if (_entrycol.Count > dataGrid1.CurrentRowIndex)
+                //Add entry to collection. The row is the one typed in: on Leave the grid may
+                //already stand on another row.
+                if (_entrycol.Count > Convert.ToInt32(dataGridTextBox.TextBox.Tag))
                 {
-                    _entrycol[dataGrid1.CurrentRowIndex].Address = dataGridTextBox.TextBox.Text;
+                    _entrycol[Convert.ToInt32(dataGridTextBox.TextBox.Tag)].Address = dataGridTextBox.TextBox.Text;
                 }
                 else
                 {
@@ -1223,7 +1238,7 @@ namespace Tallavel.DCIP.Config
             }
             else if(e.KeyValue.Equals(46)) //Del
             {
-                if (this._entrycol.Count > 0 &&
+                if (this.dataGrid1.CurrentRowIndex < this._entrycol.Count &&
                     this._entrycol[dataGrid1.CurrentRowIndex].Address == dataGridTextBox.TextBox.Text)
                 {
                     if (dataGridTextBox.TextBox.SelectedText.Length == dataGridTextBox.TextBox.Text.Length)
@@ -1253,8 +1268,12 @@ namespace Tallavel.DCIP.Config
                 #endregion
 
                 // keyInput marks a pending address so it is committed on cell change or leave. Tag
-                // records the row it belongs to.
-                keyInput = true;
+                // records the row it belongs to. A key that only moves the caret or the cell
+                // (PageUp to Down) changes no address.
+                if (e.KeyCode < Keys.PageUp || e.KeyCode > Keys.Down)
+                {
+                    keyInput = true;
+                }
                 int SelectLength = Convert.ToInt32(this.dataGridTextBox.TextBox.SelectionLength);
                 string dataGridTextBoxText = this.dataGridTextBox.TextBox.Text;
                 // A full selection is cleared before the key takes effect.

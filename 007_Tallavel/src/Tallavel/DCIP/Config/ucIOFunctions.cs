@@ -227,6 +227,7 @@ namespace Tallavel.DCIP.Config
 
 		private void loadAllFunctions ()
 		{
+			lstViewIOFunctions.Items.Clear();
 			if ( _iofunctions == null )
 			{
 				return;
@@ -290,6 +291,10 @@ namespace Tallavel.DCIP.Config
 				else if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Call_to_DA.ToString() ) )
 				{
 					iofunc.FunctionType = DCIPIOFunctionType.Call_to_DA;
+				}
+				else if ( lvi.SubItems[1].Text.Equals ( DCIPIOFunctionType.Call_to_Switchbord.ToString() ) )
+				{
+					iofunc.FunctionType = DCIPIOFunctionType.Call_to_Switchbord;
 				}
 
 				iofunc.Parameter = lvi.SubItems[2].Text;
@@ -388,10 +393,13 @@ namespace Tallavel.DCIP.Config
 				int index = (int)lvi.Index;
 				if ( lvi.Index > 0 )
 				{
-					// Only the list view order changes; _iofunctions and FunctionsChanged are left
-					// untouched.
+					// The collection keeps the order of the rows.
 					lstViewIOFunctions.Items.Remove ( lvi );
 					lstViewIOFunctions.Items.Insert ( index - 1, lvi );
+					DCIPIOFunction iofunc = _iofunctions[index];
+					_iofunctions.Remove ( index );
+					_iofunctions.Insert ( index - 1, iofunc );
+					OnFunctionsChanged(new System.EventArgs());
 				}
 				// Focus goes back to the list so the moved row stays visibly selected for repeated
 				// clicks.
@@ -410,6 +418,10 @@ namespace Tallavel.DCIP.Config
 				{
 					lstViewIOFunctions.Items.Remove ( lvi );
 					lstViewIOFunctions.Items.Insert ( index + 1, lvi );
+					DCIPIOFunction iofunc = _iofunctions[index];
+					_iofunctions.Remove ( index );
+					_iofunctions.Insert ( index + 1, iofunc );
+					OnFunctionsChanged(new System.EventArgs());
 				}
 				lstViewIOFunctions.Focus();
 			}
