@@ -18,8 +18,11 @@ namespace AxVABUS32Lib
 		private static readonly BusDevice[] _devices = {
 			new BusDevice(0xD1, "DCIP 740", "V2.10", 0x030000),
 			new BusDevice(0x82, "SIM 740", "V1.30", 0x010000) };
-		// A device answers this many ms after the send returned (event path).
+		// A device answers this many ms after the send (event path).
 		private const int ReplyDelay = 50;
+		// How long a send waits for the acknowledgement before it returns (ms): a longer wait, as a
+		// driver may take, lets the reply come while the send call is still running.
+		public static int AcknowledgeTime = 0;
 
 		private readonly AxVaBus32EventMulticaster _eventMulticaster;
 		private readonly object _receiveLock = new object();
@@ -106,6 +109,7 @@ namespace AxVABUS32Lib
 			});
 			replyThread.IsBackground = true;
 			replyThread.Start();
+			Thread.Sleep(AcknowledgeTime);
 		}
 
 		/// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
+using AxVABUS32Lib;
 using Tallavel.Vabus;
 using Tallavel.Vabus.Interfaces;
 using Xunit;
@@ -116,6 +117,11 @@ namespace DCIPConfig.Tests
 				Assert.Equal(4, readSteps);
 				Assert.Equal(data, new ArraySegment<byte>(reader.ReadDataBlockValues, 0, 40));
 				Assert.All(new ArraySegment<byte>(reader.ReadDataBlockValues, 40, 16), b => Assert.Equal(0xFF, b));
+
+				// A block over 64 KB is read whole.
+				reader.ReadDataBlock(Sim, new byte[] { 0x02, 0x00, 0x00 }, 0x10010);
+				Assert.Equal(0, Next(read));
+				Assert.All(reader.ReadDataBlockValues, b => Assert.Equal(0xFF, b));
 			}
 		}
 
@@ -165,6 +171,29 @@ namespace DCIPConfig.Tests
 				Assert.Equal(0, Next(wordRead));
 				Assert.Equal(Bytes(5, 0x41), new ArraySegment<byte>(tl.ReadDataValues, 0, 5));
 				Assert.Equal(0xFF, tl.ReadDataValues[5]);
+				// A short memory address is the low end of a three-byte one.
+				tl.WriteData(Dcip, new byte[] { 0x00, 0xE2, 0x00 }, Bytes(5, 0x61));
+				Assert.Equal(0, Next(wordWritten));
+				tl.ReadData(Dcip, new byte[] { 0xE2, 0x00 });
+				Assert.Equal(0, Next(wordRead));
+				Assert.Equal(Bytes(5, 0x61), new ArraySegment<byte>(tl.ReadDataValues, 0, 5));
+
+				// The device replies while the send call is still running: each job gives one result.
+				AxVaBus32.AcknowledgeTime = 100;
+				try
+				{
+					tl.DeleteMemory(Dcip, new byte[] { 0x00 });
+					Assert.Equal(0, Next(deleted));
+					tl.WriteData(Dcip, address, Bytes(5, 0x51));
+					Assert.Equal(0, Next(wordWritten));
+					tl.ReadData(Dcip, address);
+					Assert.Equal(0, Next(wordRead));
+					Assert.Equal(0, deleted.Count + wordWritten.Count + wordRead.Count);
+				}
+				finally
+				{
+					AxVaBus32.AcknowledgeTime = 0;
+				}
 			}
 		}
 
@@ -188,10 +217,17 @@ namespace DCIPConfig.Tests
 				tl.DeleteMemory(nobody, new byte[] { 0x04 });
 				Assert.Equal(0xF002, Next(deleted));
 
+				BlockingCollection<int> readBlock = Results(h => tl.ReadDataBlockResultEvent += h);
+				tl.ReadDataBlock(nobody, new byte[] { 0x03, 0xE1, 0xF0 }, 32);
+				Assert.Equal(0xF003, Next(readBlock));
+
 				// Each block is retried MaxRetryValue times, then the write gives up.
 				BlockingCollection<int> written = Results(h => tl.WriteDataBlockResultEvent += h);
 				tl.WriteDataBlock(nobody, new byte[] { 0x03, 0xE1, 0xF0 }, Bytes(16, 0));
 				Assert.Equal(0xF003, Next(written));
+				// Event notification is on again: a single read gets its reply.
+				tl.ReadData(Dcip, new byte[] { 0x03, 0xE2, 0x00 });
+				Assert.Equal(0, Next(read));
 			}
 			Assert.True(watch.ElapsedMilliseconds < 5000, "took " + watch.ElapsedMilliseconds + " ms");
 		}

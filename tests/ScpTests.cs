@@ -39,6 +39,20 @@ namespace DCIPConfig.Tests
 			Assert.Null(open);
 			Assert.Equal(4, (int)error.Error);
 			Assert.Equal("000081", error.Header.Destination.ToString());
+
+			// A system message reply carries number and status; a confirm of open door is no open door.
+			IncomingSystemMessageEventArgs message = null; ConfirmEventArgs confirm = null;
+			engine.IncomingSystemMessage += (s, e) => message = e;
+			engine.IncomingConfirm += (s, e) => confirm = e;
+			byte[] reply = engine.ProgMessageRequest(Pc, Door, 5);
+			reply[11] = (byte)SCP_ACTION.RESPONSE;
+			reply[14] = 1;
+			engine.processTelegram(reply);
+			Assert.Equal(5, message.Nr);
+			Assert.Equal(1, message.Status);
+			engine.processTelegram(new SCPTelegram(9, Pc, Door, SCP_FUNCTION.COMMUNICATION_OPENDOOR, SCP_ACTION.CONFIRM, new byte[] { 9, 1, 0 }).Telegram);
+			Assert.Equal(9, confirm.Nr);
+			Assert.Null(open);
 		}
 
 		[Fact]
@@ -62,6 +76,13 @@ namespace DCIPConfig.Tests
 			engine.processTelegram(cut);
 			Assert.Equal(3, errors);
 			Assert.Equal(2, lights.Count);
+
+			// A stray byte after a telegram: the telegram counts, the byte is an error.
+			List<byte> stray = new List<byte>(engine.Light(Door, Pc, 3));
+			stray.Add(0);
+			engine.processTelegram(stray.ToArray());
+			Assert.Equal(new byte[] { 1, 2, 3 }, lights.ToArray());
+			Assert.Equal(4, errors);
 		}
 	}
 }

@@ -153,7 +153,7 @@ namespace Tallavel.SCP
 						this.OnSCPTelegramReceived(new SCPTelegramEventArgs(data));
 						this.parseSCP(data);
 					}
-					else if (data.Length > 13 + data[12] + 1 && data[13 + data[12] + 1] == 0x01)
+					else if (data.Length > 13 + data[12])
 					{
 						Trace.WriteLine(this,"Two Telegrams available");
 						// Einzelnes Telegramm herausschneiden
@@ -226,10 +226,9 @@ namespace Tallavel.SCP
 					rv = "Wrong length of confirm-telegram (" + data.Length + ")";
 					Trace.WriteLine(this, rv);
 				}
+				return rv;
 			}
 
-			// Confirms fall through to this switch as well, so they may also raise a function
-			// event.
 			switch(getFunctionType(data[9],data[10]))
 			{
 				// DCIP Input
@@ -408,7 +407,7 @@ namespace Tallavel.SCP
 						Trace.WriteLine(this, rv);
 						// Only a message with exactly two information bytes raises the event;
 						// others are only traced.
-						if (data.Length == 16)
+						if (data.Length == 15)
 						{
 							this.OnIncomingSystemMessage(new SCPHeader(data),data[13],data[14]);
 						}

@@ -346,7 +346,7 @@ namespace Tallavel.Vabus
                         if ((i % 2) == 0)
                         {
                             e.Position = i;
-                            e.Percent = Convert.ToByte(((i * 100) / _maxWaitTimeBrdCast));
+                            e.Percent = Convert.ToByte(((i * 100) / 8));
                             OnStatusOfBroadcastProgressEvent(e);
                         }
                     }
@@ -384,22 +384,22 @@ namespace Tallavel.Vabus
 			if(Address != null)
 			{
 				// The memory address is sent with at least three bytes, and shorter addresses are
-				// padded at the end, so {0x12} goes out as 12 00 00.
+				// padded with leading zeros, so {0x12} goes out as 00 00 12.
 				byte[] telebytes = new byte[3 + Math.Max(Address.Length, 3)];
 				telebytes[0] = VarioUnitAddress;
 				telebytes[1] = 0x03;
 				telebytes[2] = 0xF0;
 				for(int i = 0; i < Address.Length;i++)
 				{
-					telebytes[3+i] = Address[i];
+					telebytes[telebytes.Length - Address.Length + i] = Address[i];
 				}
 				if (Address.Length < 3)
 					for (int i = 0; i < (3 - Address.Length); i++)
-						telebytes[3 + Address.Length + i ] = 0x00;
+						telebytes[3 + i] = 0x00;
 
 				SendTelegramReturn Result = new SendTelegramReturn();
-				Result = vabusAL1.SendTelegram(telebytes);
 				waitForReadDataReply = true;
+				Result = vabusAL1.SendTelegram(telebytes);
 				if(Result.Status != 0 && Result.Status != 6)
 				{
 					waitForReadDataReply = false;
@@ -490,13 +490,14 @@ namespace Tallavel.Vabus
 				
 				byte[] destEEprom = new byte[8];
 				byte[] sendBytes = new byte[3 + Address.Length];
+				byte errorCounter = 0;
 				
                 UInt32 globalIndex = 0;
 				// The number of full 16-byte chunks and the remainder are worked out up front, and
 				// the last chunk copies only lengthBulkRest bytes. For a DataBlockSize of 40 this
 				// gives i = 2 and lengthBulkRest = 8, so the chunks copy 16, 16 and 8 bytes.
-				UInt16 lengthBulkRest = Convert.ToUInt16((ushort)DataBlockSize % 16);
-                UInt16 i = Convert.ToUInt16((ushort)((ushort) DataBlockSize - lengthBulkRest) / (ushort)16);
+				UInt16 lengthBulkRest = Convert.ToUInt16(DataBlockSize % 16);
+                UInt32 i = (DataBlockSize - lengthBulkRest) / 16;
 				// The wait time is raised to 3 for the transfer and restored afterwards. Event
 				// mode is switched off, so each reply is taken from the return value of
 				// SendAndWaitForReceive.
@@ -538,8 +539,8 @@ namespace Tallavel.Vabus
 					System.Array.Copy(destination,0,sendBytes,3, destination.Length);
 
 					result = this.vabusAL1.SendAndWaitForReceive(sendBytes,PartWaitTime);
-					// A chunk whose receive status is 0xF001 is not retried. It fires no progress
-					// and leaves globalIndex unchanged.
+					// A chunk whose receive status is 0xF001 is sent again, as in WriteDataBlock,
+					// up to MaxRetryValue times; then the read gives up with 0xF003.
 					if(result.ReceiveStatus != 0xF001)
 					{
 						//Fire the progress event after each successfull block transfer
@@ -561,6 +562,20 @@ namespace Tallavel.Vabus
 							Array.Copy(result.ReceiveTelebytes,3,this._readDataBlock,globalIndex*16,lengthBulkRest);
 						}
 						globalIndex ++;
+						errorCounter = 0;
+					}
+					else if(errorCounter < this._maxRetryValue)
+					{
+						errorCounter ++;
+						index = index - 16;
+					}
+					else
+					{
+						this._maxWaitTime = savedWaitTime;
+						this.vabusAL1.UseEventMode = true;
+						StatusChangedEventArgs stChEvArg3 = new StatusChangedEventArgs(0xF003);
+						OnReadDataBlockResultEvent(stChEvArg3);
+						return;
 					}
 
 				}
@@ -612,8 +627,8 @@ namespace Tallavel.Vabus
 					// 0xF005 on a mismatch.
 					countOfMemBytesToWrite = Convert.ToUInt16(DataToWrite.Length);
 					SendTelegramReturn Result = new SendTelegramReturn();
-					Result = vabusAL1.SendTelegram(telebytes);
 					waitForWriteDataReply = true;
+					Result = vabusAL1.SendTelegram(telebytes);
 					if(Result.Status != 0 && Result.Status != 6)
 					{
 						waitForWriteDataReply = false;
@@ -774,6 +789,7 @@ namespace Tallavel.Vabus
 							// gets three attempts before 0xF003 is reported.
 							if(errorCounter >= this._maxRetryValue)
 							{
+								vabusAL1.UseEventMode = temporaryUseEventMode;
 								StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF003);
 								OnWriteDataBlockResultEvent(stChEvArg);
 								return;
@@ -794,6 +810,7 @@ namespace Tallavel.Vabus
 					{
 						if(errorCounter >= this._maxRetryValue)
 						{
+							vabusAL1.UseEventMode = temporaryUseEventMode;
 							StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF003);
 							OnWriteDataBlockResultEvent(stChEvArg);
 							return;
@@ -857,6 +874,8 @@ namespace Tallavel.Vabus
 				return;
 			}
 			SendTelegramReturn Result = new SendTelegramReturn();
+			waitForDeleteMemReply = true;
+			this.telegramReceived = false;
 			Result = vabusAL1.SendTelegram(telebytes);
 			if(Result.Status != 0 && Result.Status != 6)
 			{
@@ -867,9 +886,7 @@ namespace Tallavel.Vabus
 			}
 			else
 			{
-				waitForDeleteMemReply = true;
 				int i = (_maxWaitTime * 100);
-				this.telegramReceived = false;
 				// This loop ends on telegramReceived, which the 0x11 and 0x12 cases also set.
 				// Whether a timeout is reported depends only on waitForDeleteMemReply.
 				while(!telegramReceived && i>0)
