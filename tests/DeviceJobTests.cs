@@ -229,7 +229,7 @@ namespace DCIPConfig.Tests
 		}
 
 		[Fact]
-		public void FirmwareUpdate_EmptyAddressDoesNothing_HexFileWrittenAndChecksumRead()
+		public void FirmwareUpdate_EmptyOrNonHexAddressDoesNothing_HexFileWrittenAndChecksumRead()
 		{
 			string cwd = Environment.CurrentDirectory;
 			string hex = Path.Combine(Path.GetTempPath(), "i8fw" + Guid.NewGuid().ToString("N") + ".hex");
@@ -240,12 +240,15 @@ namespace DCIPConfig.Tests
 				fw.Show();
 				MethodInfo start = typeof(frmFirmwareUpdate).GetMethod("btnStart_Click_1", ALL);
 				int windows = 0;
-				Get<TextBox>(fw, "txtAdresse").Text = "";
-				Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), f => windows++);
+				foreach (string text in new[] { "", "G" })
+				{
+					Get<TextBox>(fw, "txtAdresse").Text = text;
+					typeof(frmFirmwareUpdate).GetMethod("radioButton8_Click", ALL).Invoke(fw, new object[] { null, EventArgs.Empty });
+					Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), f => windows++);
+				}
 				Assert.Equal(0, windows);
 
-				Get<TextBox>(fw, "txtAdresse").Text = "D1";
-				List<string> boxes = Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), f =>
+				Action<Form> open = f =>
 				{
 					windows++;
 					if (!(f is frmConnStatus))
@@ -254,16 +257,35 @@ namespace DCIPConfig.Tests
 						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(dialog)).Text = hex;
 						((Button)typeof(FileDialog).GetField("openSaveButton", ALL).GetValue(dialog)).PerformClick();
 					}
-				});
-				Assert.Empty(boxes);
+				};
+				Get<TextBox>(fw, "txtAdresse").Text = "D1";
+				Assert.Empty(Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), open));
 				Assert.True(windows > 5);
 				Assert.NotEqual(0, Get<byte>(fw, "_adr_low") + Get<byte>(fw, "_adr_high"));
+
+				// LF line ends, none after the last line; the address as the scroll bar writes it
+				File.WriteAllText(hex, ":100000000102030405060708090A0B0C0D0E0F1068\n:0400100011121314A2\n:00000001FF");
+				Get<TextBox>(fw, "txtAdresse").Text = "d1";
+				windows = 0;
+				Assert.Empty(Run(() => start.Invoke(fw, new object[] { null, EventArgs.Empty }), open));
+				Assert.True(windows > 5);
 			}
 			finally
 			{
 				File.Delete(hex);
 				Environment.CurrentDirectory = cwd;
 			}
+		}
+
+		[Fact]
+		public void FirmwareUpdate_HexLineBuiltFromParsedFieldsGivesTheSameLine()
+		{
+			Type type = typeof(frmFirmwareUpdate).Assembly.GetType("Tallavel.DCIP.Config.HexFileLine");
+			string line = ":100100000102030405060708090A0B0C0D0E0F1067";
+			object parsed = Activator.CreateInstance(type, line);
+			object built = Activator.CreateInstance(type, ':', Get<byte>(parsed, "_Length"), Get<byte[]>(parsed, "_Address"),
+				Get<byte>(parsed, "_RecordType"), Get<byte[]>(parsed, "_DataField"));
+			Assert.Equal(line, type.GetProperty("HexFileLineUsed").GetValue(built));
 		}
 	}
 }

@@ -225,6 +225,10 @@ private static extern unsafe bool SetupDiEnumDeviceInfo(IntPtr DeviceInfoSet,
 															 UInt32 DevInst, 
 															 UInt32 Flag);
 
+		//CM_Free_Log_Conf_Handle
+	[DllImport("cfgmgr32.dll")]
+	private static extern unsafe UInt32 CM_Free_Log_Conf_Handle(UInt32 Conf);
+
 		//CM_Get_Next_Res_Des
 	[DllImport("cfgmgr32.dll")]
 	private static extern unsafe UInt32 CM_Get_Next_Res_Des(ref UInt32 ResHandle,
@@ -393,6 +397,7 @@ public static unsafe bool OpenResources(UInt32 TypR, string ClassName, Int32 Dev
 	} 
 	else 
 	{
+		CM_Free_Log_Conf_Handle(CurrConf);
 		SetupDiDestroyDeviceInfoList(FResDeviceInfoSet);
 		FResourceType = TypR;
 		FResourceOpen = true;
@@ -425,6 +430,16 @@ public static unsafe bool CloseResources()
 		CM_Free_Res_Des_Handle(ResHandle);
 		ResHandle = 0;
 	}
+	if (CurrConf != 0)
+	{
+		CM_Free_Log_Conf_Handle(CurrConf);
+		CurrConf = 0;
+	}
+	if (FResDeviceInfoSet != IntPtr.Zero)
+	{
+		SetupDiDestroyDeviceInfoList(FResDeviceInfoSet);
+		FResDeviceInfoSet = IntPtr.Zero;
+	}
 	return true;
 }
 
@@ -439,6 +454,11 @@ public static unsafe int	ExtractResourceInfo(ref bool NextResExist)
 	UInt32		result32;
 	UInt32		handle = 0;
 
+	// The previous call's buffer is freed before the next descriptor is read.
+	if (FBufForRes != IntPtr.Zero)
+	{
+		Marshal.FreeHGlobal(FBufForRes);
+	}
 	FBufForRes = IntPtr.Zero;
 	if (FNoResourses)
 	{

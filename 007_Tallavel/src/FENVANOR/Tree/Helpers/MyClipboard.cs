@@ -69,10 +69,12 @@ namespace FENVANOR.Tree.Helpers{
 
         public static void Paste(System.Windows.Forms.TreeView iTargetTree) {
             if (iTargetTree.SelectedNode != null && ClipboardNode != null) {
-                // A cut is refused when the selected path contains the held node's text; copies go
-                // anywhere.
-                if (ClipboardAction == "Cut" && iTargetTree.SelectedNode.FullPath.IndexOf(ClipboardNode.Text) != -1) {
-                    return;
+                // A cut is refused when the selected node is the held node or lies below it; copies
+                // go anywhere.
+                for (System.Windows.Forms.TreeNode p = iTargetTree.SelectedNode; ClipboardAction == "Cut" && p != null; p = p.Parent) {
+                    if (p == ClipboardNode) {
+                        return;
+                    }
                 }
                 MyTreeNode n = (MyTreeNode)ClipboardNode.Clone();
                 // A cut node's clone would stay grey, so it takes the saved colour.

@@ -6,6 +6,7 @@ namespace FENVANOR.Tree.Helpers
 	public class NodeBuilder
 	{
 		private DataTable vTable;
+		private static long vLastSerial;
 
 		public NodeBuilder()
 		{}
@@ -63,7 +64,9 @@ namespace FENVANOR.Tree.Helpers
 		{
 			foreach(MyTreeNode vTreeNode in iParent.Nodes)
 			{
-				string vIdentifier = DateTime.Now.Ticks.ToString();
+				// Nodes saved within one clock tick each get a serial of their own.
+				vLastSerial = Math.Max(vLastSerial + 1, DateTime.Now.Ticks);
+				string vIdentifier = vLastSerial.ToString();
 				// Parent IDs are read after the parent is inserted, so children always reference
 				// freshly assigned IDs.
 				vTreeNode.ID = iDataBase.AddNode
@@ -107,7 +110,8 @@ namespace FENVANOR.Tree.Helpers
 			// The stored copy is deleted before any row is written, so if a later insert fails the
 			// old tree is already gone.
 			vDataBase.DeleteTree(iTreeNode.ID);
-			string vIdentifier = DateTime.Now.Ticks.ToString();
+			vLastSerial = Math.Max(vLastSerial + 1, DateTime.Now.Ticks);
+			string vIdentifier = vLastSerial.ToString();
 			int vRootID = vDataBase.AddRootNode(iTreeNode.Text,
 					iTreeNode.Description,
 					iTreeNode.ForeColor.R,

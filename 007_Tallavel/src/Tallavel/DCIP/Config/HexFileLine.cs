@@ -67,21 +67,19 @@ namespace Tallavel.DCIP.Config
             //eine neue "Arbeitszeile" wird erzeugt
             _HexFileLineWorking = new StringBuilder();
             _HexFileLineWorking.Append(StartChar);//STARTZEICHEN wird hinzugefügt
-            // Fields are appended as decimal text, not two-digit hex, so 16 becomes "16" and 5
-            // becomes "5" without padding.
-            _HexFileLineWorking.Append(Convert.ToString(Length));//LÄNGE wird hinzugefügt
-            // Address[1] is written before Address[0].
-            _HexFileLineWorking.Append(Convert.ToString(Address[1]));//LSB der ADRESSE wird hinzugefügt
-            _HexFileLineWorking.Append(Convert.ToString(Address[0]));//MSB der ADRESSE wird hinzugefügt
-            _HexFileLineWorking.Append(Convert.ToString(RecordType));//RECORDTYPE wird hinzugefügt
+            // Fields are appended as two-digit hex, as the parsing constructor reads them.
+            _HexFileLineWorking.Append(Length.ToString("X2"));//LÄNGE wird hinzugefügt
+            _HexFileLineWorking.Append(Address[0].ToString("X2"));//MSB der ADRESSE wird hinzugefügt
+            _HexFileLineWorking.Append(Address[1].ToString("X2"));//LSB der ADRESSE wird hinzugefügt
+            _HexFileLineWorking.Append(RecordType.ToString("X2"));//RECORDTYPE wird hinzugefügt
             for (int i = 0; i < DataField.Length; i++)//DATEN   werden hinzugefügt
             {
-                _HexFileLineWorking.Append(Convert.ToString(DataField[i]));
+                _HexFileLineWorking.Append(DataField[i].ToString("X2"));
             }
             // The checksum is computed over the text built so far, so it must run before the
             // checksum itself is appended.
             _Checksum = CalculateCheckSum();
-            _HexFileLineWorking.Append(Convert.ToString(_Checksum));
+            _HexFileLineWorking.Append(_Checksum.ToString("X2"));
         }
 
         /// <summary>
@@ -129,26 +127,24 @@ namespace Tallavel.DCIP.Config
         public string HexFileLineUsed
         {
             set { _HexFileLineWorking = new StringBuilder(value); }
-            // Returns only the first _Length characters of the working text, counted from the
-            // start character.
-            get { return _HexFileLineWorking.ToString(0, _Length); }
+            get { return _HexFileLineWorking.ToString(); }
         }
 
         #endregion
 
         #region Methoden
 
-        //method to calculate the checksum in decimal format of hex data 
-        //written in characters of UTF-8
+        //method to calculate the checksum of the bytes written as hex digit pairs
+        //after the start character
         public byte CalculateCheckSum()
         {
             //variable for storage one byte in decimal format
             int LineValueDecimal = 0;
+            byte[] LineBytes = this.HexAscToByte(_HexFileLineWorking.ToString(1, _HexFileLineWorking.Length - 1));
             //for loop for adding each byte to LineValueDecimal
-            for (int i = 0; i < _HexFileLineWorking.Length; i++)
+            for (int i = 0; i < LineBytes.Length; i++)
             {
-                //get the byte value of char(i) and add it to LineValueDecimal
-                LineValueDecimal += Convert.ToByte(_HexFileLineWorking[i]);
+                LineValueDecimal += LineBytes[i];
             }
             //logic complement of LineValueDecimal plus one, limited to one byte
             LineValueDecimal = (~LineValueDecimal + 1) & 0xFF;

@@ -400,7 +400,7 @@ namespace Tallavel.DCIP.Config
 
                                     if (0 == DevInfoErr)
                                     {
-                                        if (DeviceDescription.ToString().Substring(0, 6) == "Tallavel")
+                                        if (DeviceDescription.ToString().StartsWith("Tallavel"))
                                         {
                                             portFound = true;
                                             break;
@@ -436,9 +436,13 @@ namespace Tallavel.DCIP.Config
             }
             else
             {
-                // The parsed value is discarded. The call throws FormatException for non-hex text
-                // and OverflowException above FF before the file dialog opens.
-                Convert.ToByte(txtAdresse.Text, 16);
+                // The parsed value is discarded. Non-hex text and values above FF return before
+                // the file dialog opens.
+                byte adr;
+                if (!byte.TryParse(txtAdresse.Text, System.Globalization.NumberStyles.AllowHexSpecifier, null, out adr))
+                {
+                    return;
+                }
             }
             int index = 0;
 
@@ -456,17 +460,17 @@ namespace Tallavel.DCIP.Config
                     _bHexCode = new byte[_dateinummer.Length];
                     _dateinummer.Read(_bHexCode, 0, _bHexCode.Length);
                     _code = new byte[_dateinummer.Length];
-                    // Each record starts at ':' (0x3A) and its hex digit pairs up to CR (0x0D) are
-                    // appended to _code. For ":10010000" + 16 data bytes + a checksum, 21 bytes
-                    // are added: count 0x10, address 0x01 0x00, type 0x00, data, checksum. A
-                    // record is therefore count + 5 bytes long, and every line must end in CR.
+                    // Each record starts at ':' (0x3A) and its hex digit pairs up to CR (0x0D), LF
+                    // (0x0A) or the end of the file are appended to _code. For ":10010000" + 16
+                    // data bytes + a checksum, 21 bytes are added: count 0x10, address 0x01 0x00,
+                    // type 0x00, data, checksum. A record is therefore count + 5 bytes long.
                     for (long j = 0; j < _dateinummer.Length; j++)
                     {
                         if (_bHexCode[j] == 0x3A)
                         {
                             j++;
                             byte k1, k2;
-                            while (_bHexCode[j] != 0x0D)
+                            while (j < _dateinummer.Length && _bHexCode[j] != 0x0D && _bHexCode[j] != 0x0A)
                             {
                                 k1 = Convert.ToByte(Convert.ToChar(_bHexCode[j++]).ToString(), 16);
                                 k2 = Convert.ToByte(Convert.ToChar(_bHexCode[j++]).ToString(), 16);
@@ -560,6 +564,7 @@ namespace Tallavel.DCIP.Config
                     if (abbruch3.Equals(true))
                     {
                         _function = 0;
+                        _dcipconn.CloseVaBus();
                         return;
                     }
                     for (int i = 0; i < 250; i++)
@@ -771,7 +776,7 @@ namespace Tallavel.DCIP.Config
             txtAdresse.ReadOnly = false;
             // Entering manual mode syncs the scroll bar with the current address before the user
             // scrolls.
-            vScrollBar1.Value = System.Convert.ToInt32(txtAdresse.Text, 16);
+            txtAdresse_TextChanged(sender, e);
         }
 
         private void radioButton8_CheckedChanged(object sender, EventArgs e)
@@ -792,25 +797,25 @@ namespace Tallavel.DCIP.Config
 
         private void txtAdresse_TextChanged(object sender, EventArgs e)
         {
-            // The scroll bar Maximum is 255, and assigning a larger Value throws. Values above FF
-            // and an empty box therefore reset it to 0.
-            if ((txtAdresse.Text.Equals(String.Empty)) || (System.Convert.ToInt32(txtAdresse.Text, 16) > 255))
+            // The scroll bar Maximum is 255, and assigning a larger Value throws. Values above FF,
+            // text that is not hex and an empty box therefore reset it to 0.
+            byte adr;
+            if (!byte.TryParse(txtAdresse.Text, System.Globalization.NumberStyles.AllowHexSpecifier, null, out adr))
             {
                 vScrollBar1.Value = 0;
             }
             else
             {
-                vScrollBar1.Value = System.Convert.ToInt32(txtAdresse.Text, 16);
+                vScrollBar1.Value = adr;
             }
         }
 
         private void dcipConn1_ReadStatusProcessFinish(object sender, Tallavel.DCIP.Config.Conn.Interfaces.ProgressFinishedEventArgs e)
         {
             if (_frmstatus == null) { return; }
-            // This produces unpadded hex, uppercased to match the text box. 0xD1 gives "D1", and
-            // 0x05 gives "5", so a box text of "05" would not match.
-            string _currentAdr = System.Convert.ToString(e.Gateway.VabusAddress, 16);
-            if (txtAdresse.Text == _currentAdr.ToUpper())
+            // The box text is compared as a number, so "d1" (as the scroll bar writes it) and
+            // "05" match the addresses 0xD1 and 0x05.
+            if (System.Convert.ToByte(txtAdresse.Text, 16) == e.Gateway.VabusAddress)
             {
                 _frmstatus.Close();
             }
