@@ -92,6 +92,11 @@ namespace DCIPConfig.Tests
 			conn.ReadStatusProcessFinish += (s, e) => status.Set(e);
 			conn.GetCurrentDCIPs();
 			Assert.Equal(0, status.Get().Gateway.VabusAddress);
+			// The USB system check there fails at its first exchange and still reports its end.
+			Waiter<DFinished> check = new Waiter<DFinished>();
+			conn.SystemCheckResultFinish += (s, e) => check.Set(e);
+			conn.ReadChkSum(true);
+			check.Get();
 			conn.CloseVaBus();
 		}
 
@@ -127,6 +132,13 @@ namespace DCIPConfig.Tests
 				func.Destination = DCIPDestination.SCP;
 				func.Parameter = entries[n % 2, 0] + "  Haus " + n;
 				io.Functions.Add(func);
+				if (n == 2)
+				{
+					DCIPIOFunction release = new DCIPIOFunction();
+					release.FunctionType = DCIPIOFunctionType.release_callandotherunits;
+					release.Parameter = func.Parameter;
+					io.Functions.Add(release);
+				}
 				if (n == 3)
 				{
 					io.IOType = DCIPIOType.@switch;
@@ -141,13 +153,36 @@ namespace DCIPConfig.Tests
 			gw.Entries.Add(update);
 
 			DCIPConn conn = NewDcip();
+			// An entry whose address is no number: the write reports a failure and takes its
+			// fixed entries off again.
+			DCIPGateway bad = new DCIPGateway();
+			bad.Entries.Add(new DCIPEntry());
+			bad.Entries[0].Address = "0001a1";
+			int failed = 0;
+			conn.DeleteMemoryProzessFinish += (s, e) => failed++;
+			conn.WriteConfigurationToDCIP(bad);
+			Assert.Equal(new[] { 1, 1 }, new[] { failed, bad.Entries.Count });
+
 			FindDcip(conn);
+			// A checksum write in the same session does not take over the configuration write.
+			Waiter<DFinished> sum = new Waiter<DFinished>();
+			Tallavel.DCIP.Config.Conn.Interfaces.ProgressFinishedEventHandler h = (s, e) => sum.Set(e);
+			conn.WriteConfigurationProcessFinish += h;
+			conn.WriteChkSum(new byte[] { 0xFF, 0xFF, 0xFE, 0, 0x12, 0x34 });
+			sum.Get();
+			conn.WriteConfigurationProcessFinish -= h;
 			Erase(conn);
 			Waiter<DFinished> written = new Waiter<DFinished>();
 			conn.WriteConfigurationProcessFinish += (s, e) => written.Set(e);
 			conn.WriteConfigurationToDCIP(gw);
 			written.Get();
 			gw.Entries.Remove(gw.Entries.Count - 1);
+			// IO 2's second record follows its first (13 bytes) in IO 2's own slot.
+			Tallavel.Vabus.VabusTL tl = new Tallavel.Vabus.VabusTL();
+			tl.Open("1");
+			tl.ReadDataBlock(0xD1, new byte[] { 3, 0xE3, 0x5D }, 1);
+			tl.Close();
+			Assert.Equal(new byte[] { 0x40 }, tl.ReadDataBlockValues);
 
 			FindDcip(conn);
 			DCIPGateway read = Read(conn);
@@ -292,6 +327,11 @@ namespace DCIPConfig.Tests
 		{
 			SIMConn sim = NewSim();
 			SIMGateway gw = SimConfig(sim);
+			// A key with another function is not written as a remote-switch key.
+			SIMTaste other = new SIMTaste();
+			other.Taste_Number = "6";
+			other.Taste_Parameter = "8";
+			gw.Button.Add(other);
 			FindSim(sim);
 			Waiter<SFinished> written = new Waiter<SFinished>();
 			sim.WriteConfigurationProcessFinish += (s, e) => written.Set(e);
@@ -305,6 +345,8 @@ namespace DCIPConfig.Tests
 			FindSim(sim);
 			sim.ReadConfigurationFromSIM(130);
 			AssertSimConfig(gw, read.Get().SIMGateway);
+			// The default focus-minus code went out apart from the down code.
+			Assert.NotEqual(gw.ReciveDCIP.HV_down[0], read.Get().SIMGateway.ReciveDCIP.HV_fominus[0]);
 			sim.ReadConfigurationProcessFinish -= h;
 
 			// The SIM keeps the device types it found from 0x01D002, two bytes an address:
@@ -320,6 +362,14 @@ namespace DCIPConfig.Tests
 			string[] types = devices.Get().SIMGateway.AddressDeviceType;
 			Assert.Equal(new[] { sim.GetText("selAddress_04"), sim.GetText("selAddress_03"), "Tallavel HT", sim.GetText("unbekannt") },
 				new[] { types[100], types[101], types[102], types[103] });
+
+			// A firmware write returns to the caller's thread; the write goes on behind it.
+			SIMConn fw = NewSim();
+			Waiter<SFinished> firmware = new Waiter<SFinished>();
+			fw.WriteConfigurationProcessFinish += (s, e) => firmware.Set(e);
+			FindSim(fw);
+			fw.WriteFirmware(new byte[] { 0x12, 0x34 });
+			firmware.Get();
 		}
 
 		[Fact]
@@ -331,7 +381,14 @@ namespace DCIPConfig.Tests
 			try
 			{
 				sim.StoreAllGatewaysByFileName(gw, file);
-				AssertSimConfig(gw, NewSim().GetAllSimByFileName(file));
+				SIMConn loaded = NewSim();
+				AssertSimConfig(gw, loaded.GetAllSimByFileName(file));
+				// A SIM with three fixed messages on, one more than the loaded file holds.
+				byte[] memory = new byte[5620];
+				for (int i = 0; i < memory.Length; i++)
+					memory[i] = 0xFF;
+				memory[0xD0] = 0xF8;
+				Assert.Equal(3, loaded.SaveConfigurationFromSIM(new SIMGateway(), memory).FixedMultiMessages.Count);
 			}
 			finally
 			{

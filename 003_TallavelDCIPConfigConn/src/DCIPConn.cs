@@ -438,6 +438,7 @@ namespace Tallavel.DCIP.Config.Conn
             int Position = 0;
             string s1 = "";
             this.Aktiv = false;
+            this.FirmwareUpdate = false;
             // 63632 = 0xF890, the same size as the field initializer. Prefilling with 0xFF keeps
             // every skipped byte at 0xFF, which the read side treats as the end of a field.
             this._tmpbytes = new byte[63632];
@@ -461,8 +462,9 @@ namespace Tallavel.DCIP.Config.Conn
                 {
                     string addr = configuration.Entries[i].Address;
                     // Address is decimal text written as 3 bytes. Example: "65410" → 0xFF82 →
-                    // "00ff82" → 00 FF 82. Text that is not a number throws, and the catch closes
-                    // the bus and returns without starting a write or raising an event.
+                    // "00ff82" → 00 FF 82. Text that is not a number throws, and the catch takes
+                    // the two fixed entries off again, closes the bus and reports the failure as
+                    // a failed block write does, through DeleteMemoryProzessFinish.
                     int tmp = Convert.ToInt32(configuration.Entries[i].Address, 10);
                     addr = Convert.ToString(tmp, 16);
                     while (addr.Length < 6)
@@ -565,7 +567,11 @@ namespace Tallavel.DCIP.Config.Conn
             catch (Exception exc)
             {
                 exc.ToString();
+                configuration.Entries.Remove(configuration.Entries.Count - 1);
+                configuration.Entries.Remove(configuration.Entries.Count - 1);
                 this._vabusTL.Close();
+                if (this.DeleteMemoryProzessFinish != null)
+                    this.DeleteMemoryProzessFinish(null, null);
                 return;
             }
 
@@ -705,26 +711,27 @@ namespace Tallavel.DCIP.Config.Conn
             return Position;
         }
         /// <summary>
-        /// Writes one IO record into the slot of IO Number 1..5, each slot 0x50 bytes. The record
-        /// starts with 0x40 and the function type: 00 for call_door_unit, 01 for release.
+        /// Writes one record per function, one after the other, into the slot of IO Number 1..5,
+        /// each slot 0x50 bytes. A record starts with 0x40 and its function's type: 00 for
+        /// call_door_unit, 01 for release.
         /// </summary>
         private int FillIoArray(DCIPGateway configuration, int i, int iPosition)
         {
             string s1 = "";
+            // Example: Number 3 adds 2 × 0x50 = 0xA0 to the region base.
+            iPosition = iPosition + ((configuration.IOs[i].Number - 1) * 0x50);//-1 weil nummer 1 bis 5
             for (int j = 0; j < configuration.IOs[i].Functions.Count; j++)
             {
-                // Example: Number 3 adds 2 × 0x50 = 0xA0 to the region base.
-                iPosition = iPosition + ((configuration.IOs[i].Number - 1) * 0x50);//-1 weil nummer 1 bis 5
                 string tmp = configuration.IOs[i].Functions[j].Parameter;
                 if (tmp != "")
                 {
                     int tmp_byte = 0;
                     iPosition = this.FillDataArray("40", iPosition, 0);
-                    if (configuration.IOs[i].Functions[0].FunctionType == DCIPIOFunctionType.call_door_unit)
+                    if (configuration.IOs[i].Functions[j].FunctionType == DCIPIOFunctionType.call_door_unit)
                     {
                         s1 = "00";
                     }
-                    else if (configuration.IOs[i].Functions[0].FunctionType == DCIPIOFunctionType.release_callandotherunits)
+                    else if (configuration.IOs[i].Functions[j].FunctionType == DCIPIOFunctionType.release_callandotherunits)
                     {
                         s1 = "01";
                     }
@@ -740,7 +747,7 @@ namespace Tallavel.DCIP.Config.Conn
                     {
                         s1 = "0" + s1;
                     }
-                    if (configuration.IOs[i].Functions[0].FunctionType == DCIPIOFunctionType.call_door_unit)
+                    if (configuration.IOs[i].Functions[j].FunctionType == DCIPIOFunctionType.call_door_unit)
                     {
                         int len = s1.Length;
                         // Fixed length byte 0x0E.
@@ -889,8 +896,7 @@ namespace Tallavel.DCIP.Config.Conn
         /// <summary>
         /// Without USB the result arrives through vabusTL1_SystemCheckResultEvent. With USB there
         /// are up to three exchanges. A first reply longer than 50 bytes falls back to
-        /// DoSystemCheck. If the first or third exchange fails, no SystemCheckResultFinish is
-        /// raised.
+        /// DoSystemCheck. A failed exchange ends the check with SystemCheckResultFinish.
         /// </summary>
         public void helperfkt_DoSystemCheck()
         {
@@ -939,6 +945,7 @@ namespace Tallavel.DCIP.Config.Conn
                             else
                             {
                                 _command_code = new Byte[1] { 0xFF };
+                                this.OnSystemCheckResultFinish(new ProgressFinishedEventArgs(null));
                             }
                         }
                         else
@@ -950,6 +957,7 @@ namespace Tallavel.DCIP.Config.Conn
                 else
                 {
                     _command_code = new Byte[1] { 0xFF };
+                    this.OnSystemCheckResultFinish(new ProgressFinishedEventArgs(null));
                 }
             }
         }

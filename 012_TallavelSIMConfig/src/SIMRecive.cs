@@ -18,7 +18,7 @@ namespace Tallavel.SIM.Config
             _HV_whit = new byte[] { 0x68, 0xFF, 0xFF };
             _HV_tele = new byte[] { 0x6A, 0xFF, 0xFF };
             _HV_foplus = new byte[] { 0x6C, 0xFF, 0xFF };
-            _HV_fominus = new byte[] { 0x66, 0xFF, 0xFF };
+            _HV_fominus = new byte[] { 0x6E, 0xFF, 0xFF };
             _HV_stopp = new byte[] { 0x6F, 0xFF, 0xFF };
         }
        

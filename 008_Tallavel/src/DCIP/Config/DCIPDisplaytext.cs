@@ -54,10 +54,10 @@ namespace Tallavel.DCIP.Config
 				{
 					_lines = new string[4] {value[0], value[1], value[2], ""};
 				}
-				if(value.Length==4)
+				if(value.Length>=4)
 				{
-					// A four-element array is stored as the same reference, so later changes to
-					// the caller's array show up here.
+					// An array of four or more lines is stored as the same reference, so later
+					// changes to the caller's array show up here.
 					_lines = value;
 				}
 			}

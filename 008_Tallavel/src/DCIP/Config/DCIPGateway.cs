@@ -65,14 +65,20 @@ namespace Tallavel.DCIP.Config
 		private DCIPProject _dcipproject;
 
 		/// <summary>
+		/// One generator for all gateways: generators made in quick succession share their clock
+		/// seed and give the same numbers.
+		/// </summary>
+		private static Random _random = new Random();
+
+		/// <summary>
 		/// Standartkonstruktor
 		/// </summary>
 		public DCIPGateway()
 		{
 			// IDs start as random non-negative ints, so two gateways created without explicit IDs
 			// normally differ; persisted values are set through the ID setter.
-			_id = new Random().Next();
-			_partid = new Random().Next();
+			_id = _random.Next();
+			_partid = _random.Next();
 			_partname = "";
 			_ipaddress = "192.168.0.1";
 			// The VABUS byte 0xD1 matches the last two hex digits of the default address "00FFD1";

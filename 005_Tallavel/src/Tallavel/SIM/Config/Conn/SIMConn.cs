@@ -584,7 +584,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x01;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -595,7 +595,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x02;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -606,7 +606,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x03;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -617,7 +617,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x04;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -628,7 +628,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x05;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -639,7 +639,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x06;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -650,7 +650,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x07;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -661,7 +661,7 @@ namespace Tallavel.SIM.Config.Conn
 				{
 					SIMMessage _simmessage = new SIMMessage();
 					_simmessage.Nr = 0x08;
-					if (_simgateway.FixedMultiMessages.Count != 0)
+					if (c < _simgateway.FixedMultiMessages.Count)
 					{
 						_simmessage.Description = _simgateway.FixedMultiMessages[c++].Description;
 					}
@@ -957,8 +957,8 @@ namespace Tallavel.SIM.Config.Conn
 						System.Threading.Thread.Sleep(1);
 					}
 				}
-				System.Threading.Thread.CurrentThread.Abort();
 				vabusTL1.Close();
+				System.Threading.Thread.CurrentThread.Abort();
 			}
 		}
 
@@ -996,8 +996,8 @@ namespace Tallavel.SIM.Config.Conn
 						System.Threading.Thread.Sleep(1);
 					}
 				}
-				System.Threading.Thread.CurrentThread.Abort();
 				vabusTL1.Close();
+				System.Threading.Thread.CurrentThread.Abort();
 			}
 		}
 
@@ -1120,10 +1120,10 @@ namespace Tallavel.SIM.Config.Conn
 							// then the parameter. For example, key 4 fills bytes 9 to 11.
 							// Taste_Parameter has to parse as a byte from 0 to 255.
 							bufferindex = (Convert.ToUInt16(_simgateway.Button[i].Taste_Number)-1) * 3;
+							_tmpbytes[bufferindex++] = 0x12;
+							_tmpbytes[bufferindex++] = 0x00;
+							_tmpbytes[bufferindex++] = Convert.ToByte(_simgateway.Button[i].Taste_Parameter);
 						}
-						_tmpbytes[bufferindex++] = 0x12;
-						_tmpbytes[bufferindex++] = 0x00;
-						_tmpbytes[bufferindex++] = Convert.ToByte(_simgateway.Button[i].Taste_Parameter);
 					}
 					BlockStartAdress[0] = 1;
 					BlockStartAdress[1] = 194;
@@ -1265,8 +1265,8 @@ namespace Tallavel.SIM.Config.Conn
 						System.Threading.Thread.Sleep(1);
 					}
 				}
-				System.Threading.Thread.CurrentThread.Abort();
 				vabusTL1.Close();
+				System.Threading.Thread.CurrentThread.Abort();
 			}
 		}
 
@@ -1358,7 +1358,9 @@ namespace Tallavel.SIM.Config.Conn
 			BlockStartAdress[1] = 0x00;
 			BlockStartAdress[2] = 0x00;
 
-			helperfkt_WriteDataBlock();
+			Thread helperThread;
+			helperThread = new Thread(new ThreadStart(helperfkt_WriteDataBlock));			
+			helperThread.Start();
 		}
 
 		#endregion
