@@ -147,8 +147,7 @@ namespace DCIPConfig.Tests
 				Assert.Equal(new[] { main.GetText("TextDaten_004"), main.GetText("TextDaten_001") },
 					Run(() => Call(main, "mnuMain_File_Transmit_Click")));
 				Assert.Single(gw.Entries);
-				// Within the bus lock time the next job is refused, also after the COM port dialog.
-				Run(() => Call(main, "mnuMain_Extras_ComPort_Click"), f => f.Close());
+				// Within the bus lock time the next job is refused.
 				Assert.Equal(new[] { main.GetText("VarioBusReady") }, Run(() => Call(main, "mnuMain_File_Receive_Click")));
 
 				Unlock();

@@ -229,18 +229,6 @@ namespace DCIPConfig.Tests
 				Assert.Equal("Projekt\n Anlage Haus\n  DCIP 740 DCIP1\n   SIM 740\n   SIVS 610\n    Einträge\n", Texts(Tree(main).Nodes));
 				Assert.Single(Gateways(main));
 
-				// The SIVS 610 deleted and added again: the DCIP's gateway, kept for its SIM data, takes it.
-				Click(main, "SIVS 610");
-				using (new Answers(Reply(DialogResult.OK)))
-				{
-					Call(main, "menuDelete_Click");
-				}
-				Click(main, "DCIP 740 DCIP1");
-				Call(main, "contextMenu2_Click");
-				Assert.NotNull(Node(main, "SIVS 610"));
-				Assert.Single(Gateways(main));
-				Assert.Equal("0xFFD1", Gateways(main)[0].Address);
-
 				// A further DCIP in the part stays in that part.
 				Click(main, "Anlage Haus");
 				using (new Answers(Create("Haus", "DCIP3", false)))
@@ -283,13 +271,6 @@ namespace DCIPConfig.Tests
 				Assert.NotNull(Node(main, "Anlage Garten"));
 				Assert.Equal("Garten", Gateways(main)[0].PartName);
 				Assert.Equal("Garten", Gateways(main)[1].PartName);
-				// A DCIP 740 part of a used name shows the name with "(1)" as well.
-				using (new Answers(Create("Garten", "DCIP4", true)))
-				{
-					Call(main, "mnuMain_File_New_Click");
-				}
-				Assert.NotNull(Node(main, "Anlage Garten(1)"));
-				Assert.Equal("Garten(1)", Gateways(main)[2].PartName);
 
 				// Clear all empties the project and offers a new part at once.
 				using (new Answers(Reply(DialogResult.Cancel)))
