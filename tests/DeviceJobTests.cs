@@ -292,6 +292,10 @@ namespace DCIPConfig.Tests
 			object built = Activator.CreateInstance(type, ':', Get<byte>(parsed, "_Length"), Get<byte[]>(parsed, "_Address"),
 				Get<byte>(parsed, "_RecordType"), Get<byte[]>(parsed, "_DataField"));
 			Assert.Equal(line, type.GetProperty("HexFileLineUsed").GetValue(built));
+			// a parsed record's checksum leaves its own checksum byte out
+			foreach (string record in new[] { line, ":00000001FF" })
+				Assert.Equal(Convert.ToByte(record.Substring(record.Length - 2), 16),
+					type.GetMethod("CalculateCheckSum").Invoke(Activator.CreateInstance(type, record), null));
 		}
 	}
 }

@@ -76,8 +76,7 @@ namespace Tallavel.DCIP.Config
             {
                 _HexFileLineWorking.Append(DataField[i].ToString("X2"));
             }
-            // The checksum is computed over the text built so far, so it must run before the
-            // checksum itself is appended.
+            // The checksum is computed over the record's bytes built so far, then appended.
             _Checksum = CalculateCheckSum();
             _HexFileLineWorking.Append(_Checksum.ToString("X2"));
         }
@@ -134,15 +133,15 @@ namespace Tallavel.DCIP.Config
 
         #region Methoden
 
-        //method to calculate the checksum of the bytes written as hex digit pairs
-        //after the start character
+        //method to calculate the checksum of the record's bytes written as hex digit pairs
+        //after the start character: length, address, record type and data, not a checksum after them
         public byte CalculateCheckSum()
         {
             //variable for storage one byte in decimal format
             int LineValueDecimal = 0;
             byte[] LineBytes = this.HexAscToByte(_HexFileLineWorking.ToString(1, _HexFileLineWorking.Length - 1));
-            //for loop for adding each byte to LineValueDecimal
-            for (int i = 0; i < LineBytes.Length; i++)
+            //for loop for adding each byte to LineValueDecimal, up to the length field's data count
+            for (int i = 0; i < LineBytes.Length && i < 4 + LineBytes[0]; i++)
             {
                 LineValueDecimal += LineBytes[i];
             }
