@@ -191,7 +191,7 @@ namespace Tallavel.DCIP
       
 				//Gateway	
 				devendGateway = new ClientGateway(phyGateway, new ExtendedIWA(new Tallavel.SCP.IWA("000081")), false);
-				((System.Collections.IList)_clientgatewaycol).Add(devendGateway);
+				_clientgatewaycol.Add(devendGateway);
       
 			//--------------------------------------------------
 			phyGateway = new Gateway( "10.32.4.222", 
@@ -234,7 +234,7 @@ namespace Tallavel.DCIP
       
 			//Gateway	
 			devendGateway = new ClientGateway(phyGateway, new ExtendedIWA(new Tallavel.SCP.IWA("000063")), false);
-			((System.Collections.IList)_clientgatewaycol).Add(devendGateway);
+			_clientgatewaycol.Add(devendGateway);
       
 			//---------------------------------------------------
 			phyGateway = new Gateway( "10.32.33.80",
@@ -268,7 +268,7 @@ namespace Tallavel.DCIP
       
 			//Gateway  
 			devendGateway = new ClientGateway(phyGateway, new ExtendedIWA(new Tallavel.SCP.IWA("000063")),true);
-			((System.Collections.IList)_clientgatewaycol).Add(devendGateway);
+			_clientgatewaycol.Add(devendGateway);
       
 		}
 		
