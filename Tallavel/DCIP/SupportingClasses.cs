@@ -6,7 +6,7 @@ namespace Tallavel.DCIP
     /// <summary>
     /// XmlSerializer writes enum members by name, so renaming a member makes existing configuration
     /// files unreadable. The explicit numbers only matter for casts.
-    /// DeviceType, CommunicationType and SystemAccessType stand in 009 beside their classes.
+    /// DeviceType, CommunicationType and SystemAccessType stand beside their classes.
     /// </summary>
     public enum SerializedFormats
     {
