@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Tallavel.DCIP
 {
 	/// <summary>
-	/// Enumeration for available system access types. (Reference: DCIP-D60, 7.4.generic)
+	/// Enumeration for available system access types. (Reference: DCIP-D60)
 	/// </summary>
 	public enum SystemAccessType
 	{
