@@ -9,9 +9,8 @@ namespace AxVABUS32Lib {
         }
 
         public virtual void TeleReceived() {
-            System.EventArgs e = new System.EventArgs();
             // Sender is the wrapper, not this sink, so form handlers receive the hosted control.
-            this.parent.RaiseOnTeleReceived(this.parent, e);
+            this.parent.RaiseOnTeleReceived(this.parent, new System.EventArgs());
         }
     }
 }
