@@ -29,7 +29,7 @@ internal sealed partial class _DVaBus32Events_EventProvider : VABUS32Lib._DVaBus
             0xCE,
             0x89});
         m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pConnectionPoint);
-        m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pConnectionPoint;
+        m_ConnectionPoint = pConnectionPoint;
         m_aEventSinkHelpers = new System.Collections.ArrayList();
     }
 
