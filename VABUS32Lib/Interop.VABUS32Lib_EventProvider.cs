@@ -11,7 +11,7 @@ internal sealed partial class _DVaBus32Events_EventProvider : VABUS32Lib._DVaBus
     {
         System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
         // Interface ID of the event interface whose connection point is requested.
-        System.Guid tmp = new System.Guid(new byte[] {
+        System.Guid eventInterfaceId = new System.Guid(new byte[] {
             0x2A,
             0x7F,
             0x64,
@@ -28,7 +28,7 @@ internal sealed partial class _DVaBus32Events_EventProvider : VABUS32Lib._DVaBus
             0x60,
             0xCE,
             0x89});
-        m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pConnectionPoint);
+        m_ConnectionPointContainer.FindConnectionPoint(ref eventInterfaceId, out pConnectionPoint);
         m_ConnectionPoint = pConnectionPoint;
         m_aEventSinkHelpers = new System.Collections.ArrayList();
     }
