@@ -8,7 +8,7 @@ namespace VABUS32Lib
     /// IDispatch-only interface: the runtime calls through DispIds, so renaming or reordering
     /// members is safe but changing a DispId is not.
     /// </summary>
-    [ComImport, TypeLibType((short) 0x1010), Guid("62647F29-FEFD-11D2-AA98-00609760CE89"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable), Guid("62647F29-FEFD-11D2-AA98-00609760CE89"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DVaBus32
     {
         [PreserveSig, DispId(0x12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
