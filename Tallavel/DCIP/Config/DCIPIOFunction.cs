@@ -44,7 +44,7 @@ namespace Tallavel.DCIP.Config
 		/// </summary>
 		private DCIPDestination _destination;
 		/// <summary>
-		/// Reserved is 0xFF rather than the next value after 2, so code that switches on this enum
+		/// Reserved is 0xFF rather than the next value after 4, so code that switches on this enum
 		/// must handle it separately.
 		/// </summary>
 		private DCIPIOFunctionType _functiontype;
