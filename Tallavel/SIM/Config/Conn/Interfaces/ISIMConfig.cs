@@ -6,7 +6,7 @@ namespace Tallavel.SIM.Config.Conn.Interfaces
     public interface ISIMConfig
     {
         void SetListView(SIMGateway _simcol);
-        bool SetTextBox(string _text, string _text_1);
+        bool SetTextBox(string _textOn, string _textOff);
         void setMessageText();
         void ucDeleteAll();
         SIMGateway UpdateListView();

@@ -544,14 +544,14 @@ namespace Tallavel.SIM.Config.Conn
 		/// Shows the two texts of the selected message in its boxes; false when no message is
 		/// selected.
 		/// </summary>
-		public bool SetTextBox(string _text, string _text_1)
+		public bool SetTextBox(string _textOn, string _textOff)
 		{
 			if (lstMessages.SelectedIndices.Count == 0)
 			{
 				return false;
 			}
-			txtMessageOn.Text = _text;
-			txtMessageOff.Text = _text_1;
+			txtMessageOn.Text = _textOn;
+			txtMessageOff.Text = _textOff;
 			return true;
 		}
 
