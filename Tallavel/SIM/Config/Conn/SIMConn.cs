@@ -503,8 +503,8 @@ namespace Tallavel.SIM.Config.Conn
 				configuration.BaseParameter.Country = _test[j++];
 				configuration.BaseParameter.Speach2="01";
 				if (_test[j++] == 0) configuration.BaseParameter.Speach2 ="00";
-				configuration.BaseParameter.Group = (byte) _test[j++];
-				configuration.BaseParameter.VideoMode = (byte) _test[j++];
+				configuration.BaseParameter.Group = _test[j++];
+				configuration.BaseParameter.VideoMode = _test[j++];
 				configuration.BaseParameter.System = Convert.ToString(_test[14]);
 				configuration.BaseParameter.Transparent = _test[j++];
 				if (_test[j++] != 0)
@@ -524,12 +524,12 @@ namespace Tallavel.SIM.Config.Conn
 				// Lese die Tasten Türöffner
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.DoorOpen[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.DoorOpen[i]=_test[j++];
 				}
 				// Lese die Tasten Licht
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.Light[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.Light[i]=_test[j++];
 				}
 
 
@@ -537,42 +537,42 @@ namespace Tallavel.SIM.Config.Conn
 				// Lese die Tasten HighVoltage links
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_left[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_left[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage rechts
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_right[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_right[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage up
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_up[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_up[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage down
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_down[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_down[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage white
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_whit[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_whit[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage tele
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_tele[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_tele[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage camera +
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_foplus[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_foplus[i]=_test[j++];
 				}
 				// Lese die Tasten HighVoltage camera -
 				for (int i=0; i < 3; i++)
 				{
-					configuration.ReciveDCIP.HV_fominus[i]=(byte) _test[j++];
+					configuration.ReciveDCIP.HV_fominus[i]=_test[j++];
 				}
 				Int32 c=0;
 				// Lese FixedMultiMessage 
@@ -703,7 +703,7 @@ namespace Tallavel.SIM.Config.Conn
 					
 					// Bit z of byte i is address i * 8 + z; for example, bit 3 of byte 2 is
 					// address 19.
-					byte adrbyte = (byte) _test[j++];
+					byte adrbyte = _test[j++];
 					if (adrbyte != 0)
 					{
 						for (Int32 z=0; z < 8; z++)
@@ -1370,9 +1370,9 @@ namespace Tallavel.SIM.Config.Conn
 			if (vabusTL1.SystemCheckStatus != null) 
 			{
 				// Copies the first three status bytes over the start of the shared send buffer.
-				_tmpbytes[0] = (byte) vabusTL1.SystemCheckStatus[0];
-				_tmpbytes[1] = (byte) vabusTL1.SystemCheckStatus[1];
-				_tmpbytes[2] = (byte) vabusTL1.SystemCheckStatus[2];
+				_tmpbytes[0] = vabusTL1.SystemCheckStatus[0];
+				_tmpbytes[1] = vabusTL1.SystemCheckStatus[1];
+				_tmpbytes[2] = vabusTL1.SystemCheckStatus[2];
 			}
 		}
  }
