@@ -13,7 +13,7 @@ namespace Tallavel.SCP
 		/// constructor.
 		/// </summary>
 		public IncomingControlCameraEventArgs(SCPHeader header, CAMCTRLTYPE type)
-			: this(header, type, 1)
+			: this(header, type, SCPEngine.DefaultCamCtrlDuration)
 		{}
 
 		public IncomingControlCameraEventArgs(SCPHeader header, CAMCTRLTYPE type, byte duration)

@@ -132,9 +132,9 @@ namespace Tallavel.SCP
 				Trace.WriteLine(this, "Wrong SCP-Telegram - Length wrong");
 				return;
 			}
-			if (data[0] == 0x01)
+			if (data[0] == SOH)
 			{
-				if (data[1] == 0x01)
+				if (data[1] == VERSION)
 				{
 
 					// SCPFunction
@@ -205,7 +205,7 @@ namespace Tallavel.SCP
 				{
 					padded[i] = data[i];
 				}
-				padded[13] = 0xFF;
+				padded[13] = (byte)SCP_FUNCTION_ERROR.UNKNOWN;
 				data = padded;
 			}
 
@@ -717,8 +717,8 @@ namespace Tallavel.SCP
 		public byte[] GenerateTelegramSimple(byte[] data)
 		{
 			byte[] output = new byte[data.Length + 3];
-			output[0] = 0x01;
-			output[1] = 0x01;
+			output[0] = SOH;
+			output[1] = VERSION;
 			output[2] = tele_nr++;
 			for (int i = 0; i < data.Length; i++)
 			{
