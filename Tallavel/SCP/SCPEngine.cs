@@ -97,7 +97,7 @@ namespace Tallavel.SCP
 			// Byte 11 is the action; telegrams of 12 bytes or fewer are returned unchanged.
 			if (data.Length > 12)
 			{
-				data[11] = (byte)((byte)(data[11]) | (byte)SCP_ACTION.REPLY);
+				data[11] = (byte)(data[11] | (byte)SCP_ACTION.REPLY);
 			}
 			return data;
 		}
@@ -430,7 +430,7 @@ namespace Tallavel.SCP
 				default:
 					rv = "Unknown SCP-Function";
 					Trace.WriteLine(this, rv);
-					this.OnError(new ErrorEventArgs(new Exception("Unknown SCP-Function: "+(ushort)(getFunctionType(data[9],data[10])))));
+					this.OnError(new ErrorEventArgs(new Exception("Unknown SCP-Function: "+getFunctionType(data[9],data[10]))));
 					break;
 			}
 

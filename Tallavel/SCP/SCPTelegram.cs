@@ -105,8 +105,8 @@ namespace Tallavel.SCP
 				rv[8] = src[2];
 				// GetBytes returns little-endian on usual platforms, so index 1 holds the high
 				// byte and the function goes out high byte first.
-				rv[9] = (byte)func_bytes[1];
-				rv[10] = (byte)func_bytes[0];
+				rv[9] = func_bytes[1];
+				rv[10] = func_bytes[0];
 				rv[11] = (byte)_action;
 				rv[12] = Convert.ToByte(_information.Length);
 				for (int i=0;i<_information.Length;i++)
