@@ -353,14 +353,14 @@ namespace Tallavel.DCIP.Config.Conn
             {
                 Thread WorkThread = new Thread(new ThreadStart(helperfkt_ReadDeviceStatus));
                 WorkThread.Start();
-                byte[] registeredAddress4 = new byte[1];
-                registeredAddress4[0] = this._dcipaddress;
-                return registeredAddress4;
+                byte[] registeredAddress = new byte[1];
+                registeredAddress[0] = this._dcipaddress;
+                return registeredAddress;
             }
             else
             {
-                byte[] registeredAddress4 = new byte[1];
-                return registeredAddress4;
+                byte[] registeredAddress = new byte[1];
+                return registeredAddress;
             }
         }
 
