@@ -275,7 +275,7 @@ namespace Tallavel.DCIP.Config.Conn
         /// <param name="serialport">Com-Port[1..x] als byte Parameter</param>
         public void SetSerialPort(byte serialport)
         {
-            // The only place in the code shown here that writes StopTransmission.
+            // The only place in this class that writes StopTransmission.
             this.StopTransmission = false;
             this._serialport = serialport;
         }
