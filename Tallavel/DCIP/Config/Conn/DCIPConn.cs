@@ -701,7 +701,7 @@ namespace Tallavel.DCIP.Config.Conn
             for (; i < s1.Length; i++)
             {
                 string tmp = s1.Substring(i, 1);
-                this._tmpbytes[Position++] = Convert.ToByte((char)Convert.ToChar(tmp));
+                this._tmpbytes[Position++] = Convert.ToByte(Convert.ToChar(tmp));
             }
             for (; i <= AnzByte; i++)
             {
@@ -841,7 +841,7 @@ namespace Tallavel.DCIP.Config.Conn
             read_block_start[0] = 0x03;
             read_block_start[1] = 0xE1;
             read_block_start[2] = 0xF0;
-            vabusTL1.ReadDataBlock((byte)this._dcipaddress, read_block_start, 1872);
+            vabusTL1.ReadDataBlock(this._dcipaddress, read_block_start, 1872);
 
             Thread.CurrentThread.Abort();
         }
@@ -871,7 +871,7 @@ namespace Tallavel.DCIP.Config.Conn
                 lengh = 16;
             }
             //Sperrung Ende
-            vabusTL1.ReadDataBlock((byte)this._dcipaddress, read_block_start, lengh);
+            vabusTL1.ReadDataBlock(this._dcipaddress, read_block_start, lengh);
 
             Thread.CurrentThread.Abort();
         }
@@ -973,7 +973,7 @@ namespace Tallavel.DCIP.Config.Conn
             write_block_start[0] = 0x03;
             write_block_start[1] = 0xE1;
             write_block_start[2] = 0xF0;
-            vabusTL1.WriteDataBlock((byte)this._dcipaddress, write_block_start, _tmpbytes_1);
+            vabusTL1.WriteDataBlock(this._dcipaddress, write_block_start, _tmpbytes_1);
             Thread.CurrentThread.Abort();
         }
         private void helperfkt_WriteDataBlock_1()
@@ -982,7 +982,7 @@ namespace Tallavel.DCIP.Config.Conn
             vabusTL1.MaximumWaitTimeForRequest = 6;
             byte[] write_block_start = new byte[3];
             write_block_start[0] = 0x03;
-            vabusTL1.WriteDataBlock((byte)this._dcipaddress, write_block_start, _tmpbytes_1);
+            vabusTL1.WriteDataBlock(this._dcipaddress, write_block_start, _tmpbytes_1);
         }
 
         /// <summary>
@@ -1079,7 +1079,7 @@ namespace Tallavel.DCIP.Config.Conn
                                     }
                                     else
                                     {
-                                        s2 = s2 + Convert.ToString((char)Convert.ToChar(this.vabusTL1.ReadDataBlockValues[Position++]));
+                                        s2 = s2 + Convert.ToString(Convert.ToChar(this.vabusTL1.ReadDataBlockValues[Position++]));
                                     }
                                 }
                                 entry.COM_AEM_Number = s2;
@@ -1182,7 +1182,7 @@ namespace Tallavel.DCIP.Config.Conn
                     s2 = FillDisplaytext(Position);
                     text.Lines[i] = s2;
                 }
-                text.DisplaytextType = (DCIPDisplaytextType)(byte)k;
+                text.DisplaytextType = (DCIPDisplaytextType)k;
                 configuration.Displaytexts.Add(text);
             }
 
