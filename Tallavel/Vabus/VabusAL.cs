@@ -214,7 +214,7 @@ namespace Tallavel.Vabus
             result.Status = this.axVaBus321.TransmitTeleStatus;
             DateTime tempTime = this.axVaBus321.TransmitTeleTimeDate;
             // Same millisecond adjustment as for received telegrams: ticks modulo 1000.
-            tempTime = tempTime.AddMilliseconds((double) (this.axVaBus321.TransmitTeleTimerTicks % 0x3e8));
+            tempTime = tempTime.AddMilliseconds(this.axVaBus321.TransmitTeleTimerTicks % 0x3e8);
             result.TimeAndDateInfo = tempTime;
             return result;
         }
@@ -235,7 +235,7 @@ namespace Tallavel.Vabus
             this.axVaBus321.TransmitTele();
             result.Status = this.axVaBus321.TransmitTeleStatus;
             DateTime tempTime = this.axVaBus321.TransmitTeleTimeDate;
-            tempTime = tempTime.AddMilliseconds((double) (this.axVaBus321.TransmitTeleTimerTicks % 0x3e8));
+            tempTime = tempTime.AddMilliseconds(this.axVaBus321.TransmitTeleTimerTicks % 0x3e8);
             result.TimeAndDateInfo = tempTime;
             return result;
         }
