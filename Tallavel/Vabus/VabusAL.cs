@@ -42,7 +42,7 @@ namespace Tallavel.Vabus
             // Baudrate and PCAddress write through to the driver control, so InitializeComponent
             // must run first.
             this.Baudrate = BaudrateEnum.Standard;
-            this._pcAddress = 240;
+            this._pcAddress = (int) VabusAddress.PC;
             this.PCAddress = this._pcAddress;
         }
 
@@ -163,7 +163,7 @@ namespace Tallavel.Vabus
             this.axVaBus321.TransmitAndReceive(msWaitTime);
             // Retries in 1000 ms steps while the driver is still ready to receive, unless the
             // function byte is 6.
-            while (this.axVaBus321.ReadyForReceive && (tempbytes[1] != 6))
+            while (this.axVaBus321.ReadyForReceive && (tempbytes[1] != (short) VabusFunctions.DoSystemcheck))
             {
                 this.axVaBus321.WaitForReceive(0x3e8);
                 this.axVaBus321.TransmitAndReceive(0x3e8);
@@ -193,8 +193,8 @@ namespace Tallavel.Vabus
             else
             {
                 // 0xF001 marks both the send and the receive as failed.
-                result.SendStatus = 0xf001;
-                result.ReceiveStatus = 0xf001;
+                result.SendStatus = (ushort) VabusTransmitAndWaitReturnValues.TransmitOrReceiveError;
+                result.ReceiveStatus = (ushort) VabusTransmitAndWaitReturnValues.TransmitOrReceiveError;
                 result.SendTimeAndDateInfo = this.axVaBus321.TransmitTeleTimeDate;
             }
             this.axVaBus321.ReadyForReceive = true;
