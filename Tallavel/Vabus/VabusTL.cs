@@ -208,7 +208,7 @@ namespace Tallavel.Vabus
 					return a;
 				}
 			}
-			return 0xF00F;
+			return (ushort) VabusOpenPortReturnValues.UndefinedError;
 		}
 		/// <summary>
 		/// Close the comport and releases the resources of the port
@@ -403,7 +403,7 @@ namespace Tallavel.Vabus
 				if(Result.Status != 0 && Result.Status != 6)
 				{
 					waitForReadDataReply = false;
-					StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF002);
+					StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusReadDataReturnValues.AckError);
 					OnReadDataResultEvent(ar);
 					return;
 				}
@@ -423,7 +423,7 @@ namespace Tallavel.Vabus
 					if(waitForReadDataReply)
 					{
 						waitForReadDataReply = false;
-						StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF001);
+						StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusReadDataReturnValues.AnswerTimeOut);
 						OnReadDataResultEvent(ar);
 						return;
 					}
@@ -432,7 +432,7 @@ namespace Tallavel.Vabus
 			}
 			else
 			{
-				StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF00F);
+				StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusReadDataReturnValues.InvalidParams);
 				OnReadDataResultEvent(ar);
 				return;
 			}
@@ -473,7 +473,7 @@ namespace Tallavel.Vabus
 				if(Address.Length > 8)
 				{
 					StatusChangedEventArgs stChEvArg;
-					stChEvArg = new StatusChangedEventArgs(0xF00E);
+					stChEvArg = new StatusChangedEventArgs((int) VabusReadDataBlockReturnValues.InvalidReadAddress);
 					OnReadDataBlockResultEvent(stChEvArg);
 					return;
 				}
@@ -541,7 +541,7 @@ namespace Tallavel.Vabus
 					result = this.vabusAL1.SendAndWaitForReceive(sendBytes,PartWaitTime);
 					// A chunk whose receive status is 0xF001 is sent again, as in WriteDataBlock,
 					// up to MaxRetryValue times; then the read gives up with 0xF003.
-					if(result.ReceiveStatus != 0xF001)
+					if(result.ReceiveStatus != (ushort) VabusTransmitAndWaitReturnValues.TransmitOrReceiveError)
 					{
 						//Fire the progress event after each successfull block transfer
 						myProgressArgs.Position = (ushort)index - (ushort)memoryAddress;
@@ -573,7 +573,7 @@ namespace Tallavel.Vabus
 					{
 						this._maxWaitTime = savedWaitTime;
 						this.vabusAL1.UseEventMode = true;
-						StatusChangedEventArgs stChEvArg3 = new StatusChangedEventArgs(0xF003);
+						StatusChangedEventArgs stChEvArg3 = new StatusChangedEventArgs((int) VabusReadDataBlockReturnValues.PartReadError);
 						OnReadDataBlockResultEvent(stChEvArg3);
 						return;
 					}
@@ -589,7 +589,7 @@ namespace Tallavel.Vabus
 			else
 			{
 				StatusChangedEventArgs stChEvArg;
-				stChEvArg = new StatusChangedEventArgs(0xF00F);
+				stChEvArg = new StatusChangedEventArgs((int) VabusReadDataBlockReturnValues.InvalidParams);
 				OnReadDataBlockResultEvent(stChEvArg);
 				return;
 			}
@@ -632,7 +632,7 @@ namespace Tallavel.Vabus
 					if(Result.Status != 0 && Result.Status != 6)
 					{
 						waitForWriteDataReply = false;
-						StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF002);
+						StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusWriteDataReturnValues.AckError);
 						OnWriteDataResultEvent(ar);
 						return;
 					}
@@ -648,7 +648,7 @@ namespace Tallavel.Vabus
 						if(waitForWriteDataReply)
 						{
 							waitForWriteDataReply = false;
-							StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF001);
+							StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusWriteDataReturnValues.AnswerTimeOut);
 							OnWriteDataResultEvent(ar);
 							return;
 						}
@@ -664,7 +664,7 @@ namespace Tallavel.Vabus
 			}
 			else
 			{
-				StatusChangedEventArgs ar = new StatusChangedEventArgs(0xF00F);
+				StatusChangedEventArgs ar = new StatusChangedEventArgs((int) VabusWriteDataReturnValues.InvalidParams);
 				OnWriteDataResultEvent(ar);
 				return;
 			}
@@ -720,7 +720,7 @@ namespace Tallavel.Vabus
 					
 				if(Address.Length > 8)
 				{
-					StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF00E);
+					StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs((int) VabusWriteDataBlockReturnValues.InvalidWriteAddress);
 					OnWriteDataBlockResultEvent(stChEvArg);
 					return;
 				}
@@ -790,7 +790,7 @@ namespace Tallavel.Vabus
 							if(errorCounter >= this._maxRetryValue)
 							{
 								vabusAL1.UseEventMode = temporaryUseEventMode;
-								StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF003);
+								StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs((int) VabusWriteDataBlockReturnValues.PartWriteError);
 								OnWriteDataBlockResultEvent(stChEvArg);
 								return;
 							}
@@ -811,7 +811,7 @@ namespace Tallavel.Vabus
 						if(errorCounter >= this._maxRetryValue)
 						{
 							vabusAL1.UseEventMode = temporaryUseEventMode;
-							StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF003);
+							StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs((int) VabusWriteDataBlockReturnValues.PartWriteError);
 							OnWriteDataBlockResultEvent(stChEvArg);
 							return;
 						}
@@ -832,7 +832,7 @@ namespace Tallavel.Vabus
 			}
 			else
 			{
-				StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs(0xF00F);
+				StatusChangedEventArgs stChEvArg = new StatusChangedEventArgs((int) VabusWriteDataBlockReturnValues.InvalidParams);
 				OnWriteDataBlockResultEvent(stChEvArg);
 				return;
 			}		}
