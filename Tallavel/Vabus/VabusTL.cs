@@ -508,7 +508,7 @@ namespace Tallavel.Vabus
                 for (ulong index = memoryAddress; index < memoryAddress + DataBlockSize; index = index + 16)
                 {
 					//convert memoryAddress to bytes
-					UInt64 memAdr = (UInt64) index;
+					UInt64 memAdr = index;
 					for (int k = 7; k >= 0; k--)
 					{
 						destEEprom[k] = (byte)(memAdr & 0xFF);
@@ -749,7 +749,7 @@ namespace Tallavel.Vabus
 					// 16 and 8.
 					if(index+16 > (memoryAddress + wholeLenOfDataBytes))
 					{
-						dataWordArray = new byte[(ulong)(memoryAddress + wholeLenOfDataBytes - index)];
+						dataWordArray = new byte[memoryAddress + wholeLenOfDataBytes - index];
 					}
 					else
 					{
@@ -757,7 +757,7 @@ namespace Tallavel.Vabus
 					}
 					for(int dataInd = 0; dataInd < dataWordArray.Length; dataInd++)
 					{
-						dataWordArray[dataInd] = DataToWrite[(ulong)(index-memoryAddress)+(ulong)dataInd];
+						dataWordArray[dataInd] = DataToWrite[(index-memoryAddress)+(ulong)dataInd];
 					}
 					//				Building the telegram --> range of data bytes: 1-16
 					byte [] telebytes = new byte[3 + destEEprom.Length + 1 + dataWordArray.Length];
