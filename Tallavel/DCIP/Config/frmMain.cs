@@ -46,8 +46,7 @@ namespace Tallavel.DCIP.Config
 
 		private const string	APPCONFIGFILENAME	= "appconfig.xml";
 		/// <summary>
-		/// The SIM answers at bus address 130. The same value is written as a literal in transmit,
-		/// receive, readStatus, the status handlers and the tree selection.
+		/// The SIM answers at bus address 130.
 		/// </summary>
 		private const byte	SIMAddress	= 130;
 		#endregion
@@ -1509,7 +1508,7 @@ namespace Tallavel.DCIP.Config
 						//soll ein SIM740 Projekt beschrieben werden.
 						if (this.treeProject.SelectedNode.Text == TXTSIM740)
 						{
-							byte bDeviceSIM = 130;
+							byte bDeviceSIM = SIMAddress;
 							_simconn.SetDeviceAddress(bDeviceSIM);
                             _simconn.SetSerialPort(Convert.ToByte(_appconfig.ComPort));
 							//weitere Prüfung der Geräteadresse 130			
@@ -1847,7 +1846,7 @@ namespace Tallavel.DCIP.Config
 					}
 					else
 					{
-						byte aktvabusaddress = 130;
+						byte aktvabusaddress = SIMAddress;
 						j = 0;
 						_simconn.SetDeviceAddress(aktvabusaddress);
 						_simconn.SetSerialPort(Convert.ToByte(_appconfig.ComPort));
@@ -2069,7 +2068,7 @@ namespace Tallavel.DCIP.Config
 			{
 				enable();
 				this.tbb_Clear.Enabled = false;
-				this.readStatus(130);
+				this.readStatus(SIMAddress);
 				DCIPGateway g = e.Node.Tag as DCIPGateway;
 				this._selectdcip = 0;
 				while (_selectdcip < _gwcol.Count)
@@ -2325,7 +2324,7 @@ namespace Tallavel.DCIP.Config
 			{
 				_DeviceTypeDCIP = e.Gateway.DeviceType;
 			}
-			else if (e.Gateway.objVabusAddress == 130 )
+			else if (e.Gateway.objVabusAddress == SIMAddress )
 			{
 				_DeviceTypeSIM = e.Gateway.DeviceType;
 			}
@@ -2344,7 +2343,7 @@ namespace Tallavel.DCIP.Config
 				_VersionDCIP = e.Gateway.Version;
 			}
 
-			else if (e.Gateway.objVabusAddress == 130 )
+			else if (e.Gateway.objVabusAddress == SIMAddress )
 			{
 				_VersionSIM = e.Gateway.Version;
 			}
@@ -3304,7 +3303,7 @@ namespace Tallavel.DCIP.Config
 				{
 					this._DeviceTypeSIM = "";
 					this._VersionSIM = "";
-					this.readStatus(130);
+					this.readStatus(SIMAddress);
 					this.panClientArea.Controls.Clear();
 					this.panClientArea.Controls.Add(new ucSIMConfig(_simcol, _DeviceTypeSIM, _VersionSIM, _gwcol[_selectdcip]));
 				}
@@ -3643,7 +3642,7 @@ namespace Tallavel.DCIP.Config
 					//Daten bereits vorhanden
 					return;
 				}
-				else if (_bAddress == 130 && _DeviceTypeSIM != "" && _VersionSIM != "")
+				else if (_bAddress == SIMAddress && _DeviceTypeSIM != "" && _VersionSIM != "")
 				{
 					//Daten bereits vorhanden
 					return;
