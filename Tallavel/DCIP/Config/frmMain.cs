@@ -1874,7 +1874,7 @@ namespace Tallavel.DCIP.Config
 						// descriptions held in the project can be put back onto the freshly read
 						// SIM data.
 						SIMGatewayCollection OldSimCol = new SIMGatewayCollection();
-						foreach(SIMGateway item in _gwcol[(int)tmpSelectDCIP].SIMGateway)
+						foreach(SIMGateway item in _gwcol[tmpSelectDCIP].SIMGateway)
 						{
 							OldSimCol.Add(item);
 						}
@@ -1891,11 +1891,11 @@ namespace Tallavel.DCIP.Config
 						//Alte Adress-, Multi- und Tastenbelegungen wieder übernehmen
 						if (OldSimCol.Count > 0)
 						{
-							_simcol.BaseParameter.DeviceType =_gwcol[(int)tmpSelectDCIP].SIMGateway[0].BaseParameter.DeviceType;	
-							_simcol.BaseParameter.Version = _gwcol[(int)tmpSelectDCIP].SIMGateway[0].BaseParameter.Version;
-							_gwcol[(int)tmpSelectDCIP].SIMGateway.Remove(0);
-							_gwcol[(int)tmpSelectDCIP].SIMGateway.Add(_simcol);
-							_simcol.BaseParameter.System = _gwcol[(int)tmpSelectDCIP].SIMGateway[0].BaseParameter.System;
+							_simcol.BaseParameter.DeviceType =_gwcol[tmpSelectDCIP].SIMGateway[0].BaseParameter.DeviceType;	
+							_simcol.BaseParameter.Version = _gwcol[tmpSelectDCIP].SIMGateway[0].BaseParameter.Version;
+							_gwcol[tmpSelectDCIP].SIMGateway.Remove(0);
+							_gwcol[tmpSelectDCIP].SIMGateway.Add(_simcol);
+							_simcol.BaseParameter.System = _gwcol[tmpSelectDCIP].SIMGateway[0].BaseParameter.System;
 							_simconfig = new ucSIMConfig(_simcol, _DeviceTypeSIM, _VersionSIM, _gwcol[0]);
 							for (int i = 0; i < _simcol.FixedMultiMessages.Count; i++)
 							{
@@ -1928,7 +1928,7 @@ namespace Tallavel.DCIP.Config
 						}
 						this.panClientArea.Controls.Clear();
 						//Aktualisierung der Variablen Bezeichnungen nach dem Einlesen 
-						this.panClientArea.Controls.Add(new ucSIMConfig(_simcol, _DeviceTypeSIM, _VersionSIM, _gwcol[(int)tmpSelectDCIP]));
+						this.panClientArea.Controls.Add(new ucSIMConfig(_simcol, _DeviceTypeSIM, _VersionSIM, _gwcol[tmpSelectDCIP]));
 						this.bSIM740 = true;
 						/*Zuweisen der aktuellen Daten*/
 						_selectdcip = tmpSelectDCIP;	
@@ -1939,9 +1939,9 @@ namespace Tallavel.DCIP.Config
 						{
 							OldGwCol.Add(item);
 						}
-						if (_gwcol[(int)tmpSelectDCIP].Entries.Count > 0)
+						if (_gwcol[tmpSelectDCIP].Entries.Count > 0)
 						{
-							_gwcol[(int)tmpSelectDCIP].Entries = giveEntryCtrl(_gwcol[(int)tmpSelectDCIP].Entries);	
+							_gwcol[tmpSelectDCIP].Entries = giveEntryCtrl(_gwcol[tmpSelectDCIP].Entries);	
 						}
 						for (int i = 0; i < OldGwCol.Count; i++)
 						{
@@ -1949,9 +1949,9 @@ namespace Tallavel.DCIP.Config
 							{
 								// Addresses are compared as numbers, so "005" and "5" match. An
 								// empty or non-numeric address makes Convert.ToInt64 throw.
-								if (Convert.ToInt64(OldGwCol[i].Address) == Convert.ToInt64(_gwcol[(int)tmpSelectDCIP].Entries[k].Address))
+								if (Convert.ToInt64(OldGwCol[i].Address) == Convert.ToInt64(_gwcol[tmpSelectDCIP].Entries[k].Address))
 								{
-									_gwcol[(int)tmpSelectDCIP].Entries[k].Designation = OldGwCol[i].Designation;	
+									_gwcol[tmpSelectDCIP].Entries[k].Designation = OldGwCol[i].Designation;	
 								}
 							}
 						}
@@ -2826,7 +2826,7 @@ namespace Tallavel.DCIP.Config
 				_frmObject.textBox1.Enabled = false;
 			}
 			_frmObject.Text = sDevice;
-			string mySelectedNodeText = this.treeProject.SelectedNode.Text.ToString();
+			string mySelectedNodeText = this.treeProject.SelectedNode.Text;
 			if (_gwcol[_selectdcip].PartName == "")
 			{
 				if (mySelectedNodeText.Length > 6 )
@@ -2852,9 +2852,7 @@ namespace Tallavel.DCIP.Config
 			if (this.treeProject.SelectedNode != null)
 			{
 				_gwcol[0].GatwayChanged = true;
-				mySelectedNodeText = "1";
 				string name = "";
-				char test = Convert.ToChar(mySelectedNodeText);
 				mySelectedNodeText = _frmObject.give_ObjName();
 				// The part name also becomes the default file name for saving.
 				_appconfig.LastFilename = mySelectedNodeText;
@@ -3366,10 +3364,7 @@ namespace Tallavel.DCIP.Config
 			byte gatewayType = _frmObject.give_Gateway();
             if (gatewayType == 1 && this._gwcol[_selectdcip].PartName != _frmObject.give_ObjName())
 			{
-				string myName = "1";
-				char test = Convert.ToChar(myName);
-				myName = _frmObject.give_ObjName();
-				int length = myName.Length;
+				string myName = _frmObject.give_ObjName();
 				int j = 0;
 				for (int i = 0; i < _gwcol.Count; i++)
 				{
@@ -3577,19 +3572,16 @@ namespace Tallavel.DCIP.Config
 			// Entries or Inputs), which is the deepest level the tree builders create.
 			for (int i = 0; i < this.treeProject.Nodes.Count; i++)
 			{
-				string test0 = this.treeProject.Nodes[i].Text;
 				this.treeProject.Nodes[i].BackColor = Color.White;
 				for (int j = 0; j < this.treeProject.Nodes[i].Nodes.Count; j++)
 				{
 					try 
 					{
-						string test1 = this.treeProject.Nodes[i].Nodes[j].Text;
 						this.treeProject.Nodes[i].Nodes[j].BackColor = Color.White;
 						for (int k = 0; k < this.treeProject.Nodes[i].Nodes[j].Nodes.Count; k++)
 						{
 							try
 							{
-								string test2 = this.treeProject.Nodes[i].Nodes[j].Nodes[k].Text;
 								this.treeProject.Nodes[i].Nodes[j].Nodes[k].BackColor = Color.White;
 							}
 							catch
@@ -3599,7 +3591,6 @@ namespace Tallavel.DCIP.Config
 							{
 								try
 								{
-									string test3 = this.treeProject.Nodes[i].Nodes[j].Nodes[k].Nodes[l].Text;
 									this.treeProject.Nodes[i].Nodes[j].Nodes[k].Nodes[l].BackColor = Color.White;
 								}
 								catch
@@ -3609,7 +3600,6 @@ namespace Tallavel.DCIP.Config
 								{
 									try
 									{
-										string test4 = this.treeProject.Nodes[i].Nodes[j].Nodes[k].Nodes[l].Nodes[m].Text;
 										this.treeProject.Nodes[i].Nodes[j].Nodes[k].Nodes[l].Nodes[m].BackColor = Color.White;
 									}
 									catch
