@@ -40,7 +40,7 @@ namespace Tallavel.DCIP.Config
         private GroupBox grpReadSIM;
         private IContainer components;
 
-        public frmMultiDeviceList(SIMGateway _simDevice, string _serialport, DCIPGateway gwcol, string Lang)
+        public frmMultiDeviceList(SIMGateway _simDevice, string _serialport, DCIPGateway gateway, string Lang)
         {
             this.InitializeComponent();
             this._simconn = this.simConn1;
@@ -48,7 +48,7 @@ namespace Tallavel.DCIP.Config
             this._language = Lang;
             this._selectedport = _serialport;
             this.setListView(this._simcol);
-            this._simconfig = new ucSIMConfig(this._simcol, "", "", gwcol);
+            this._simconfig = new ucSIMConfig(this._simcol, "", "", gateway);
             this._frmMain = new frmMain();
         }
 

@@ -31,7 +31,7 @@ namespace Tallavel.DCIP.Config
 
         private DCIPEntryCollection _entrycol;
         private DCIPEntrySelect _entryselect;
-        private DCIPGateway _simcol;
+        private DCIPGateway _gateway;
         private RessourceHelper _reshelp;
         private gma.System.Windows.UserActivityHook actHook;
 
@@ -66,13 +66,13 @@ namespace Tallavel.DCIP.Config
 		/// builds the columns from their Checked state. bSIM740 hides the COM and TME columns and
 		/// adds a device type column.
 		/// </summary>
-		public ucEntries(DCIPEntryCollection entrycol, DCIPEntrySelect entryselect, bool _bSIM740, DCIPGateway gwcol)
+		public ucEntries(DCIPEntryCollection entrycol, DCIPEntrySelect entryselect, bool _bSIM740, DCIPGateway gateway)
 		{
 			InitializeComponent();
 
             this.dt.Clear();
             this.dataGridCOM.TextBox.Text = "";
-            _simcol = gwcol;
+            _gateway = gateway;
             this.bSIM740 = _bSIM740;
             _reshelp = new RessourceHelper();
             _frmMain = new frmMain();
@@ -517,15 +517,15 @@ namespace Tallavel.DCIP.Config
                 DCIPEntry oldEntry = (DCIPEntry)this._entrycol[selectedIndex];
 
                 //Multiadresse löschen!
-                if (this._simcol.SIMGateway.Count > 0)
+                if (this._gateway.SIMGateway.Count > 0)
                 {
-                    for (int i = 0; i < this._simcol.SIMGateway[0].MultiAddresses.Count; i++)
+                    for (int i = 0; i < this._gateway.SIMGateway[0].MultiAddresses.Count; i++)
                     {
-                        if (this._simcol.SIMGateway[0].MultiAddresses[i].Addresses == Convert.ToInt32(oldEntry.Address))
+                        if (this._gateway.SIMGateway[0].MultiAddresses[i].Addresses == Convert.ToInt32(oldEntry.Address))
                         {
-                            if (Convert.ToInt32(this._simcol.SIMGateway[0].BaseParameter.MoAdress) != Convert.ToInt32(oldEntry.Address))
+                            if (Convert.ToInt32(this._gateway.SIMGateway[0].BaseParameter.MoAdress) != Convert.ToInt32(oldEntry.Address))
                             {
-                                this._simcol.SIMGateway[0].MultiAddresses.Remove(i);
+                                this._gateway.SIMGateway[0].MultiAddresses.Remove(i);
                                 break;
                             }
                             else
@@ -612,12 +612,12 @@ namespace Tallavel.DCIP.Config
         }
 
         /// <summary>
-        /// Side effect: sets _simcol.GatwayChanged, so every checked key press marks the gateway as
+        /// Side effect: sets _gateway.GatwayChanged, so every checked key press marks the gateway as
         /// changed. Any number style of the current culture is accepted.
         /// </summary>
         public bool IsNumeric(string val)
         {
-            this._simcol.GatwayChanged = true;
+            this._gateway.GatwayChanged = true;
             try
             {
                 double d = 0;
@@ -651,7 +651,7 @@ namespace Tallavel.DCIP.Config
         {
             if (this.ds.Tables.Count > 0)
             {
-                this._simcol.GatwayChanged = true;
+                this._gateway.GatwayChanged = true;
                 // Mono binds a newly shown column's style only when the grid is bound anew, and its
                 // DataSource setter drops the DataMember of a bound grid, so both are set at once.
                 dataGrid1.SetDataBinding(null, "");
