@@ -392,8 +392,7 @@ namespace Tallavel.DCIP.Config
         private void btnStart_Click_1(object sender, EventArgs e)
         {
             int num = 0;
-            SIMGateway gateway = new SIMGateway();
-            byte num2 = 130;
+            byte simAddress = 130;
             // This is cleared so that an address left over from an earlier run cannot pass the
             // check below.
             this._selectdcip = 0;
@@ -417,7 +416,7 @@ namespace Tallavel.DCIP.Config
                 this._frmstatus.lblMessage.Text = this._frmMain.GetText("TextRecive_002");
                 this._frmstatus.DisableProgressBar();
                 this._frmstatus.ShowDialog(this);
-                if (this._selectdcip == num2)
+                if (this._selectdcip == simAddress)
                 {
                     num = 2;
                     continue;
@@ -429,7 +428,7 @@ namespace Tallavel.DCIP.Config
                 num++;
             }
             while (num < 2);
-            if (this._selectdcip != num2)
+            if (this._selectdcip != simAddress)
             {
                 MessageBox.Show(this, this._frmMain.GetText("TextRecive_006"), this._frmMain.GetText("TextDaten_002"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 this._frmstatus.Close();
