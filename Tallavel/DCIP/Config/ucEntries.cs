@@ -514,7 +514,7 @@ namespace Tallavel.DCIP.Config
                     }
                 }
                 
-                DCIPEntry oldEntry = (DCIPEntry)this._entrycol[selectedIndex];
+                DCIPEntry oldEntry = this._entrycol[selectedIndex];
 
                 //Multiadresse löschen!
                 if (this._gateway.SIMGateway.Count > 0)
@@ -951,7 +951,7 @@ namespace Tallavel.DCIP.Config
                 dataGridTextBox.TextBox.Tag = dataGrid1.CurrentRowIndex;
                 dataGridTextBox.TextBox.Text = dataGrid1[dataGrid1.CurrentRowIndex, 0].ToString();
 
-                this.dataGrid1[Convert.ToInt32(OldRowIndex), 0] = TmpBoxContent;
+                this.dataGrid1[OldRowIndex, 0] = TmpBoxContent;
 
                 // A typed address that already exists in the collection is rejected with a
                 // message. The current row is cleared and the table is rebuilt from the
@@ -1274,7 +1274,7 @@ namespace Tallavel.DCIP.Config
                 {
                     keyInput = true;
                 }
-                int SelectLength = Convert.ToInt32(this.dataGridTextBox.TextBox.SelectionLength);
+                int SelectLength = this.dataGridTextBox.TextBox.SelectionLength;
                 string dataGridTextBoxText = this.dataGridTextBox.TextBox.Text;
                 // A full selection is cleared before the key takes effect.
                 if (SelectLength.Equals(dataGridTextBoxText.Length))
@@ -1282,7 +1282,7 @@ namespace Tallavel.DCIP.Config
                     this.dataGridTextBox.TextBox.Text = "";
                 }
                 int iPosition = this.dataGridTextBox.TextBox.SelectionStart;
-                this.dataGridTextBox.TextBox.Text = this.chkValueNumerisch(this.dataGridTextBox.TextBox.SelectionLength == this.dataGridTextBox.TextBox.Text.Length ? (int)e.KeyCode : (int)e.KeyCode, this.dataGridTextBox.TextBox.Text, iPosition);
+                this.dataGridTextBox.TextBox.Text = this.chkValueNumerisch((int)e.KeyCode, this.dataGridTextBox.TextBox.Text, iPosition);
                 this.dataGridTextBox.TextBox.Select(iPosition, 0);
                 this.dataGridTextBox.TextBox.Tag = this.dataGrid1.CurrentRowIndex;
             }
@@ -1305,7 +1305,7 @@ namespace Tallavel.DCIP.Config
                 dataGrid1.ReadOnly = true;
                 return;
             }
-            int SelectLength = Convert.ToInt32(this.dataGridPhone.TextBox.SelectionLength);
+            int SelectLength = this.dataGridPhone.TextBox.SelectionLength;
             string dataGridTextBoxText = this.dataGridPhone.TextBox.Text;
             if (SelectLength.Equals(dataGridTextBoxText.Length))
             {
@@ -1319,7 +1319,7 @@ namespace Tallavel.DCIP.Config
             }
             else if ((int)e.KeyCode != 191 && (int)e.KeyCode != 16 && (int)e.KeyCode != 187)
             {
-                this.dataGridPhone.TextBox.Text = this.chkValueNumerisch(this.dataGridPhone.TextBox.SelectionLength == this.dataGridPhone.TextBox.Text.Length ? (int)e.KeyCode : (int)e.KeyCode, this.dataGridPhone.TextBox.Text, iPosition);
+                this.dataGridPhone.TextBox.Text = this.chkValueNumerisch((int)e.KeyCode, this.dataGridPhone.TextBox.Text, iPosition);
                 this.dataGridPhone.TextBox.Select(iPosition, 0);
             }
         }

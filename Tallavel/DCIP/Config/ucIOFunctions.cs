@@ -390,7 +390,7 @@ namespace Tallavel.DCIP.Config
 				ListViewItem lvi = lstViewIOFunctions.SelectedItems[0];
 				// The index is saved first because a removed item no longer has a position in the
 				// list.
-				int index = (int)lvi.Index;
+				int index = lvi.Index;
 				if ( lvi.Index > 0 )
 				{
 					// The collection keeps the order of the rows.
@@ -412,7 +412,7 @@ namespace Tallavel.DCIP.Config
 			if ( lstViewIOFunctions.SelectedItems.Count > 0 )
 			{
 				ListViewItem lvi = lstViewIOFunctions.SelectedItems[0];
-				int index = (int)lvi.Index;
+				int index = lvi.Index;
 
 				if ( lvi.Index < lstViewIOFunctions.Items.Count - 1 )
 				{
