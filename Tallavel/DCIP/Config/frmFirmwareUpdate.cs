@@ -347,12 +347,12 @@ namespace Tallavel.DCIP.Config
                 int ClassErr = ClassInfo.EnumerateClasses(i, className, classDescription, ref deviceClassesFound);
                 // Result code 37 ends the class enumeration and leaves the method. The loop has no
                 // other exit except a matching port.
-                if (37 == ClassErr)
+                if (SDMan.DevResources.CR_NO_SUCH_VALUE == ClassErr)
                 {
                     return;
                 }
                 i++;
-                if (37 == ClassErr || 0 == ClassErr)
+                if (SDMan.DevResources.CR_NO_SUCH_VALUE == ClassErr || 0 == ClassErr)
                 {
                     if (deviceClassesFound)
                     {
