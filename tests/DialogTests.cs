@@ -110,9 +110,43 @@ public class DialogTests
 	[Fact]
 	public void StatusDialogClosesOnWorkerFinishAndReportsCancel()
 	{
+		// The worker reports progress and messages while the window paints: a bar or label set on
+		// the worker's thread broke Mono's painting, whose error then closed all windows.
+		Exception paintError = null;
+		ThreadExceptionEventHandler caught = (s, e) => paintError = e.Exception;
+		System.Windows.Forms.Timer paint = new System.Windows.Forms.Timer { Interval = 1 };
 		frmConnStatus status = new frmConnStatus();
-		status.Shown += (s, e) => new Thread(() => { Thread.Sleep(200); status.Percent = 50; status.Close(); }).Start();
-		Assert.False(status.frmConnStatusBreak());
+		paint.Tick += (s, e) => status.Refresh();
+		status.Shown += (s, e) =>
+		{
+			paint.Start();
+			new Thread(() =>
+			{
+				for (int i = 0; i <= 40000; i++)
+				{
+					if (i <= 20000)
+						status.lblMessage.Text = "Adr.: " + i;
+					else
+						status.Percent = i % 101;
+					if (i % 50 == 0)
+						Thread.Sleep(1);
+				}
+				status.Close();
+			}).Start();
+		};
+		Application.ThreadException += caught;
+		try
+		{
+			Assert.False(status.frmConnStatusBreak());
+		}
+		finally
+		{
+			Application.ThreadException -= caught;
+			paint.Dispose();
+		}
+		Assert.Null(paintError);
+		Assert.Equal(40000 % 101, status.Percent);
+		Assert.Equal("Adr.: 20000", status.lblMessage.Text);
 
 		frmConnStatus cancelled = new frmConnStatus();
 		cancelled.Shown += (s, e) => cancelled.CancelButton.PerformClick();

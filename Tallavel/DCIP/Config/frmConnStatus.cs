@@ -61,7 +61,7 @@ namespace Tallavel.DCIP.Config
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.lblMessage = new System.Windows.Forms.Label();
+			this.lblMessage = new MessageLabel();
 			this.progressBar = new System.Windows.Forms.ProgressBar();
 			this.btnBreak = new System.Windows.Forms.Button();
 			this.timerTimeOut = new System.Windows.Forms.Timer(this.components);
@@ -123,7 +123,31 @@ namespace Tallavel.DCIP.Config
 		public int Percent
 		{
 			get { return progressBar.Value;}
-			set { progressBar.Value = value;}
+			set { OnOwnThread(this, delegate { progressBar.Value = value; }); }
+		}
+
+		/// <summary>
+		/// Die Ereignisse der Aufträge kommen auf deren Arbeits-Threads. Steht das Fenster schon,
+		/// wird ein Fortschritt oder Meldetext auf dem Thread des Fensters gesetzt.
+		/// </summary>
+		private static void OnOwnThread(Control control, MethodInvoker set)
+		{
+			if (control.InvokeRequired && control.IsHandleCreated)
+				control.BeginInvoke(set);
+			else
+				set();
+		}
+
+		/// <summary>
+		/// Meldetext, den die Ereignisse der Aufträge auch während des Auftrags setzen.
+		/// </summary>
+		private class MessageLabel : Label
+		{
+			public override string Text
+			{
+				get { return base.Text; }
+				set { OnOwnThread(this, delegate { base.Text = value; }); }
+			}
 		}
 
 		/// <summary>
